@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public static class Bezier{
+	/// <summary>
+	/// Cubic Bezier point in Bernstein form; t is clamped, so t outside 0..1 returns an end point.
+	/// </summary>
+	public static Vector3 GetPoint(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t){
+		t = Mathf.Clamp01(t);
+		float oneMinusT = 1f - t;
+		return
+			oneMinusT * oneMinusT * oneMinusT * p0 +
+			3f * oneMinusT * oneMinusT * t * p1 +
+			3f * oneMinusT * t * t * p2 +
+			t * t * t * p3;
+	}
+
+	/// <summary>
+	/// Tangent of the same cubic; at t = 0 it is 3 * (p1 - p0).
+	/// </summary>
+	public static Vector3 GetFirstDerivative (Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t){
+		t = Mathf.Clamp01(t);
+		float oneMinusT = 1f - t;
+		return 
+			3f * oneMinusT * oneMinusT * (p1 - p0) +
+			6f * oneMinusT * t * (p2 - p1) +
+			3f * t * t * (p3 - p2);
+	}
+}

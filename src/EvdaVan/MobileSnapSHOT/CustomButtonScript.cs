@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace EvdaVan.MobileSnapSHOT
+{
+    /// <summary>
+    /// Holds no behaviour.
+    /// </summary>
+    public class CustomButtonScript : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace EvdaVan.MobileSnapSHOT
+{
+    /// <summary>
+    /// Contains no members.
+    /// </summary>
+    public class UdpConnectionForWp8
+    {
+    }
+}

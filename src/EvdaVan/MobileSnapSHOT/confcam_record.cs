@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+namespace EvdaVan.MobileSnapSHOT
+{
+	public class confcam_record
+	{
+		public int mininterval;
+	}
+}

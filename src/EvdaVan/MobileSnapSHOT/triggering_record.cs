@@ -1,0 +1,7 @@
+namespace EvdaVan.MobileSnapSHOT
+{
+	public class triggering_record
+	{
+		public int interval;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder type; it has no members or behaviour.
+/// </summary>
+public class TcpInteractionConnectionForWp8 : MonoBehaviour
+{
+}
