@@ -10,7 +10,7 @@ public static class NGUIPanelHelper
     /// Checks the panel bounds.
     /// </summary>
     /// <param name="panelTransform">Panel transform.</param>
-    public static void CheckPanelBounds(Transform panelTransform)
+    public static void CheckPanelBounds(this Transform panelTransform)
     {
         // The limit is half the screen size in pixels, measured from the centre. A 1920x1080
         // screen gives ±960 and ±540. Integer division drops the odd pixel on odd sizes.

@@ -35,7 +35,7 @@ public static class RenderHelper
     /// <returns>The color32.</returns>
     /// <param name="color">Color.</param>
     /// <param name="alpha">Alpha.</param>
-    public static Color32 GetColor32(custom_colors color, byte alpha)
+    public static Color32 GetColor32(custom_colors color, byte alpha = 255)
     {
         // Starts as white, and the default case also gives white, so an unlisted colour never
         // returns uninitialised data.

@@ -110,6 +110,8 @@ public static class UnityHelper
 		return Vector3.Dot(direction, position);
 	}
 
+	static public string ASCIIReplaceCharacter(string text, char replaceValue, char newValue) { return ASCIIReplaceCharacter(text, (byte)replaceValue, (byte)newValue); }
+
 	static public string ASCIIReplaceCharacter(string text, byte replaceValue, byte newValue)
 	{
 		byte[] newBytes;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO.Compression;
-using Mono.Xml;
 
 namespace EvdaVan
 {

@@ -64,7 +64,7 @@ namespace EvdaVan
                 }
             }
 
-            private void OnTimedEvent (Object source)
+            private void OnTimedEvent (object source)
             {
                 if (client == null) return;
                 UnityEngine.Debug.Log ("TcpInteractionConnectionForOtherPlatforms.OnTimedEvent(): commandStartsTimer: " + commandStartsTimer);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EvdaVan.Exadrums;
 using System.IO.IsolatedStorage;
 using System;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EvdaVan.Utilities;
-using TransitionResolution;
 using Vectrosity;
 
 namespace EvdaVan.MobileSnapSHOT

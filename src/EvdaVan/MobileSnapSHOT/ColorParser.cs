@@ -21,6 +21,11 @@ namespace EvdaVan.MobileSnapSHOT {
             return color;
         }
 
+        public static Color32 ParseColor32Strings(string colorString)
+        {
+            return ParseColor32Strings(colorString, ' ');
+        }
+
         public static Color32 ParseColor32Strings(string colorString, char separator)
         {
             Color32 color = new Color32();

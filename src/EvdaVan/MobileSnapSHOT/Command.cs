@@ -1,7 +1,5 @@
-using EvdaVan.MobileSnapSHOT.Exceptions;
 using System.Collections.Generic;
 using UnityEngine;
-using EvdaVan.MobileSnapSHOT.Util;
 
 namespace EvdaVan.MobileSnapSHOT
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using EvdaVan.SDK;
-using EvdaVan.Proxies;
 
 namespace EvdaVan.MobileSnapSHOT
 {

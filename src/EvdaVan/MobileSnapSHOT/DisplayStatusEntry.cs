@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
-using EvdaVan.GPS;
 
 namespace EvdaVan.MobileSnapSHOT
 {

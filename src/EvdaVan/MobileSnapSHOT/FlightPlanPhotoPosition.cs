@@ -3,9 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Vectrosity;
-using UnuGames;
-using EnumManager;
-using witsC;
 
 namespace EvdaVan.MobileSnapSHOT
 {

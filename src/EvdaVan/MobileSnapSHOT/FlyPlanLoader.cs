@@ -1514,7 +1514,7 @@ namespace EvdaVan.MobileSnapSHOT
                 // On a failed command the flag stays set, so the request is retried on a later
                 // call.
                 if (ConfigurationFilesLoader.TcpInteraction_Instance.RequestMissedPhotoTakenCommand(clientID,
-                        missingFewPhotos, missedPhotoText, ref missedPhotoRespond) != EFI_StatusV2.EFI_NO_ERROR)
+                        missingFewPhotos, missedPhotoText, ref missedPhotoRespond) != TcpInteraction.ErrorCode.NoError)
                 {
                     return;
                 }

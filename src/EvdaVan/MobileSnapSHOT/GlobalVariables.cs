@@ -26,7 +26,7 @@ namespace EvdaVan.MobileSnapSHOT
 
 		public static List<DisplayStatusEntry> displayStatusEntries = new List<DisplayStatusEntry>();
 
-		public static List<UnityEngine.UI.Button> toolBarButtons = new List<UnityEngine.UI.Button> ();
+		public static List<Button> toolBarButtons = new List<Button> ();
 
 		public static List<Background> backgroundLines = new List<Background>();
 		/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TriangleNet.Meshing;
 using TriangleNet.Geometry;
 using System.Collections.Generic;  
 

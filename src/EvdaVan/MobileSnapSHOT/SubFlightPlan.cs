@@ -1355,10 +1355,10 @@ namespace EvdaVan.MobileSnapSHOT
         /// <summary>
         /// Runs the delegate once after the delay, on the frame the wait ends.
         /// </summary>
-        public IEnumerator ForceUpdateDelay(float delay, EventDelegate del)
+        public IEnumerator ForceUpdateDelay(float delay, Action del)
         {
             yield return new WaitForSeconds(delay);
-            del.Execute();
+            del();
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EvdaVan.Exadrums;
 
 namespace EvdaVan.MobileSnapSHOT
 {

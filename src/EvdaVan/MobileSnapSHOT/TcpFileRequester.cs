@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System;
-using UnityEngine.Assertions;
-using EvdaVan.MobileSnapSHOT.Exceptions;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

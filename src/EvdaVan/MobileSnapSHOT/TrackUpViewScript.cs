@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using EvdaVan.Common;
 using Vectrosity;
-using Common.Logging;
 
 namespace EvdaVan.MobileSnapSHOT
 {

@@ -1,0 +1,4 @@
+/// <summary>
+/// A click handler of an NGUI_Widget.
+/// </summary>
+public delegate void OnClickDelegate();

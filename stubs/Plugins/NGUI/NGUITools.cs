@@ -1,0 +1,94 @@
+// Stand-in for the NGUI plug-in: NGUITools on real objects, and UICamera, through which the host's taps and drags reach an object as NGUI's events.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class NGUITools
+{
+    public static void SetActive(GameObject go, bool state)
+    {
+        if (go != null) go.SetActive(state);
+    }
+
+    public static void SetActiveSelf(GameObject go, bool state)
+    {
+        if (go != null && go.activeSelf != state) go.SetActive(state);
+    }
+
+    public static void SetActiveChildren(GameObject go, bool state)
+    {
+        if (go == null) return;
+        Transform t = go.transform;
+        for (int i = 0; i < t.childCount; i++) t.GetChild(i).gameObject.SetActive(state);
+    }
+
+    // Raises the depth of the panels under the object (or, without panels, of its widgets) above the rest.
+    public static void BringForward(GameObject go)
+    {
+        if (go == null) return;
+        UIPanel[] panels = go.GetComponentsInChildren<UIPanel>(true);
+        if (panels.Length > 0)
+            foreach (UIPanel p in panels) p.depth += 1000;
+        else
+            foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true)) w.depth += 1000;
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    static List<UICamera> list = new List<UICamera>();
+
+    // The object last tapped (NGUI's object under the touch); it stays set after the tap.
+    public static GameObject hoveredObject;
+    // The camera sending an event, while it is sent.
+    public static UICamera current;
+
+    public LayerMask eventReceiverMask = new LayerMask { value = -1 };
+
+    public Camera cachedCamera
+    {
+        get
+        {
+            Camera cam = GetComponent<Camera>();
+            return cam != null ? cam : gameObject.AddComponent<Camera>();
+        }
+    }
+
+    void Awake() { list.Add(this); }
+
+    void OnDestroy() { list.Remove(this); }
+
+    // The UICamera on an object of that layer, else any; with none in the scene, the scene's UI camera
+    // ("UI Root (2D) Main/Camera", a placeholder when nothing made it) is given one, on that layer.
+    public static UICamera FindCameraForLayer(int layer)
+    {
+        list.RemoveAll(c => c == null);
+        foreach (UICamera c in list)
+            if (c.gameObject.layer == layer) return c;
+        if (list.Count > 0) return list[0];
+        GameObject go = GameObject.Find("UI Root (2D) Main/Camera");
+        if (go == null) return null;
+        UICamera cam = go.GetComponent<UICamera>();
+        if (cam == null) cam = go.AddComponent<UICamera>();
+        go.layer = layer;
+        return cam;
+    }
+
+    // A tap on the object's collider: OnPress(true), OnPress(false), then OnClick, sent to it.
+    public static void Tap(GameObject go)
+    {
+        hoveredObject = go;
+        current = FindCameraForLayer(go.layer);
+        go.SendMessage("OnPress", true);
+        go.SendMessage("OnPress", false);
+        go.SendMessage("OnClick");
+        current = null;
+    }
+
+    // A drag over the object by `delta` pixels.
+    public static void Drag(GameObject go, Vector2 delta)
+    {
+        current = FindCameraForLayer(go.layer);
+        go.SendMessage("OnDrag", delta);
+        current = null;
+    }
+}
