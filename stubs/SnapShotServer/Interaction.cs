@@ -1,6 +1,5 @@
 // Stand-in for the SnapSHOT camera-control server: the TCP interaction channel ("Command:params" answered "Status:Command Completed:<data>").
 using System;
-using System.Linq;
 
 namespace SnapShotServer
 {

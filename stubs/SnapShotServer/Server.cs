@@ -49,7 +49,7 @@ namespace SnapShotServer
             Setting(config, "UdpPacketProcessor", out udpIp, out udpPort);
             statusThread = new Thread(SendStatusLoop) { IsBackground = true };
             statusThread.Start();
-            Console.WriteLine("SnapSHOT server stand-in: sample project " + this.sampleDir + ", status to udp " + udpIp + ":" + udpPort);
+            Console.WriteLine("SnapSHOT server stand-in: config " + configPath + ", sample project " + this.sampleDir + ", status to udp " + udpIp + ":" + udpPort);
         }
 
         public void Stop()
