@@ -21,7 +21,7 @@ public static class NGUITools
         for (int i = 0; i < t.childCount; i++) t.GetChild(i).gameObject.SetActive(state);
     }
 
-    // Raises the depth of the panels under the object (or, without panels, of its widgets) above the rest.
+    // Raises the depth of the panels under the object (or, without panels, of its widgets) by 1000.
     public static void BringForward(GameObject go)
     {
         if (go == null) return;
@@ -61,23 +61,29 @@ public class UICamera : MonoBehaviour
     // ("UI Root (2D) Main/Camera", a placeholder when nothing made it) is given one, on that layer.
     public static UICamera FindCameraForLayer(int layer)
     {
-        list.RemoveAll(c => c == null);
-        foreach (UICamera c in list)
-            if (c.gameObject.layer == layer) return c;
-        if (list.Count > 0) return list[0];
+        UICamera cam = Existing(layer);
+        if (cam != null) return cam;
         GameObject go = GameObject.Find("UI Root (2D) Main/Camera");
         if (go == null) return null;
-        UICamera cam = go.GetComponent<UICamera>();
+        cam = go.GetComponent<UICamera>();
         if (cam == null) cam = go.AddComponent<UICamera>();
         go.layer = layer;
         return cam;
+    }
+
+    static UICamera Existing(int layer)
+    {
+        list.RemoveAll(c => c == null);
+        foreach (UICamera c in list)
+            if (c.gameObject.layer == layer) return c;
+        return list.Count > 0 ? list[0] : null;
     }
 
     // A tap on the object's collider: OnPress(true), OnPress(false), then OnClick, sent to it.
     public static void Tap(GameObject go)
     {
         hoveredObject = go;
-        current = FindCameraForLayer(go.layer);
+        current = Existing(go.layer);
         go.SendMessage("OnPress", true);
         go.SendMessage("OnPress", false);
         go.SendMessage("OnClick");
@@ -87,7 +93,7 @@ public class UICamera : MonoBehaviour
     // A drag over the object by `delta` pixels.
     public static void Drag(GameObject go, Vector2 delta)
     {
-        current = FindCameraForLayer(go.layer);
+        current = Existing(go.layer);
         go.SendMessage("OnDrag", delta);
         current = null;
     }

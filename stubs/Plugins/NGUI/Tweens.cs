@@ -36,7 +36,6 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        if (!enabled) return;
         float dt = Time.deltaTime;
         if (!mStarted)
         {

@@ -11,7 +11,7 @@
 //   Engine.QuitRequested      true once Application.Quit ran (OnApplicationQuit sent, PlayerPrefs saved);
 //                             frames then no longer run.
 //   Engine.SetScreenSize(w, h), Engine.SetTouches(...), Engine.SetMousePosition(p), Engine.SetMouseButton(b, down)
-//                             what Screen and Input report.
+//                             what Screen (1280x720 by default) and Input report.
 // Object lists are guarded by one lock and iterated over snapshots, so socket threads may call in at any time.
 #pragma warning disable SYSLIB0050 // the serializer rules read [Serializable] and [NonSerialized]
 using System;
@@ -33,7 +33,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> toDestroy = new List<Object>();
-        static readonly Dictionary<string, MethodInfo[]> messageCache = new Dictionary<string, MethodInfo[]>();
+        static readonly Dictionary<Tuple<Type, string>, MethodInfo[]> messageCache = new Dictionary<Tuple<Type, string>, MethodInfo[]>();
         static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
         static string pendingScene;
         static bool inFrame, endOfFrame;
@@ -367,7 +367,7 @@ namespace UnityEngine
         // Methods of that name declared on the class and its bases (outside the engine), private ones included.
         static MethodInfo[] Methods(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
+            Tuple<Type, string> key = Tuple.Create(type, name);
             lock (messageCache)
             {
                 MethodInfo[] found;
@@ -488,19 +488,9 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            List<Collider> all = new List<Collider>();
-            List<Bounds> bounds = new List<Bounds>();
-            foreach (GameObject go in Objects())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.ComponentsSnapshot())
-                {
-                    Collider col = c as Collider;
-                    if (col == null || !col.enabled) continue;
-                    all.Add(col);
-                    bounds.Add(col.bounds);
-                }
-            }
+            List<Collider> all = new List<Collider>(Colliders());
+            if (touching.Count == 0 && !all.Exists(c => c.isTrigger)) return;
+            List<Bounds> bounds = all.ConvertAll(c => c.bounds);
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
             {

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public sealed class GameObject : Object
     {
         readonly List<Component> components = new List<Component>();
@@ -93,6 +95,13 @@ namespace UnityEngine
             return c;
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in ComponentsSnapshot()) if (c is T) found.Add((T)(object)c);
+            return found.ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             Component c = InChildren(typeof(T));
@@ -134,6 +143,9 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
 
+        // Receivers are never required here, so both options behave alike.
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
+
         // Returns the active object of that name or `a/b/c` path; when there is none, creates a placeholder for it.
         public static GameObject Find(string name)
         {
@@ -141,8 +153,7 @@ namespace UnityEngine
             bool rooted = name.StartsWith("/");
             for (int n = parts.Length; n > 0; n--)
             {
-                GameObject found = FindActive(parts, n, rooted && n == parts.Length);
-                if (found == null && n < parts.Length) found = FindActive(parts, n, rooted);
+                GameObject found = FindActive(parts, n, rooted);
                 if (found == null) continue;
                 if (n == parts.Length) return found;
                 return Placeholders(found.transform, parts, n);

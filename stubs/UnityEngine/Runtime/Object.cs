@@ -119,6 +119,7 @@ namespace UnityEngine
             Transform st = source.transform, ct = clone.transform;
             map[st] = ct;
             ct.CopyLocal(st);
+            if (st is RectTransform) ((RectTransform)ct).sizeDelta = ((RectTransform)st).sizeDelta;
             foreach (Component c in source.ComponentsSnapshot())
             {
                 if (c is Transform) continue;

@@ -51,7 +51,12 @@ namespace UnityEngine
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
             if (Array.IndexOf(TextExtensions, ext) >= 0) return new TextAsset(File.ReadAllBytes(file));
-            if (ext == ".ttf") return new Font();
+            if (ext == ".ttf")
+            {
+                Font font = new Font();
+                font.material = new Material(Shader.Find("GUI/Text Shader"));
+                return font;
+            }
             if (ext == ".png")
             {
                 byte[] png = File.ReadAllBytes(file);

@@ -160,6 +160,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
+        public Collider collider { get; set; }
     }
 
     public static class Physics
@@ -174,6 +175,25 @@ namespace UnityEngine
                 if (Hit(c.bounds, ray, out d) && d <= maxDistance) return true;
             }
             return false;
+        }
+
+        // The nearest hit.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -5)
+        {
+            hitInfo = new RaycastHit();
+            float best = maxDistance;
+            bool found = false;
+            foreach (Collider c in Engine.Colliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                float d;
+                if (!Hit(c.bounds, ray, out d) || d > best) continue;
+                best = d;
+                found = true;
+                hitInfo.point = ray.GetPoint(d);
+                hitInfo.collider = c;
+            }
+            return found;
         }
 
         static bool Hit(Bounds b, Ray ray, out float distance)
