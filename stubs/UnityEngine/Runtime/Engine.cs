@@ -41,6 +41,10 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; private set; }
 
+        /// <summary>Names of objects the current scene does not have: GameObject.Find gives null for them and
+        /// makes no placeholder. The host fills it for each scene; a scene load empties it.</summary>
+        public static readonly HashSet<string> Absent = new HashSet<string>();
+
         public static void Reset()
         {
             lock (frameLock)
@@ -59,6 +63,7 @@ namespace UnityEngine
                 }
                 pendingScene = null;
                 activeScene = "";
+                Absent.Clear();
                 QuitRequested = false;
                 Time.Reset();
                 Input.Reset();
@@ -343,6 +348,7 @@ namespace UnityEngine
             foreach (GameObject go in Objects())
                 if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
             activeScene = name;
+            Absent.Clear();
             Time.levelLoad = Time.now;
             Action<Scene, LoadSceneMode> handler = SceneManager.sceneLoaded;
             if (handler == null) return;

@@ -158,6 +158,7 @@ namespace UnityEngine
                 if (n == parts.Length) return found;
                 return Placeholders(found.transform, parts, n);
             }
+            if (Engine.Absent.Contains(name) || Engine.Absent.Contains(parts[0])) return null;
             GameObject root = new GameObject(parts[0]);
             root.isPlaceholder = true;
             return Placeholders(root.transform, parts, 1);

@@ -1,0 +1,246 @@
+// The host: plays Unity's part for the scripts. Here: each scene's root scripts with the settings
+// the scene would give them. Everything else the scripts look up comes from the engine's placeholders.
+using System;
+using System.Collections.Generic;
+using EvdaVan.MobileSnapSHOT;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using ButtonType = EvdaVan.MobileSnapSHOT.SnapSHOTScreenButtonScript.screen_button_types;
+
+namespace MobileSnapSHOT.Host
+{
+    public static class Scenes
+    {
+        /// <summary>The boot scene (scene 0): the splash screen.</summary>
+        public const string Boot = "SplashScene";
+
+        /// <summary>With --auto-demo the title scene also carries TitleScreenScript.</summary>
+        public static bool AutoDemo;
+
+        /// <summary>The text of the title's version label, as the scene shows it.</summary>
+        public const string AppVersion = "v1.5.5h";
+
+        public static void Setup(string sceneName)
+        {
+            // Only the title scene has the title screen object that the screen buttons look for.
+            if (sceneName != "TitleScene")
+                Engine.Absent.Add("Title Screen Object");
+            switch (sceneName)
+            {
+                case Boot:
+                    Root("Splash Screen Object").AddComponent<SnapSHOTScreenScript>().ScreenType = SnapSHOTScreenScript.screen_types.SPLASH_SCREEN;
+                    break;
+                case "TitleScene":
+                    Title();
+                    break;
+                case "DemoSnapSHOTScene":
+                case "SnapShotScene":
+                    Cockpit(sceneName == "DemoSnapSHOTScene");
+                    break;
+                case "WaitingScene":
+                    Waiting();
+                    break;
+                case "Test Connection Scene":
+                    Root("Test Connection Panel").AddComponent<TestConnectionPanel>();
+                    ScreenButton(Root("Back Button"), ButtonType.TO_TITLE_SCREEN);
+                    break;
+                case "Weather Conditions Scene":
+                case "Warning Scene":
+                    ScreenButton(Root("Back Button"), ButtonType.TO_TITLE_SCREEN);
+                    break;
+            }
+        }
+
+        static void Title()
+        {
+            // Must be active before the buttons' Awake finds it; child 0 is OK, child 1 Cancel.
+            GameObject message = Root("Is Connected Message");
+            Child(message, "Ok Button");
+            Child(message, "Cancel Button");
+            Root("UI Root (2D)/Camera/Anchor/Panel/Version Label").GetComponent<UILabel>().text = AppVersion;
+
+            GameObject titleObject = Root("Title Screen Object");
+            SnapSHOTScreenScript screen = titleObject.AddComponent<SnapSHOTScreenScript>();
+            screen.ScreenType = SnapSHOTScreenScript.screen_types.TITLE_SCREEN;
+            GameObject panel = screen.TitleButtonPanel;
+            ScreenButton(Child(panel, "Demo Button"), ButtonType.DEMO);
+            ScreenButton(Child(panel, "Mobile SnapSHOT Button"), ButtonType.MOBILE_SNAPSHOT);
+            ScreenButton(Child(panel, "Mobile SnapSHOT Local Button"), ButtonType.MOBILE_SNAPSHOT_LOCAL);
+            ScreenButton(Child(panel, "Test Connection Button"), ButtonType.TEST_CONNECTION);
+            ScreenButton(Child(panel, "Weather Button"), ButtonType.WEATHER);
+            ScreenButton(Child(panel, "Exit Button"), ButtonType.EXIT_TITLE_SCREEN);
+            ScreenButton(Child(panel, "Updates Button"), ButtonType.CHECK_FOR_UPDATES);
+            if (AutoDemo)
+                titleObject.AddComponent<TitleScreenScript>();
+        }
+
+        static void Waiting()
+        {
+            // "Network" is not kept by the waiting screen's Awake (its name), so it ends with the scene.
+            UdpPacketProcessor udp = Root("Network").GetComponent<UdpPacketProcessor>();
+            // The waiting UI is kept into the cockpit as a loading overlay, so it exists before Awake.
+            Root("UI Root (2D)/Camera/Anchor/Progress Bar");
+            // Its references are set before it wakes; the unused ones are left unassigned.
+            GameObject waitingObject = Root("Waiting Object");
+            waitingObject.SetActive(false);
+            WaitingScreenScript waiting = waitingObject.AddComponent<WaitingScreenScript>();
+            waiting.upd = Swap(waiting.upd, udp);
+            waiting.tcpI = Swap(waiting.tcpI, null);
+            waiting.tcpF = Swap(waiting.tcpF, null);
+            waiting.network = Swap(waiting.network, null);
+            waitingObject.SetActive(true);
+            GameObject exit = Root("Exit Button");
+            ScreenButton(exit, ButtonType.TO_TITLE_SCREEN);
+            waiting.ExitButton = Swap(waiting.ExitButton, exit);
+        }
+
+        static void Cockpit(bool demo)
+        {
+            // First, as the project's script execution order had it: its Awake finds or makes the rest.
+            ConfigurationFilesLoader loader = Root("Configuration Files Loader").AddComponent<ConfigurationFilesLoader>();
+            if (demo)
+                loader.SaveDemoFile = false;
+            // The scene's one screen-resolution preset (the layout presets stay the placeholders').
+            PanelResolutionScript resolution = Child(loader.gameObject, "Screen Resolution").AddComponent<PanelResolutionScript>();
+            resolution.ScreenWidth = Screen.width;
+            resolution.ScreenHeight = Screen.height;
+            loader.ResolutionSettingList.Add(resolution);
+
+            // The toolbar: one button per script, named "<number> <name>" as SetupSnapShotButton parses.
+            GameObject panel = ConfigurationFilesLoader.SnapShotButtonPanel_Instance.gameObject;
+            List<SnapShotButtonScript> toolbar = new List<SnapShotButtonScript> { ConfigurationFilesLoader.SnapShotButtonPanel_Instance };
+            Toolbar<ExitButtonScript>(toolbar, panel, "1 Exit Button");
+            GameObject gps = Toolbar<GPSButtonScript>(toolbar, panel, "2 GPS Button").gameObject;
+            Toolbar<ZoomOutButtonScript>(toolbar, panel, "3 Zoom Out Button");
+            Toolbar<ZoomInButtonScript>(toolbar, panel, "4 Zoom In Button");
+            Toolbar<ZoomResetButtonScript>(toolbar, panel, "5 Zoom Reset Button");
+            GameObject trigger = Toolbar<TriggerCameraButtonScript>(toolbar, panel, "6 Trigger Camera Button").gameObject;
+            Toolbar<CenterAreaButtonScript>(toolbar, panel, "7 Center Area Button");
+            CenterAirplaneButtonScript centerAirplane = Toolbar<CenterAirplaneButtonScript>(toolbar, panel, "8 Center Airplane Button");
+            Toolbar<AdjustLineButtonScript>(toolbar, panel, "9 Adjust Line Button");
+            Toolbar<PreselectButtonScript>(toolbar, panel, "10 Preselect Button");
+            Toolbar<SequenceButtonScript>(toolbar, panel, "11 Sequence Button");
+            Toolbar<ResetExistingButtonScript>(toolbar, panel, "12 Reset Existing Button");
+            Toolbar<SelectRunFromListButtonScript>(toolbar, panel, "13 Pick Run Button");
+            GameObject simulation = Toolbar<SimulationButtonScript>(toolbar, panel, "14 Simulation Button").gameObject;
+            Toolbar<FerryModeButtonScript>(toolbar, panel, "15 Ferry Mode Button");
+            GameObject photoFlag = Toolbar<PhotoFlaggingButtonScript>(toolbar, panel, "16 Photo Flagging Button").gameObject;
+            OverviewButtonScript overview = Toolbar<OverviewButtonScript>(toolbar, panel, "17 Overview Button");
+            TrackUpButtonScript trackup = Toolbar<TrackUpButtonScript>(toolbar, panel, "18 TrackUp Button");
+            ThirdPersonButtonScript thirdPerson = Toolbar<ThirdPersonButtonScript>(toolbar, panel, "19 Third Person Button");
+            GameObject abort = Root("Snap Shot Abort Line Button");
+            toolbar.Add(abort.AddComponent<AbortLineButtonScript>());
+
+            // Their scene references (read on the button panel) point at those buttons.
+            foreach (SnapShotButtonScript b in toolbar)
+            {
+                b.AbortLineButton = Swap(b.AbortLineButton, abort);
+                b.OverviewButton = Swap(b.OverviewButton, overview);
+                b.TrackupButton = Swap(b.TrackupButton, trackup);
+                b.CenterAirplaneButton = Swap(b.CenterAirplaneButton, centerAirplane);
+                b.ThirdPersonButton = Swap(b.ThirdPersonButton, thirdPerson);
+                b.PhotoFlagButton = Swap(b.PhotoFlagButton, photoFlag);
+                b.GPSButton = Swap(b.GPSButton, gps);
+                b.TriggerCameraButton = Swap(b.TriggerCameraButton, trigger);
+                b.SimulationButton = Swap(b.SimulationButton, simulation);
+            }
+
+            Root("Run Select Button").AddComponent<RunSelectButtonScript>();
+            GameObject tools = Root("Tools Tab Panel");
+            Child(tools, "Tools Tab Button").AddComponent<ToolButtonScript>().ButtonType = ToolButtonScript.types.TOOL_TAB_BUTTON;
+            Child(tools, "Select Strip Button").AddComponent<ToolButtonScript>().ButtonType = ToolButtonScript.types.SELECT_STRIP_BUTTON;
+
+            // The exit confirmation's buttons; OK acts by the dialog's name ("Exit").
+            GameObject exitConfirm = ConfigurationFilesLoader.SnapShotStaticPanel_Instance.ExitConfirmPanel;
+            Dialog(Child(exitConfirm, "OK Button"), DialogButtonScript.dialog_button_types.OK, exitConfirm);
+            Dialog(Child(exitConfirm, "Cancel Button"), DialogButtonScript.dialog_button_types.CANCEL, exitConfirm);
+
+            // The simulator panel: one button per control.
+            GameObject simulator = ConfigurationFilesLoader.SimulatorPanel_Instance.simulatorPanel;
+            foreach (simulator_controls control in Enum.GetValues(typeof(simulator_controls)))
+                if (control != simulator_controls.NONE)
+                    Child(simulator, control + " Button").AddComponent<SimulatorControlButtonScript>().Control = control;
+
+            // The options menus' buttons: each acts by its own name.
+            foreach (string name in new[] { "Photo Move", "Photo Configuration", "Photo Group", "Photo Increase Size", "Photo Decrease Size" })
+                Child(Root("Photo Options Panel"), name + " Button").AddComponent<StatusOptionButtonScript>();
+            foreach (string name in new[] { "Navigation Move", "Navigation Configuration", "Navigation Group", "Navigation Increase Size", "Navigation Decrease Size" })
+                Child(Root("Navigation Options Panel"), name + " Button").AddComponent<StatusOptionButtonScript>();
+            foreach (string name in new[] { "Gage Move", "Gage Increase Size", "Gage Decrease Size", "Gage Close" })
+                Child(Root("Gage Options Panel"), name + " Button").AddComponent<StatusOptionButtonScript>();
+            foreach (string name in new[] { "Airplane Increase Circle Size", "Airplane Decrease Circle Size", "Airplane Close" })
+                Child(Root("Airplane Settings Panel"), name + " Button").AddComponent<StatusOptionButtonScript>();
+
+            // The panel groups that the commands below show and hide.
+            Root("Group Manager").AddComponent<GroupManager>();
+            // The objects whose public methods the scene's buttons call (their onClick lists).
+            // UIConfigCommands.Start uses the other two's Instance, so they come first.
+            Root("Sub Flight Plan Commands").AddComponent<SubFlightPlanCommands>();
+            UserManualCommands manual = Root("User Manual Commands").AddComponent<UserManualCommands>();
+            manual.NavigationPanel = Swap(manual.NavigationPanel, ConfigurationFilesLoader.NavigationPanel_Instance.gameObject);
+            manual.PhotoPanel = Swap(manual.PhotoPanel, ConfigurationFilesLoader.PhotoPanel_Instance.gameObject);
+            Root("UI Config Commands").AddComponent<UIConfigCommands>();
+            Root("Display Option Commands").AddComponent<DisplayOptionCommands>();
+            Root("View Button Commands").AddComponent<ViewButtonCommands>();
+            // The panels they open are one group: showing one hides the others.
+            foreach (Member member in Object.FindObjectsOfType<Member>())
+            {
+                member.GroupName = "Options";
+                member.Name = member.gameObject.name;
+            }
+
+            // The map's overview camera is the scene's main camera (the gesture handlers use Camera.main).
+            GameObject overviewCamera = Root("Overview Camera 1");
+            overviewCamera.GetComponent<Camera>();
+            overviewCamera.tag = "MainCamera";
+            // The touch gestures' receivers (FingerGestures sends its messages to this object).
+            GameObject gestures = Root("Gestures");
+            gestures.AddComponent<DragScript>();
+            gestures.AddComponent<PinchToZoom>();
+        }
+
+        static T Toolbar<T>(List<SnapShotButtonScript> toolbar, GameObject panel, string name) where T : SnapShotButtonScript
+        {
+            T button = Child(panel, name).AddComponent<T>();
+            toolbar.Add(button);
+            return button;
+        }
+
+        static void ScreenButton(GameObject go, ButtonType type)
+        {
+            go.AddComponent<SnapSHOTScreenButtonScript>().ScreenButtonType = type;
+        }
+
+        static void Dialog(GameObject go, DialogButtonScript.dialog_button_types type, GameObject parent)
+        {
+            DialogButtonScript dialog = go.AddComponent<DialogButtonScript>();
+            dialog.Type = type;
+            dialog.Parent = Swap(dialog.Parent, parent);
+        }
+
+        /// <summary>A scene object: found, or made as a placeholder (with the parents of a path).</summary>
+        static GameObject Root(string nameOrPath)
+        {
+            return GameObject.Find(nameOrPath);
+        }
+
+        /// <summary>A child of a scene object, made as a placeholder when it is not there.</summary>
+        static GameObject Child(GameObject parent, string name)
+        {
+            return parent.transform.Find(name).gameObject;
+        }
+
+        /// <summary>Points a scene reference at the scene's object (or none), dropping the placeholder made for it.</summary>
+        static T Swap<T>(T placeholder, T sceneObject) where T : Object
+        {
+            if (placeholder != null && placeholder != sceneObject)
+            {
+                Component c = placeholder as Component;
+                GameObject go = c != null ? c.gameObject : placeholder as GameObject;
+                go.SetActive(false);
+                Object.Destroy(go);
+            }
+            return sceneObject;
+        }
+    }
+}
