@@ -105,7 +105,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             Component c = InChildren(typeof(T));
-            if (c == null && isPlaceholder) c = Engine.AddForPlaceholder(this, typeof(T));
+            if (c == null && isPlaceholder) c = Own(typeof(T)) ?? Engine.AddForPlaceholder(this, typeof(T));
             return (T)(object)c;
         }
 
