@@ -157,6 +157,8 @@ namespace MobileSnapSHOT.Host
                 UICamera.Drag(go, move);
                 return;
             }
+            // FingerGestures finds what the finger is over with the gesture object's screen raycaster.
+            ScreenRaycaster raycaster = go.GetComponent<ScreenRaycaster>();
             const int steps = 5;
             for (int i = 0; i <= steps + 1; i++)
             {
@@ -166,55 +168,12 @@ namespace MobileSnapSHOT.Host
                 gesture.Position = start + done;
                 gesture.DeltaMove = i == 0 || i > steps ? Vector3.zero : move / steps;
                 gesture.TotalMove = done;
-                GameObject selection;
-                gesture.Raycast = new ScreenRaycastData { Hit3D = Raycast(gesture.Position, out selection) };
-                gesture.Selection = selection;
+                ScreenRaycastData hit;
+                gesture.Selection = raycaster.Raycast(gesture.Position, out hit) ? hit.Hit3D.collider.gameObject : null;
+                gesture.Raycast = hit;
                 go.SendMessage("OnDragGesture", gesture);
                 Engine.RunFrame();
             }
-        }
-
-        /// <summary>What FingerGestures' screen raycaster finds at a screen point: the nearest collider the main camera's ray meets.</summary>
-        static RaycastHit Raycast(Vector2 screenPoint, out GameObject selection)
-        {
-            selection = null;
-            RaycastHit hit = new RaycastHit();
-            if (Camera.main == null)
-                return hit;
-            Ray ray = Camera.main.ScreenPointToRay(screenPoint);
-            float nearest = float.MaxValue;
-            foreach (Collider c in Object.FindObjectsOfType<Collider>())
-            {
-                float distance;
-                if (c.enabled && Meets(ray, c.bounds, out distance) && distance < nearest)
-                {
-                    nearest = distance;
-                    selection = c.gameObject;
-                    hit.point = ray.GetPoint(distance);
-                }
-            }
-            return hit;
-        }
-
-        /// <summary>Where a ray enters a box (slab test).</summary>
-        static bool Meets(Ray ray, Bounds box, out float distance)
-        {
-            float near = 0, far = float.MaxValue;
-            Vector3 origin = ray.origin, direction = ray.direction, min = box.min, max = box.max;
-            float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z }, lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(d[i]) < 1e-9f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i]) { distance = 0; return false; }
-                    continue;
-                }
-                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
-                near = Math.Max(near, Math.Min(t1, t2));
-                far = Math.Min(far, Math.Max(t1, t2));
-            }
-            distance = near;
-            return near <= far;
         }
 
         /// <summary>pinch DELTA: a FingerGestures pinch (started, one update of DELTA, ended) to "Gestures".</summary>

@@ -96,15 +96,42 @@ namespace MobileSnapSHOT.Host
 
         static void Cockpit(bool demo)
         {
+            // The object scaler starts before the flight plan loader, whose Start already scales the cursor it finds.
+            Root("Object Scaler").AddComponent<ObjectScaleScript>();
+            MapCameras();
+            // The live loader's Awake draws the ferry plans' pins, whose parts it looks up on the pin prefab's clones.
+            if (!demo)
+                foreach (string part in new[] { "Ferry Pin Base", "Ferry Pin Number", "Ferry 3D Label", "Background" })
+                    Child(Root("Ferry Plan Loader").GetComponent<FerryPlanLoader>().Ferry3DPinPrefab, part);
             // First, as the project's script execution order had it: its Awake finds or makes the rest.
             ConfigurationFilesLoader loader = Root("Configuration Files Loader").AddComponent<ConfigurationFilesLoader>();
             if (demo)
                 loader.SaveDemoFile = false;
+            else
+                // In the scene the plan loader wakes after the loader has fetched the plan (script execution
+                // order), so its Awake gives the legs the downloaded strips; here it woke when first looked up.
+                ConfigurationFilesLoader.FlyPlanLoader_Instance.InitSubFlightPlans();
             // The scene's one screen-resolution preset (the layout presets stay the placeholders').
             PanelResolutionScript resolution = Child(loader.gameObject, "Screen Resolution").AddComponent<PanelResolutionScript>();
             resolution.ScreenWidth = Screen.width;
             resolution.ScreenHeight = Screen.height;
             loader.ResolutionSettingList.Add(resolution);
+            // The prefabs' content that the scripts look up on their clones: the labels' "Background"
+            // child (found by walking the children, so no placeholder makes it) and the ground's tag.
+            Child(ConfigurationFilesLoader.FlyPlanLoader_Instance.Preselect_SeqNumberPrefab, "Background");
+            Child(ConfigurationFilesLoader.AirspaceLoader_Instance.AirspaceInfoPrefab.GetComponent<AirspaceInfoScript>().LabelPrefab, "Background");
+            ConfigurationFilesLoader.BackgroundLoader_Instance.GroundPrefab.tag = "Ground";
+            // The ground prefab is a plane: its mesh gives the clone's mesh collider, which a finger on the map meets.
+            GameObject plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
+            ConfigurationFilesLoader.BackgroundLoader_Instance.GroundPrefab.GetComponent<MeshFilter>().sharedMesh = plane.GetComponent<MeshFilter>().sharedMesh;
+            Object.Destroy(plane);
+            // The end point being dragged is set at run time; the scene leaves it unassigned.
+            FlyPlanLoader plan = ConfigurationFilesLoader.FlyPlanLoader_Instance;
+            foreach (SubFlightPlan leg in new[] { plan.SubFlightPlan1, plan.SubFlightPlan2, plan.SubFlightPlan3 })
+                leg.endPointTexture = Swap(leg.endPointTexture, null);
+            // The demo's 3D aircraft model is hidden until the demo camera shows it.
+            if (demo)
+                Child(ConfigurationFilesLoader.AirplaneController_Instance.gameObject, "Cesna").SetActive(false);
 
             // The toolbar: one button per script, named "<number> <name>" as SetupSnapShotButton parses.
             GameObject panel = ConfigurationFilesLoader.SnapShotButtonPanel_Instance.gameObject;
@@ -121,7 +148,9 @@ namespace MobileSnapSHOT.Host
             Toolbar<PreselectButtonScript>(toolbar, panel, "10 Preselect Button");
             Toolbar<SequenceButtonScript>(toolbar, panel, "11 Sequence Button");
             Toolbar<ResetExistingButtonScript>(toolbar, panel, "12 Reset Existing Button");
-            Toolbar<SelectRunFromListButtonScript>(toolbar, panel, "13 Pick Run Button");
+            // The run list's rows sit in its clipped panel, inside the list panel that the button shows and hides.
+            SelectRunFromListButtonScript pickRun = Toolbar<SelectRunFromListButtonScript>(toolbar, panel, "13 Pick Run Button");
+            pickRun.ClippedPanel.transform.SetParent(pickRun.ListPanel.transform, false);
             GameObject simulation = Toolbar<SimulationButtonScript>(toolbar, panel, "14 Simulation Button").gameObject;
             Toolbar<FerryModeButtonScript>(toolbar, panel, "15 Ferry Mode Button");
             GameObject photoFlag = Toolbar<PhotoFlaggingButtonScript>(toolbar, panel, "16 Photo Flagging Button").gameObject;
@@ -149,6 +178,8 @@ namespace MobileSnapSHOT.Host
             GameObject tools = Root("Tools Tab Panel");
             Child(tools, "Tools Tab Button").AddComponent<ToolButtonScript>().ButtonType = ToolButtonScript.types.TOOL_TAB_BUTTON;
             Child(tools, "Select Strip Button").AddComponent<ToolButtonScript>().ButtonType = ToolButtonScript.types.SELECT_STRIP_BUTTON;
+            // Each row of the strip list (a clone of this prefab) is a button that picks its strip.
+            tools.GetComponent<ToolPanelScript>().SelectStripLabelPrefab.AddComponent<ToolButtonScript>().ButtonType = ToolButtonScript.types.SELECT_STRIP_LIST_BUTTON;
 
             // The exit confirmation's buttons; OK acts by the dialog's name ("Exit").
             GameObject exitConfirm = ConfigurationFilesLoader.SnapShotStaticPanel_Instance.ExitConfirmPanel;
@@ -160,6 +191,8 @@ namespace MobileSnapSHOT.Host
             foreach (simulator_controls control in Enum.GetValues(typeof(simulator_controls)))
                 if (control != simulator_controls.NONE)
                     Child(simulator, control + " Button").AddComponent<SimulatorControlButtonScript>().Control = control;
+            if (demo)
+                DemoAircraft();
 
             // The options menus' buttons: each acts by its own name.
             foreach (string name in new[] { "Photo Move", "Photo Configuration", "Photo Group", "Photo Increase Size", "Photo Decrease Size" })
@@ -188,6 +221,7 @@ namespace MobileSnapSHOT.Host
                 member.GroupName = "Options";
                 member.Name = member.gameObject.name;
             }
+            InstrumentPanels(loader);
 
             // The map's overview camera is the scene's main camera (the gesture handlers use Camera.main).
             GameObject overviewCamera = Root("Overview Camera 1");
@@ -197,6 +231,104 @@ namespace MobileSnapSHOT.Host
             GameObject gestures = Root("Gestures");
             gestures.AddComponent<DragScript>();
             gestures.AddComponent<PinchToZoom>();
+        }
+
+        /// <summary>
+        /// The gauges: the panels the gauge script sizes are the ones the options menu finds by name and
+        /// the configuration toggles show; each takes a long press (a collider on the UI layer), moves only
+        /// in move mode, and has its place in the default layout of the one screen size. The UI camera
+        /// sees the UI one pixel a unit, from the centre of the screen.
+        /// </summary>
+        static void InstrumentPanels(ConfigurationFilesLoader loader)
+        {
+            GagePanelScript gage = ConfigurationFilesLoader.GagePanel_Instance;
+            UIConfigCommands config = UIConfigCommands.Instance;
+            gage.HeadingPanel = Swap(gage.HeadingPanel, Gauge(loader, "Heading Panel", new Vector3(-450, 200, 0), 3));
+            gage.CrossTrackPanel = Swap(gage.CrossTrackPanel, Gauge(loader, "Cross Track Panel", new Vector3(-450, -150, 0), 3));
+            gage.CrossCoursePanel = Swap(gage.CrossCoursePanel, Gauge(loader, "Cross Course Panel", new Vector3(450, 200, 0), 3));
+            gage.CourseDeviationPanel = Swap(gage.CourseDeviationPanel, Gauge(loader, "Course Deviation Panel", new Vector3(0, -250, 0), 3));
+            gage.AltitudeDeviationPanel = Swap(gage.AltitudeDeviationPanel, Gauge(loader, "Altitude Deviation Panel", new Vector3(450, -150, 0), 1));
+            config.ConfigHeadingPanel.Panel = Swap(config.ConfigHeadingPanel.Panel, gage.HeadingPanel);
+            config.ConfigCrossTrackPanel.Panel = Swap(config.ConfigCrossTrackPanel.Panel, gage.CrossTrackPanel);
+            config.ConfigCrossCoursePanel.Panel = Swap(config.ConfigCrossCoursePanel.Panel, gage.CrossCoursePanel);
+            config.ConfigCourseDeviationPanel.Panel = Swap(config.ConfigCourseDeviationPanel.Panel, gage.CourseDeviationPanel);
+            config.ConfigAltitudeDeviationPanel.Panel = Swap(config.ConfigAltitudeDeviationPanel.Panel, gage.AltitudeDeviationPanel);
+            config.ConfigPhotoPanel.Panel = Swap(config.ConfigPhotoPanel.Panel, ConfigurationFilesLoader.PhotoPanel_Instance.gameObject);
+            config.ConfigNavigationPanel.Panel = Swap(config.ConfigNavigationPanel.Panel, ConfigurationFilesLoader.NavigationPanel_Instance.gameObject);
+            config.ConfigMountPanel.Panel = Swap(config.ConfigMountPanel.Panel, ConfigurationFilesLoader.StatusPanel_Instance.CameraMountPanel);
+
+            GameObject uiCamera = Root("UI Root (2D) Main/Camera");
+            uiCamera.layer = UILayer;
+            Camera camera = uiCamera.GetComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = Screen.height / 2f;
+            uiCamera.transform.localPosition = new Vector3(0, 0, -100);
+            uiCamera.AddComponent<UICamera>().eventReceiverMask = new LayerMask { value = 1 << UILayer };
+        }
+
+        const int UILayer = 8;
+
+        static GameObject Gauge(ConfigurationFilesLoader loader, string name, Vector3 position, float scale)
+        {
+            GameObject panel = Root(name);
+            panel.layer = UILayer;
+            panel.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+            panel.AddComponent<UIDragObject>().enabled = false;
+            panel.AddComponent<OnPanelScript>();
+            loader.SmallScreenSettings.PanelInfoContainer.AddDefaultPanelInfo(name, position, scale, true);
+            return panel;
+        }
+
+        /// <summary>
+        /// The map's cameras, before the loader wakes the camera controller: its overview camera is the
+        /// scene's "Overview Camera 1" (the one the overview scripts move and hand over to camera 2);
+        /// both overview cameras are main cameras (one is enabled at a time) looking down orthographically,
+        /// camera 1 zooms up to 100000 and camera 2 on to 500000; the track-up cameras' zoom ranges.
+        /// </summary>
+        static void MapCameras()
+        {
+            GameObject controllerObject = Root("Camera Controller");
+            controllerObject.SetActive(false);
+            CameraControllerScript controller = controllerObject.AddComponent<CameraControllerScript>();
+            controller.OverviewCamera = Swap(controller.OverviewCamera, OverviewCamera("Overview Camera 1", 1, 100000));
+            OverviewCamera("Overview Camera 2", 100000, 500000);
+            TrackupCameraScript trackup = controller.TrackupCamera.GetComponent<TrackupCameraScript>();
+            trackup.ZoomMin = 1;
+            trackup.ZoomMax = 100000;
+            TrackupTPScript thirdPerson = controller.TrackupTPCamera.GetComponent<TrackupTPScript>();
+            thirdPerson.ZoomMin = TrackupTPScript.ZoomMinCopyTP;
+            thirdPerson.ZoomMax = 100000;
+            controllerObject.SetActive(true);
+        }
+
+        static Camera OverviewCamera(string name, float zoomMin, float zoomMax)
+        {
+            GameObject go = Root(name);
+            OverviewCameraScript overview = go.GetComponent<OverviewCameraScript>();
+            overview.ZoomMin = zoomMin;
+            overview.ZoomMax = zoomMax;
+            go.tag = "MainCamera";
+            Camera camera = go.GetComponent<Camera>();
+            camera.orthographic = true;
+            return camera;
+        }
+
+        /// <summary>
+        /// The aircraft's settings for the demo flight: its collider is its own box (the one the demo
+        /// takes in SetDemoMode), sized by its marker, a tenth of the camera distance; the airspace box
+        /// that the script sizes is off (airspaces are found by distance, FlightPlanTrigger), so only the
+        /// aircraft's box fires the photo ticks. A run is flown at the circle's speed with a lead-in of a
+        /// fifth of the strip ("slightly" before the first photo); a one-step turn of the simulator panel is 10°.
+        /// </summary>
+        static void DemoAircraft()
+        {
+            AirplaneControllerScript airplane = ConfigurationFilesLoader.AirplaneController_Instance;
+            airplane.AirplaneCollider = Swap(airplane.AirplaneCollider, airplane.GetComponent<BoxCollider>());
+            airplane.Scaler = 0.1f;
+            airplane.AirspaceCollider.enabled = false;
+            airplane.DemoRunSpeed = airplane.DemoCircleSpeed;
+            ConfigurationFilesLoader.DemoManager_Instance.DemoRunStartOffset = 0.2f;
+            airplane.GetComponent<AirPlaneFlyer>().TurnRateSpeed = 10;
         }
 
         static T Toolbar<T>(List<SnapShotButtonScript> toolbar, GameObject panel, string name) where T : SnapShotButtonScript

@@ -28,7 +28,7 @@ public class TitleScreenScript : MonoBehaviour {
 		StartCoroutine(GCDelay());
 
 		ConfigurationFilesLoader.IsDemoMode = true;
-		// titlescreenScript is never assigned here, so this call needs it set before Start runs.
+		titlescreenScript = GameObject.Find("Title Screen Object").GetComponent<SnapSHOTScreenScript>();
 		titlescreenScript.ResetDemoLoadScreen();
 		SceneManager.LoadScene("DemoSnapSHOTScene");
 

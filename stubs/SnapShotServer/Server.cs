@@ -80,8 +80,9 @@ namespace SnapShotServer
             IPAddress ip;
             int port;
             Setting(config, name, out ip, out port);
+            // No ReuseAddress: on Linux it lets a second server listen on the same port and share the connections
+            // (a port held by closed connections in TIME_WAIT can be listened on without it).
             TcpListener listener = new TcpListener(ip, port);
-            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             listeners.Add(listener);
             Console.WriteLine("SnapSHOT server stand-in: " + name + " on " + ip + ":" + port);

@@ -79,7 +79,8 @@ namespace SnapShotServer
                 p.Add(Invariant($"P19|HDG,{hdg:000},GS,{State.SpeedKt},ALT,{alt},DIST,{distKm:0.0}"));
                 p.Add(fired ? "P20|FIRED,0,255,0" : "P20|READY,64,64,64");
                 p.Add(Invariant($"P21|PH,{state.TriggerCount},INT,{interval / 1000.0:0.0},FLAG,{(state.PhotoFlag ? "True" : "False")},CAM,{(fired ? "FIRED" : "READY")}"));
-                p.Add(Invariant($"P23|POS,{x},{y}"));
+                // The client shows the three texts run together.
+                p.Add(Invariant($"P23|POS ,{x} ,{y}"));
                 string small = Invariant($"MSL {alt},XTK {Math.Abs(xtk):0}");
                 if (small != state.LastSmallPanel) { state.LastSmallPanel = small; state.SmallPanelCount++; }
                 p.Add(Invariant($"P29|{state.SmallPanelCount},{small},0"));

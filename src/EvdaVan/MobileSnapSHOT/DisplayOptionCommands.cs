@@ -35,7 +35,7 @@ public class DisplayOptionCommands : MonoBehaviour {
 	public UIToggle VorWaypointToggle;
 	public UISprite VorWaypointCheckmark;
 
-	MeshRenderer[] plannedPhotosRenderer = null;
+	MeshRenderer[] plannedPhotosRenderer = new MeshRenderer[0];
 
 	// Use this for initialization
 	void Awake () 

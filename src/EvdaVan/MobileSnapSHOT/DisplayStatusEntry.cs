@@ -98,9 +98,7 @@ namespace EvdaVan.MobileSnapSHOT
                 int entryWidth = 200;
                 int entryHeight = 30;
                
-                // Reading starts at the stream's current position. If the stream was already read
-                // and not rewound, the text comes back empty and the method returns the empty
-                // list.
+                ConfigurationFilesLoader.TcpFileRequester_Instance.DisplayPanelMemoryStream.Seek(0, SeekOrigin.Begin);
                 StreamReader reader = new StreamReader(ConfigurationFilesLoader.TcpFileRequester_Instance.DisplayPanelMemoryStream);
                 string allTheText = reader.ReadToEnd();
                 Debug.Log("loadDisplayPanelFromFile: " + allTheText);

@@ -269,7 +269,9 @@ public class RunSelectScript : MonoBehaviour {
 			}
 
 			//to set midtop height
-			if (ConfigurationFilesLoader.DriftAngleDisplayer_Instance.angleStartPosition.y < ConfigurationFilesLoader.DriftAngleDisplayer_Instance.wcaStartPosition.y) {
+			if (ConfigurationFilesLoader.IsDemoMode) {
+				// The demo has no drift-angle displayer: the indicator stays at the strip's height.
+			} else if (ConfigurationFilesLoader.DriftAngleDisplayer_Instance.angleStartPosition.y < ConfigurationFilesLoader.DriftAngleDisplayer_Instance.wcaStartPosition.y) {
 				// Indicator height is halfway between the lower drift-angle start and heading
 				// point 1.
 				startPos.y = ConfigurationFilesLoader.DriftAngleDisplayer_Instance.angleStartPosition.y * 0.5f + ConfigurationFilesLoader.AirplaneController_Instance.getHeadingPoints (1).y * 0.5f;
@@ -365,7 +367,7 @@ public class RunSelectScript : MonoBehaviour {
 			// Runs only in orthographic view, before a run, during run selection and outside ferry
 			// mode; otherwise the timer resets and the indicator hides.
 			if (currentCamera.orthographic 
-				&& !ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted && RunSelectButtonScript.Instance.IsRunSelection && !ConfigurationFilesLoader.FerryPlanLoader_Instance.IsFerryMode) {
+				&& !ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted && RunSelectButtonScript.Instance.IsRunSelection && (ConfigurationFilesLoader.IsDemoMode || !ConfigurationFilesLoader.FerryPlanLoader_Instance.IsFerryMode)) {
 				selectStripAccordingToUserInput();
 			} else {
 				if ( stopWatch.ElapsedMilliseconds != 0 ) {

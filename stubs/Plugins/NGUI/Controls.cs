@@ -240,7 +240,7 @@ public class UIProgressBar : UIWidgetContainer
 
     public static UIProgressBar current;
 
-    [System.NonSerialized] public Transform thumb;
+    public Transform thumb;
     public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI plug-in: grids and tables that lay out their children, and the anchor, scroll, drag, key, play and localize components, which hold what is set on them.
+// Stand-in for the NGUI plug-in: grids and tables that lay out their children, and the drag that moves its object, and the anchor, scroll, key, play and localize components, which hold what is set on them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -190,6 +190,15 @@ public class UIDragObject : MonoBehaviour
     [NonSerialized] public Transform target;
     public DragEffect dragEffect = DragEffect.MomentumAndSpring;
     public bool restrictWithinPanel;
+
+    // While enabled, a drag over the object moves the target (else the object) with the touch; the
+    // UI's world units are screen pixels.
+    void OnDrag(Vector2 delta)
+    {
+        if (!enabled) return;
+        Transform t = target != null ? target : transform;
+        t.position += new Vector3(delta.x, delta.y, 0f);
+    }
 }
 
 public class UIKeyBinding : MonoBehaviour

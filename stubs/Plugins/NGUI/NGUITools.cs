@@ -1,4 +1,4 @@
-// Stand-in for the NGUI plug-in: NGUITools on real objects, and UICamera, through which the host's taps and drags reach an object as NGUI's events.
+// Stand-in for the NGUI plug-in: NGUITools on real objects, and UICamera, through which the host's taps, drags and held touches reach an object as NGUI's events.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -56,6 +56,45 @@ public class UICamera : MonoBehaviour
     void Awake() { list.Add(this); }
 
     void OnDestroy() { list.Remove(this); }
+
+    // The touch device: the first touch in Input, cast through this camera onto the colliders of the
+    // event layers. The collider's object gets OnPress(true) when the touch begins, OnDrag while it
+    // moves, OnPress(false) when it ends, then OnClick if it did not move.
+    GameObject pressed;
+    Vector2 lastTouch;
+    bool moved;
+
+    void Update()
+    {
+        if (list.Count == 0 || list[0] != this) return;
+        Touch[] touches = Input.touches;
+        if (touches.Length == 0) return;
+        Touch touch = touches[0];
+        current = this;
+        if (touch.phase == TouchPhase.Began)
+        {
+            RaycastHit hit;
+            pressed = Physics.Raycast(cachedCamera.ScreenPointToRay(touch.position), out hit, Mathf.Infinity, eventReceiverMask.value) ? hit.collider.gameObject : null;
+            hoveredObject = pressed;
+            lastTouch = touch.position;
+            moved = false;
+            if (pressed != null) pressed.SendMessage("OnPress", true);
+        }
+        else if (pressed != null && (touch.position.x != lastTouch.x || touch.position.y != lastTouch.y))
+        {
+            moved = true;
+            pressed.SendMessage("OnDrag", new Vector2(touch.position.x - lastTouch.x, touch.position.y - lastTouch.y));
+            lastTouch = touch.position;
+        }
+        if (pressed != null && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
+        {
+            GameObject go = pressed;
+            pressed = null;
+            go.SendMessage("OnPress", false);
+            if (!moved) go.SendMessage("OnClick");
+        }
+        current = null;
+    }
 
     // The UICamera on an object of that layer, else any; with none in the scene, the scene's UI camera
     // ("UI Root (2D) Main/Camera", a placeholder when nothing made it) is given one, on that layer.
