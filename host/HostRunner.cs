@@ -245,6 +245,9 @@ namespace MobileSnapSHOT.Host
                         return false;
                 return true;
             });
+            // Else the label reading that text (clones of one prefab share a name: the user taps the one that reads it).
+            if (found == null)
+                found = ActiveObjects().FirstOrDefault(go => go.GetComponent<UILabel>() != null && go.GetComponent<UILabel>().text == nameOrPath);
             if (found == null)
                 throw new ArgumentException("no active object \"" + nameOrPath + "\"");
             return found;

@@ -125,10 +125,23 @@ namespace MobileSnapSHOT.Host
             GameObject plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
             ConfigurationFilesLoader.BackgroundLoader_Instance.GroundPrefab.GetComponent<MeshFilter>().sharedMesh = plane.GetComponent<MeshFilter>().sharedMesh;
             Object.Destroy(plane);
-            // The end point being dragged is set at run time; the scene leaves it unassigned.
+            // A prefab is an asset, not an object of the scene: kept under an inactive holder, tag and name
+            // lookups meet only its clone (the visible ground), which comes out active.
+            GameObject prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            ConfigurationFilesLoader.BackgroundLoader_Instance.GroundPrefab.transform.SetParent(prefabs.transform, false);
+            // The end point being dragged and the photos nearest it are set at run time; the scene leaves
+            // them unassigned. In the leg's prefab the strips parent is the first child and the end points
+            // parent the second (the scripts take them by index).
             FlyPlanLoader plan = ConfigurationFilesLoader.FlyPlanLoader_Instance;
             foreach (SubFlightPlan leg in new[] { plan.SubFlightPlan1, plan.SubFlightPlan2, plan.SubFlightPlan3 })
+            {
                 leg.endPointTexture = Swap(leg.endPointTexture, null);
+                leg.closest = Swap(leg.closest, null);
+                leg.closestOther = Swap(leg.closestOther, null);
+                Child(leg.parentStripsGameObject, "Strips Parent").transform.SetSiblingIndex(0);
+                Child(leg.parentStripsGameObject, "Strips End Points Parent").transform.SetSiblingIndex(1);
+            }
             // The demo's 3D aircraft model is hidden until the demo camera shows it.
             if (demo)
                 Child(ConfigurationFilesLoader.AirplaneController_Instance.gameObject, "Cesna").SetActive(false);
@@ -185,6 +198,14 @@ namespace MobileSnapSHOT.Host
             GameObject exitConfirm = ConfigurationFilesLoader.SnapShotStaticPanel_Instance.ExitConfirmPanel;
             Dialog(Child(exitConfirm, "OK Button"), DialogButtonScript.dialog_button_types.OK, exitConfirm);
             Dialog(Child(exitConfirm, "Cancel Button"), DialogButtonScript.dialog_button_types.CANCEL, exitConfirm);
+            // The ferry plan load confirmation likewise ("Ferry Plan").
+            if (!demo)
+            {
+                GameObject ferryLoad = ConfigurationFilesLoader.FerryPlanLoader_Instance.FerryLoadPanel;
+                ferryLoad.name = "Ferry Plan Load Panel";
+                Dialog(Child(ferryLoad, "OK Button"), DialogButtonScript.dialog_button_types.OK, ferryLoad);
+                Dialog(Child(ferryLoad, "Cancel Button"), DialogButtonScript.dialog_button_types.CANCEL, ferryLoad);
+            }
 
             // The simulator panel: one button per control.
             GameObject simulator = ConfigurationFilesLoader.SimulatorPanel_Instance.simulatorPanel;
@@ -193,6 +214,9 @@ namespace MobileSnapSHOT.Host
                     Child(simulator, control + " Button").AddComponent<SimulatorControlButtonScript>().Control = control;
             if (demo)
                 DemoAircraft();
+            else
+                // The demo flyer that moves the aircraft along a run is off in the live scene (the demo switches it on).
+                ConfigurationFilesLoader.AirplaneController_Instance.GetComponent<AirPlaneFlyer>().enabled = false;
 
             // The options menus' buttons: each acts by its own name.
             foreach (string name in new[] { "Photo Move", "Photo Configuration", "Photo Group", "Photo Increase Size", "Photo Decrease Size" })
@@ -222,6 +246,7 @@ namespace MobileSnapSHOT.Host
                 member.Name = member.gameObject.name;
             }
             InstrumentPanels(loader);
+            Colours();
 
             // The map's overview camera is the scene's main camera (the gesture handlers use Camera.main).
             GameObject overviewCamera = Root("Overview Camera 1");
@@ -267,6 +292,43 @@ namespace MobileSnapSHOT.Host
         }
 
         const int UILayer = 8;
+
+        /// <summary>
+        /// The colour panel (the panel manager opens it): the theme's mode buttons, alpha slider and label,
+        /// and swatches (a swatch's colour is its sprite's, its button's default colour); a ground colour
+        /// button; the colour picker with its swatches under "Color Picker Panel" and the RGB sliders. The
+        /// status panels take the theme's colours.
+        /// </summary>
+        static void Colours()
+        {
+            SnapShotPanelManagerScript manager = ConfigurationFilesLoader.SnapShotPanelManager_Instance;
+            GameObject panel = manager.SnapShotColorPanel.gameObject;
+            CustomSnapShotPanelScript theme = manager.CustomSnapShotPanel;
+            theme.BackgroundColorButton = Swap(theme.BackgroundColorButton, Child(panel, "Background Color Button"));
+            theme.AccentColorButton = Swap(theme.AccentColorButton, Child(panel, "Accent Color Button"));
+            theme.LabelColorButton = Swap(theme.LabelColorButton, Child(panel, "Label Color Button"));
+            theme.SnapShotColorAlphaSlider = Swap(theme.SnapShotColorAlphaSlider, Child(panel, "Alpha Slider"));
+            theme.SnapShotColorAlphaLabel = Swap(theme.SnapShotColorAlphaLabel, Child(panel, "Alpha Value"));
+            Swatch<CustomSnapShotScript>(panel, "Red Swatch", new Color(0.8f, 0.1f, 0.1f, 1f));
+            Swatch<CustomSnapShotScript>(panel, "Blue Swatch", new Color(0.1f, 0.2f, 0.8f, 1f));
+            Swatch<CustomSnapShotScript>(panel, "Grey Swatch", new Color(0.3f, 0.3f, 0.3f, 1f));
+            Swatch<CustomGroundScript>(panel, "Ground Color Button", new Color(0.4f, 0.5f, 0.3f, 1f));
+            GameObject picker = Child(Child(panel, "Select Color Panel"), "Color Picker Panel");
+            picker.transform.parent.gameObject.AddComponent<SelectColorPanelScript>();
+            Child(picker, "Sand").AddComponent<SelectableColorScript>().SelectableColor = new Color(0.8f, 0.7f, 0.5f, 1f);
+            Child(picker, "Forest").AddComponent<SelectableColorScript>().SelectableColor = new Color(0.1f, 0.4f, 0.1f, 1f);
+            Child(panel, "Color RGB Selector").AddComponent<ColorRGBSelectorScript>();
+            ConfigurationFilesLoader.NavigationPanel_Instance.gameObject.AddComponent<BackgroundPanelScript>();
+            ConfigurationFilesLoader.PhotoPanel_Instance.gameObject.AddComponent<BackgroundPanelScript>();
+        }
+
+        static void Swatch<T>(GameObject panel, string name, Color colour) where T : Component
+        {
+            GameObject swatch = Child(panel, name);
+            swatch.AddComponent<UISprite>().color = colour;
+            swatch.AddComponent<UIButton>();
+            swatch.AddComponent<T>();
+        }
 
         static GameObject Gauge(ConfigurationFilesLoader loader, string name, Vector3 position, float scale)
         {

@@ -65,6 +65,7 @@ namespace EvdaVan.MobileSnapSHOT
         public float LineWidth = 1.0f;
 
         public Color GroundColor;
+        private Color appliedGroundColor;
 
         public List<Vector3> BGPoints;
         public List<Background> lines = new List<Background>();
@@ -292,9 +293,11 @@ namespace EvdaVan.MobileSnapSHOT
                 groundObject.GetComponent<MeshCollider>().enabled = true;
             }
 
-            // Recolours only when the colour changes, to avoid touching the material every frame.
-            if (groundObject.GetComponent<Renderer>().material.color != GroundColor)
+            // Recolours only when GroundColor changes, to avoid touching the material every frame (and
+            // to keep the colour that the ground button or the colour picker set).
+            if (GroundColor != appliedGroundColor)
             {
+                appliedGroundColor = GroundColor;
                 SetGroundColor(GroundColor);
             }
         }	//Update

@@ -14,10 +14,10 @@ public static class FingerGesturesExtensions
 {
     const float DefaultDpi = 96f;
 
-    // Inches to pixels at the screen's dpi (a screen that reports 0 counts as 96 dpi).
-    public static float Inches(this float inches)
+    // A distance in pixels in inches at the screen's dpi (a screen that reports 0 counts as 96 dpi).
+    public static float Inches(this float pixels)
     {
         float dpi = Screen.dpi > 0 ? Screen.dpi : DefaultDpi;
-        return inches * dpi;
+        return pixels / dpi;
     }
 }

@@ -4,9 +4,21 @@ using UnityEngine;
 
 public static class NGUITools
 {
+    // Activating also activates the children when none of them is active (a panel whose content was
+    // switched off), and so on down; deactivating switches off the object only.
     public static void SetActive(GameObject go, bool state)
     {
-        if (go != null) go.SetActive(state);
+        if (go == null) return;
+        if (state) Activate(go.transform);
+        else go.SetActive(false);
+    }
+
+    static void Activate(Transform t)
+    {
+        SetActiveSelf(t.gameObject, true);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).gameObject.activeSelf) return;
+        for (int i = 0; i < t.childCount; i++) Activate(t.GetChild(i));
     }
 
     public static void SetActiveSelf(GameObject go, bool state)

@@ -138,6 +138,16 @@ namespace UnityEngine
             lock (Engine.Sync) return parentT == null ? 0 : parentT.children.IndexOf(this);
         }
 
+        public void SetSiblingIndex(int index)
+        {
+            lock (Engine.Sync)
+            {
+                if (parentT == null) return;
+                parentT.children.Remove(this);
+                parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
+            }
+        }
+
         public void DetachChildren()
         {
             foreach (Transform c in ChildrenSnapshot()) c.SetParent(null, true);
