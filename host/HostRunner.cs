@@ -159,7 +159,9 @@ namespace MobileSnapSHOT.Host
             }
             // FingerGestures finds what the finger is over with the gesture object's screen raycaster.
             ScreenRaycaster raycaster = go.GetComponent<ScreenRaycaster>();
-            const int steps = 5;
+            // The finger moves at most 10 pixels a frame (at least 5 updates), so the first update is still
+            // over what the drag started on.
+            int steps = Math.Max(5, (int)Math.Ceiling(move.magnitude / 10f));
             for (int i = 0; i <= steps + 1; i++)
             {
                 Vector3 done = move * (Math.Min(i, steps) / (float)steps);

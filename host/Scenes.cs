@@ -215,8 +215,12 @@ namespace MobileSnapSHOT.Host
             if (demo)
                 DemoAircraft();
             else
-                // The demo flyer that moves the aircraft along a run is off in the live scene (the demo switches it on).
+            {
+                // The demo flyer that moves the aircraft along a run is off in the live scene (the demo switches it on),
+                // and the aircraft's airspace trigger is on the Ignore Raycast layer: a finger on the map goes through it.
                 ConfigurationFilesLoader.AirplaneController_Instance.GetComponent<AirPlaneFlyer>().enabled = false;
+                ConfigurationFilesLoader.AirplaneController_Instance.AirspaceCollider.gameObject.layer = 2;
+            }
 
             // The options menus' buttons: each acts by its own name.
             foreach (string name in new[] { "Photo Move", "Photo Configuration", "Photo Group", "Photo Increase Size", "Photo Decrease Size" })
@@ -230,6 +234,8 @@ namespace MobileSnapSHOT.Host
 
             // The panel groups that the commands below show and hide.
             Root("Group Manager").AddComponent<GroupManager>();
+            // The tooltip the pick-sequence button shows.
+            Root("Tool Tip Manager").AddComponent<ToolTipManager>();
             // The objects whose public methods the scene's buttons call (their onClick lists).
             // UIConfigCommands.Start uses the other two's Instance, so they come first.
             Root("Sub Flight Plan Commands").AddComponent<SubFlightPlanCommands>();
@@ -317,9 +323,21 @@ namespace MobileSnapSHOT.Host
             picker.transform.parent.gameObject.AddComponent<SelectColorPanelScript>();
             Child(picker, "Sand").AddComponent<SelectableColorScript>().SelectableColor = new Color(0.8f, 0.7f, 0.5f, 1f);
             Child(picker, "Forest").AddComponent<SelectableColorScript>().SelectableColor = new Color(0.1f, 0.4f, 0.1f, 1f);
-            Child(panel, "Color RGB Selector").AddComponent<ColorRGBSelectorScript>();
+            ColorRGBSelectorScript rgb = Child(panel, "Color RGB Selector").AddComponent<ColorRGBSelectorScript>();
+            rgb.RPanel = Swap(rgb.RPanel, Sliders(rgb, "R"));
+            rgb.GPanel = Swap(rgb.GPanel, Sliders(rgb, "G"));
+            rgb.BPanel = Swap(rgb.BPanel, Sliders(rgb, "B"));
+            rgb.APanel = Swap(rgb.APanel, Sliders(rgb, "A"));
             ConfigurationFilesLoader.NavigationPanel_Instance.gameObject.AddComponent<BackgroundPanelScript>();
             ConfigurationFilesLoader.PhotoPanel_Instance.gameObject.AddComponent<BackgroundPanelScript>();
+        }
+
+        /// <summary>A channel's panel: its slider ("R Slider") with the slider's "Label".</summary>
+        static GameObject Sliders(ColorRGBSelectorScript rgb, string channel)
+        {
+            GameObject channelPanel = Child(rgb.gameObject, channel + " Panel");
+            Child(Child(channelPanel, channel + " Slider"), "Label");
+            return channelPanel;
         }
 
         static void Swatch<T>(GameObject panel, string name, Color colour) where T : Component

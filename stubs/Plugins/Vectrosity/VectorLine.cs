@@ -85,8 +85,16 @@ namespace Vectrosity
             this.color = color;
         }
 
+        // The line's mesh is built from its points (no width, no triangles), which gives its renderer its bounds.
         public void Draw3D()
         {
+            MeshFilter filter = obj.GetComponent<MeshFilter>();
+            if (filter == null)
+                filter = obj.AddComponent<MeshFilter>();
+            Mesh mesh = new Mesh();
+            mesh.vertices = points3;
+            mesh.RecalculateBounds();
+            filter.sharedMesh = mesh;
         }
 
         public void Draw3DAuto()
