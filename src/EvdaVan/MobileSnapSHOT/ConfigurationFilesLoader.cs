@@ -546,8 +546,8 @@ namespace EvdaVan.MobileSnapSHOT
 
 			if(SaveDemoFile)
 			{
-				DemoManagerScript.SaveDemoFlightPlanFiles();
 				SaveDemoFile = false;
+				DemoManagerScript.SaveDemoFlightPlanFiles();
 			}
 		}
 
