@@ -254,10 +254,6 @@ namespace MobileSnapSHOT.Host
             InstrumentPanels(loader);
             Colours();
 
-            // The map's overview camera is the scene's main camera (the gesture handlers use Camera.main).
-            GameObject overviewCamera = Root("Overview Camera 1");
-            overviewCamera.GetComponent<Camera>();
-            overviewCamera.tag = "MainCamera";
             // The touch gestures' receivers (FingerGestures sends its messages to this object).
             GameObject gestures = Root("Gestures");
             gestures.AddComponent<DragScript>();
