@@ -63,6 +63,17 @@ namespace MobileSnapSHOT.Tests
             return go.GetComponent<UILabel>().text;
         }
 
+        /// <summary>The run of line N is entered: its message, the trackup view, the abort button for it.</summary>
+        public static void AssertRunEntered(int line)
+        {
+            Assert.Equal("Line " + line + " selected", EvdaVan.MobileSnapSHOT.ConfigurationFilesLoader.CameraTransition_Instance.GetComponentInChildren<UILabel>().text);
+            Assert.True(EvdaVan.MobileSnapSHOT.ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted);
+            Assert.True(EvdaVan.MobileSnapSHOT.ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode);
+            Transform abort = Find("Snap Shot Abort Line Button").transform.Find("Label");
+            Assert.True(abort.gameObject.activeInHierarchy);
+            Assert.Equal("Abort\nLine " + line, abort.GetComponent<UILabel>().text);
+        }
+
         public void Dispose()
         {
             if (!Host.Done)

@@ -24,12 +24,7 @@ namespace MobileSnapSHOT.Tests
                 app.Do("click Run Select Button", HoldNearLine2, "wait 0.2");
                 Assert.Equal("Line 2 will be selected in 1", App.Label("Message Label"));
                 app.Do("wait 2.5");
-                Assert.Equal("Line 2 selected", ConfigurationFilesLoader.CameraTransition_Instance.GetComponentInChildren<UILabel>().text);
-                Assert.True(Interaction.IsRunStarted);
-                Assert.True(ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode);
-                Transform abort = App.Find("Snap Shot Abort Line Button").transform.Find("Label");
-                Assert.True(abort.gameObject.activeInHierarchy);
-                Assert.Equal("Abort\nLine 2", abort.GetComponent<UILabel>().text);
+                App.AssertRunEntered(2);
             }
         }
 

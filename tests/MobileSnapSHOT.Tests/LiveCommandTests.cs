@@ -35,12 +35,7 @@ namespace MobileSnapSHOT.Tests
                 live.App.Do("click Run Select Button", HoldNearLine2, "wait 3");
                 // The nearer displayed end of line 2: its first photo, in mid-meridian metres.
                 Assert.Contains("Select Flyline:2,1,1,499000,199850", live.Server.ReceivedCommands);
-                Assert.Equal("Line 2 selected", ConfigurationFilesLoader.CameraTransition_Instance.GetComponentInChildren<UILabel>().text);
-                Assert.True(Interaction.IsRunStarted);
-                Assert.True(ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode);
-                Transform abort = App.Find("Snap Shot Abort Line Button").transform.Find("Label");
-                Assert.True(abort.gameObject.activeInHierarchy);
-                Assert.Equal("Abort\nLine 2", abort.GetComponent<UILabel>().text);
+                App.AssertRunEntered(2);
             }
         }
 
