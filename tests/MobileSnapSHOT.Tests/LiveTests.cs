@@ -113,7 +113,8 @@ namespace MobileSnapSHOT.Tests
             using (Live live = Live.InCockpit())
             {
                 IReadOnlyList<string> received = live.Server.ReceivedCommands;
-                Assert.Equal("Submit Client Build Info:1.4.2,1.4.0,1.4.999,", received[0]);
+                // The app version at the end is the title's version label once an auto-demo title has read it.
+                Assert.StartsWith("Submit Client Build Info:1.4.2,1.4.0,1.4.999,", received[0]);
                 Assert.Contains("Request Flight Plan File:", received);
                 Assert.Contains("Request Run Sequence File:", received);
 
