@@ -78,6 +78,7 @@ public class UICamera : MonoBehaviour
 
     void Update()
     {
+        list.RemoveAll(c => c == null);
         if (list.Count == 0 || list[0] != this) return;
         Touch[] touches = Input.touches;
         if (touches.Length == 0) return;
