@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using EvdaVan.MobileSnapSHOT;
 using MobileSnapSHOT.Host;
 using UnityEngine;
 using Xunit;
@@ -19,22 +15,11 @@ namespace MobileSnapSHOT.Tests
         public readonly HostRunner Host = new HostRunner();
         public readonly string DataPath;
 
-        /// <summary>
-        /// The panels' press and move state lives in the scripts' statics (times included): each app starts
-        /// with their first values, as a new process would, whatever an earlier app left in them.
-        /// </summary>
-        static readonly Dictionary<FieldInfo, object> PressState = new[] { typeof(OnPanelScript), typeof(StatusOptionButtonScript) }
-            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(f => !f.IsLiteral && !f.IsInitOnly)
-            .ToDictionary(f => f, f => f.GetValue(null));
-
         public App(bool autoDemo = false, string dataPath = null)
         {
             DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "mss-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataPath);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
-            foreach (KeyValuePair<FieldInfo, object> field in PressState)
-                field.Key.SetValue(null, field.Value);
             Host.Start(autoDemo);
         }
 
