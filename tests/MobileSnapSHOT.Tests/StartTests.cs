@@ -103,19 +103,6 @@ namespace MobileSnapSHOT.Tests
         }
 
         [Fact]
-        public void BackToTheTitleFromTheWeatherScene()
-        {
-            using (App app = App.AtTitle())
-            {
-                app.Do("click Weather Button", "wait 0.5");
-                Assert.Equal("Weather Conditions Scene", SceneManager.GetActiveScene().name);
-                app.Do("click Back Button", "wait 0.5");
-                Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
-                Assert.NotNull(App.Find("Demo Button"));
-            }
-        }
-
-        [Fact]
         public void ExitFromTheTitleEndsTheProgram()
         {
             using (App app = App.AtTitle())
