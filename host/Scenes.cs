@@ -2,6 +2,7 @@
 // the scene would give them. Everything else the scripts look up comes from the engine's placeholders.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using EvdaVan.MobileSnapSHOT;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -94,6 +95,15 @@ namespace MobileSnapSHOT.Host
             waiting.ExitButton = Swap(waiting.ExitButton, exit);
         }
 
+        static void StatusRowPrefab(GameObject prefab, string tag, GameObject prefabs)
+        {
+            prefab.tag = tag;
+            prefab.transform.SetParent(prefabs.transform, false);
+            prefab.AddComponent<StatusButtonScript>();
+            // A row's tick box shows in the panel's configuration only.
+            Child(prefab, "Status Toggle").SetActive(false);
+        }
+
         static void Cockpit(bool demo)
         {
             // The object scaler starts before the flight plan loader, whose Start already scales the cursor it finds.
@@ -130,6 +140,9 @@ namespace MobileSnapSHOT.Host
             GameObject prefabs = new GameObject("Prefabs");
             prefabs.SetActive(false);
             ConfigurationFilesLoader.BackgroundLoader_Instance.GroundPrefab.transform.SetParent(prefabs.transform, false);
+            // The status rows' prefabs: their script, and the tags that their clones are set up and counted by.
+            StatusRowPrefab(ConfigurationFilesLoader.PhotoPanel_Instance.StatusInfoPrefab, "PhotoStatusInfo", prefabs);
+            StatusRowPrefab(ConfigurationFilesLoader.NavigationPanel_Instance.StatusInfoPrefab, "NavStatusInfo", prefabs);
             // The end point being dragged and the photos nearest it are set at run time; the scene leaves
             // them unassigned. In the leg's prefab the strips parent is the first child and the end points
             // parent the second (the scripts take them by index).
@@ -253,6 +266,11 @@ namespace MobileSnapSHOT.Host
             }
             InstrumentPanels(loader);
             Colours();
+            // In the scene these two panels hold their rows alone (each child's "Name" is read as a row's): the
+            // placeholders of their other references sit beside them.
+            foreach (MonoBehaviour status in new MonoBehaviour[] { ConfigurationFilesLoader.PhotoPanel_Instance, ConfigurationFilesLoader.NavigationPanel_Instance })
+                foreach (Transform child in status.transform.Cast<Transform>().ToArray())
+                    child.SetParent(status.transform.parent, false);
 
             // The touch gestures' receivers (FingerGestures sends its messages to this object).
             GameObject gestures = Root("Gestures");

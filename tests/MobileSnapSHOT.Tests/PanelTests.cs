@@ -19,16 +19,12 @@ namespace MobileSnapSHOT.Tests
             return Object.FindObjectsOfType<GameObject>().First(go => go.name == name && go.transform.parent == null);
         }
 
-        // In a full run these pass alone and fail after some other tests in the same process: the long press
-        // on a gauge then opens no menu. The cause is not found yet; until it is, they are skipped.
-        const string LongPressAfterOtherApps = "the gauge's long press fails after some earlier tests in the same process";
-
         static string SavedLayout(App app)
         {
             return File.ReadAllText(Path.Combine(app.DataPath, "saveUISettings.txt"));
         }
 
-        [Fact(Skip = LongPressAfterOtherApps)]
+        [Fact]
         public void LongPressOnAGaugeOpensItsMenuToGrowAndMoveItAndTheReleaseSavesTheLayout()
         {
             using (App app = App.InDemo())
@@ -49,7 +45,24 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        [Fact(Skip = LongPressAfterOtherApps)]
+        // Live, the photo panel holds the server's status rows: its configuration shows a tick box on each row,
+        // and a row unticked hides when the change is applied; a gauge's long press opens its menu as in the demo.
+        [Fact]
+        public void LivePhotoPanelConfigurationHidesAnUntickedRow()
+        {
+            using (Live live = Live.InCockpit())
+            {
+                live.App.Do("click Photo Configuration Button");
+                Assert.Equal(4, Object.FindObjectsOfType<UIToggle>().Count(t => t.name == "Status Toggle" && t.transform.parent.name == "Photo Status Info"));
+                live.App.Do("click Photo Status Info/Status Toggle", "click Photo Configuration Button");
+                Assert.Equal(3, Object.FindObjectsOfType<GameObject>().Count(go => go.name == "Photo Status Info"));
+                Assert.Empty(Object.FindObjectsOfType<UIToggle>().Where(t => t.name == "Status Toggle"));
+                live.App.Do(PressHeading + "1");
+                Assert.Equal("Heading Panel", App.Label("Title Label"));
+            }
+        }
+
+        [Fact]
         public void PhotoPanelMenuGroupsAndConfiguresThePanel()
         {
             using (App app = App.InDemo())
@@ -63,7 +76,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        [Fact(Skip = LongPressAfterOtherApps)]
+        [Fact]
         public void ConfigurationPanelHidesAGaugeKeepsTheMountPanelAndResetsTheLayout()
         {
             using (App app = App.InDemo())
@@ -130,7 +143,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        [Fact(Skip = LongPressAfterOtherApps)]
+        [Fact]
         public void ASecondRunRestoresTheSavedPanelsAndTheMountPanel()
         {
             string dataPath;
