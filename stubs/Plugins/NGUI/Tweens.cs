@@ -22,8 +22,6 @@ public abstract class UITweener : MonoBehaviour
     float mWait;
     bool mTouched;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     // A tween added without being played stands for one that waits to be played: it starts disabled,
     // with from and to both on the target's current value.
     void Awake()

@@ -143,8 +143,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (values) values.Remove(key); }
         public static void DeleteAll() { lock (values) values.Clear(); }
     }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float fixedTime { get { return (float)fixedNow; } }
         public static float timeSinceLevelLoad { get { return (float)(now - levelLoad); } }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-        public static int frameCount { get { return frames; } }
 
         internal static void Reset()
         {
