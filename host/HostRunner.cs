@@ -77,6 +77,10 @@ namespace MobileSnapSHOT.Host
                         new Vector2(Number(args[args.Length - 2]), Number(args[args.Length - 1])));
                     Engine.RunFrames(3);
                     break;
+                case "tap":
+                    Tap(new Vector2(Number(args[0]), Number(args[1])));
+                    Engine.RunFrames(3);
+                    break;
                 case "pinch":
                     Pinch(Number(args[0]));
                     Engine.RunFrames(3);
@@ -100,7 +104,7 @@ namespace MobileSnapSHOT.Host
                     quit = true;
                     break;
                 default:
-                    Print("unknown command: " + command + " (wait, click, call, drag, pinch, press, show, quit)");
+                    Print("unknown command: " + command + " (wait, click, call, drag, tap, pinch, press, show, quit)");
                     break;
             }
         }
@@ -178,6 +182,21 @@ namespace MobileSnapSHOT.Host
             }
         }
 
+        /// <summary>tap X Y: a FingerGestures tap at a screen point to "Gestures", the tap recogniser's flag set for its frame.</summary>
+        void Tap(Vector2 position)
+        {
+            GameObject go = Active("Gestures");
+            TapGesture gesture = new TapGesture();
+            gesture.Position = position;
+            ScreenRaycastData hit;
+            gesture.Selection = go.GetComponent<ScreenRaycaster>().Raycast(position, out hit) ? hit.Hit3D.collider.gameObject : null;
+            gesture.Raycast = hit;
+            TapRecognizer.isTapExecuted = true;
+            go.SendMessage("OnTap", gesture);
+            Engine.RunFrame();
+            TapRecognizer.isTapExecuted = false;
+        }
+
         /// <summary>pinch DELTA: a FingerGestures pinch (started, one update of DELTA, ended) to "Gestures".</summary>
         void Pinch(float delta)
         {
@@ -218,6 +237,8 @@ namespace MobileSnapSHOT.Host
                     line.Append("  [toggle ").Append(((UIToggle)c).value ? "on" : "off").Append(']');
                 else if (c is UIProgressBar)
                     line.Append("  [").Append(c is UISlider ? "slider " : "progress ").Append(((UIProgressBar)c).value.ToString("0.00", Inv)).Append(']');
+                else if (c is Renderer && !((Renderer)c).enabled)
+                    line.Append("  [hidden]");
             }
             if (positions)
             {

@@ -276,6 +276,7 @@ namespace MobileSnapSHOT.Host
             GameObject gestures = Root("Gestures");
             gestures.AddComponent<DragScript>();
             gestures.AddComponent<PinchToZoom>();
+            gestures.AddComponent<TapScript>();
         }
 
         /// <summary>

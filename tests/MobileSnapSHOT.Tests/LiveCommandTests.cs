@@ -108,9 +108,11 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J14: the sequence button shows the instructions and clears the numbers; tapped again it sends the picked sequence.
+        // J14: the sequence button shows the instructions and clears the numbers; a tap on a strip adds it, numbered, with the
+        // photo at its nearer end (a tap beside the strips adds nothing); tapped again the button sends the picked sequence,
+        // and the server's run sequence file numbers those strips.
         [Fact]
-        public void PickSequenceShowsTheInstructionsThenSendsTheSequence()
+        public void PickSequenceShowsTheInstructionsThenSendsTheTappedStrips()
         {
             using (Live live = Live.InCockpit())
             {
@@ -120,10 +122,45 @@ namespace MobileSnapSHOT.Tests
                 Assert.All(Plan.strips, s => Assert.Equal(0, s.sequenceNumber));
                 Assert.Null(App.Find(SeqNumber2));
 
+                // Strips run from x -11 to 11 (screen x 442 to 838); line 1 is at screen y 279, line 3 at 387.
+                live.App.Do("tap 640 360", "tap 460 387", "tap 820 279");
+                Assert.False(ToolTipManager.Instance.ToolTipPanel.GetComponent<BoxCollider>().enabled);
                 live.App.Do("click 11 Sequence Button", "wait 1.5");
                 Assert.False(Interaction.IsPickSequence);
-                Assert.Equal(1, Count(live, "Manual Sequence Run:"));
-                Assert.False(Interaction.IsPreselectActive);
+                Assert.Equal(new[] { "Manual Sequence Run:1,1,1,2,5;3,1,1,1,11;" }, live.Server.ReceivedCommands.Where(c => c.StartsWith("Manual Sequence Run:")).ToArray());
+                Assert.Equal(new[] { 2, 0, 1, 0 }, Plan.strips.Select(s => s.sequenceNumber).ToArray());
+                Assert.True(Interaction.IsPreselectActive);
+            }
+        }
+
+        // A tap on the map moves the waypoint cursor there and sends it to the server as the waypoint marker.
+        [Fact]
+        public void ATapOnTheMapMovesTheWaypointMarker()
+        {
+            using (Live live = Live.InCockpit())
+            {
+                // After the loading screen's three seconds, the overview camera: x = (700 - 640) / 18, z = (300 - 360) / 18.
+                live.App.Do("wait 1.5", "tap 700 300", "wait 0.5");
+                Assert.Equal(1, Count(live, "Move Waypoint Marker:500333,199666"));
+                Vector3 cursor = Interaction.cursor.transform.position;
+                Assert.Equal(3.33f, cursor.x, 2);
+                Assert.Equal(-3.33f, cursor.z, 2);
+            }
+        }
+
+        // J24: the photos taken in earlier sessions get hidden markers; the reset-existing button shows and hides them.
+        [Fact]
+        public void ResetExistingShowsAndHidesThePhotosTakenBefore()
+        {
+            using (Live live = Live.InCockpit())
+            {
+                Renderer[] taken = Plan.parentTakenPhotosGameObject.GetComponentsInChildren<Renderer>().Where(r => r.name == "Taken ").ToArray();
+                Assert.Equal(new[] { -10f, -5f, 0f, 5f, 10f }, taken.Select(r => r.transform.position.x).ToArray());
+                Assert.All(taken, r => Assert.False(r.enabled));
+                live.App.Do("click 12 Reset Existing Button", "click 12 Reset Existing Button");
+                Assert.All(taken, r => Assert.True(r.enabled));
+                live.App.Do("click 12 Reset Existing Button");
+                Assert.All(taken, r => Assert.False(r.enabled));
             }
         }
 

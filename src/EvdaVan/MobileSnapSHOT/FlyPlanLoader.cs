@@ -447,6 +447,7 @@ namespace EvdaVan.MobileSnapSHOT
             }
 
             GlobalVariables.photoTakenPositions = photoTakenPositions;
+            DrawTakenPhotos();
         }
 
         private void LoadLastRunPhotoIndices()

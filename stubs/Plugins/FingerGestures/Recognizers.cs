@@ -1,4 +1,4 @@
-// Stand-in for the FingerGestures plug-in: the recognisers' flags the scripts read and the screen raycaster (its cameras, what is under a finger); the host sets the flags when it delivers a tap or a drag.
+// Stand-in for the FingerGestures plug-in: the recognisers' flags the scripts read and the screen raycaster (its cameras, what is under a finger); the host sets isTapExecuted for the frame of a tap.
 using UnityEngine;
 
 public static class DragRecognizer
