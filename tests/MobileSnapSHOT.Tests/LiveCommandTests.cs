@@ -321,11 +321,13 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        /// <summary>The run's state is the scripts' statics: a new app starts without a run, as a new process would.</summary>
+        /// <summary>The run's state is the scripts' statics: a new app starts without a run or an adjusted line, as a new process would.</summary>
         public void Dispose()
         {
             GlobalVariables.runInProgress = false;
             SnapShotInteraction.IsAbortLineFromServer = false;
+            // The adjust line's end points stay tappable (their flag is a static) until the button is pressed again.
+            FlyPlanStrip.endPointCollidersEnabled = false;
         }
     }
 }
