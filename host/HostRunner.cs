@@ -174,9 +174,7 @@ namespace MobileSnapSHOT.Host
                 gesture.Position = start + done;
                 gesture.DeltaMove = i == 0 || i > steps ? Vector3.zero : move / steps;
                 gesture.TotalMove = done;
-                ScreenRaycastData hit;
-                gesture.Selection = raycaster.Raycast(gesture.Position, out hit) ? hit.Hit3D.collider.gameObject : null;
-                gesture.Raycast = hit;
+                Aim(gesture, raycaster);
                 go.SendMessage("OnDragGesture", gesture);
                 Engine.RunFrame();
             }
@@ -188,13 +186,19 @@ namespace MobileSnapSHOT.Host
             GameObject go = Active("Gestures");
             TapGesture gesture = new TapGesture();
             gesture.Position = position;
-            ScreenRaycastData hit;
-            gesture.Selection = go.GetComponent<ScreenRaycaster>().Raycast(position, out hit) ? hit.Hit3D.collider.gameObject : null;
-            gesture.Raycast = hit;
+            Aim(gesture, go.GetComponent<ScreenRaycaster>());
             TapRecognizer.isTapExecuted = true;
             go.SendMessage("OnTap", gesture);
             Engine.RunFrame();
             TapRecognizer.isTapExecuted = false;
+        }
+
+        /// <summary>What the finger at the gesture's position is over: the selection and raycast of the gesture object's screen raycaster.</summary>
+        static void Aim(Gesture gesture, ScreenRaycaster raycaster)
+        {
+            ScreenRaycastData hit;
+            gesture.Selection = raycaster.Raycast(gesture.Position, out hit) ? hit.Hit3D.collider.gameObject : null;
+            gesture.Raycast = hit;
         }
 
         /// <summary>pinch DELTA: a FingerGestures pinch (started, one update of DELTA, ended) to "Gestures".</summary>

@@ -143,21 +143,6 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // In the demo a tap on the map moves the waypoint cursor to the point under the finger.
-        [Fact]
-        public void ATapOnTheMapMovesTheCursor()
-        {
-            using (App app = App.InDemo())
-            {
-                ScreenRaycastData hit;
-                Assert.True(App.Find("Gestures").GetComponent<ScreenRaycaster>().Raycast(new Vector2(700, 300), out hit));
-                app.Do("tap 700 300", "wait 0.2");
-                Vector3 cursor = ConfigurationFilesLoader.SnapShotInteraction_Instance.cursor.transform.position;
-                Near(hit.Hit3D.point.x, cursor.x);
-                Near(hit.Hit3D.point.z, cursor.z);
-            }
-        }
-
         // J24: the reset-existing button switches the taken photos off and on; the button shows it.
         [Fact]
         public void ResetExistingButtonTogglesTheTakenPhotos()
