@@ -235,8 +235,8 @@ namespace MobileSnapSHOT.Host
             StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
             foreach (Component c in components[go])
             {
-                if (c is UILabel)
-                    line.Append("  \"").Append(((UILabel)c).text.Replace("\n", "\\n")).Append('"');
+                if (c is UILabel || c is TextMesh)
+                    line.Append("  \"").Append((c is UILabel ? ((UILabel)c).text : ((TextMesh)c).text).Replace("\n", "\\n")).Append('"');
                 else if (c is UIToggle)
                     line.Append("  [toggle ").Append(((UIToggle)c).value ? "on" : "off").Append(']');
                 else if (c is UIProgressBar)

@@ -266,6 +266,7 @@ namespace MobileSnapSHOT.Host
             }
             InstrumentPanels(loader);
             Colours();
+            Airspaces();
             // In the scene these two panels hold their rows alone (each child's "Name" is read as a row's): the
             // placeholders of their other references sit beside them.
             foreach (MonoBehaviour status in new MonoBehaviour[] { ConfigurationFilesLoader.PhotoPanel_Instance, ConfigurationFilesLoader.NavigationPanel_Instance })
@@ -363,6 +364,32 @@ namespace MobileSnapSHOT.Host
             swatch.AddComponent<T>();
         }
 
+        /// <summary>
+        /// The airspaces: their centre icon, labels and label offset keep one size on screen (the camera distance
+        /// times each scaler, clamped at the overview's zooms 1 and 500000). The options panel's menu holds the
+        /// loader's toggles (the 2D one on, as the outlines are drawn) and its 3D scale slider with its labels.
+        /// </summary>
+        static void Airspaces()
+        {
+            AirspacesLoader loader = ConfigurationFilesLoader.AirspaceLoader_Instance;
+            loader.Center2DScaler = loader.Center2DScalerMIN = 0.03f;
+            loader.Center2DScalerMAX = 0.03f * 500000;
+            loader.LabelScaler = loader.LabelScalerMIN = 0.002f;
+            loader.LabelScalerMAX = 0.002f * 500000;
+            loader.LabelOffset = loader.LabelOffsetMIN = 0.04f;
+            loader.LabelOffsetMAX = 0.04f * 500000;
+            GameObject panel = Root("Airspace Menu Panel");
+            panel.AddComponent<AirspaceMenuPanelScript>();
+            GameObject menu = Child(panel, "Airspace Menu");
+            loader.Reset2DToggle.name = "Reset 2D Airspaces Toggle";
+            loader.Reset3DToggle.name = "Reset 3D Airspaces Toggle";
+            loader.Scale3DSlider.name = "Airspace 3D Scale Slider";
+            foreach (Component c in new Component[] { loader.Reset2DToggle, loader.Reset3DToggle, loader.Scale3DSlider })
+                c.transform.SetParent(menu.transform, false);
+            loader.Reset2DToggle.value = true;
+            loader.Scale3DSlider.gameObject.AddComponent<MenuSliderScript>().NameLabel.text = "Airspace 3D Scale";
+        }
+
         static GameObject Gauge(ConfigurationFilesLoader loader, string name, Vector3 position, float scale)
         {
             GameObject panel = Root(name);
@@ -378,7 +405,8 @@ namespace MobileSnapSHOT.Host
         /// The map's cameras, before the loader wakes the camera controller: its overview camera is the
         /// scene's "Overview Camera 1" (the one the overview scripts move and hand over to camera 2);
         /// both overview cameras are main cameras (one is enabled at a time) looking down orthographically,
-        /// camera 1 zooms up to 100000 and camera 2 on to 500000; the track-up cameras' zoom ranges.
+        /// camera 1 zooms up to 100000 and camera 2 on to 500000; the track-up cameras' zoom ranges, the track-up
+        /// camera orthographic (its script looks straight down and sizes it by its distance).
         /// </summary>
         static void MapCameras()
         {
@@ -390,6 +418,7 @@ namespace MobileSnapSHOT.Host
             TrackupCameraScript trackup = controller.TrackupCamera.GetComponent<TrackupCameraScript>();
             trackup.ZoomMin = 1;
             trackup.ZoomMax = 100000;
+            trackup.GetComponent<Camera>().orthographic = true;
             TrackupTPScript thirdPerson = controller.TrackupTPCamera.GetComponent<TrackupTPScript>();
             thirdPerson.ZoomMin = TrackupTPScript.ZoomMinCopyTP;
             thirdPerson.ZoomMax = 100000;

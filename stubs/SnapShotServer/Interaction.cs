@@ -27,6 +27,8 @@ namespace SnapShotServer
                         if (state.Selected != null)
                         {
                             state.AbortedRun = state.Selected.Run;
+                            state.AbortedEndOfRun = "Line " + state.Selected.Run + " aborted\n\n~" + (state.TriggerCount - state.SelTriggers) + " photos fired out of "
+                                + (Math.Abs(state.SelLast - state.SelFirst) + 1) + " photos planned";
                             state.AbortedUntil = DateTime.UtcNow.AddSeconds(3);
                             state.Selected = null;
                         }
@@ -47,6 +49,7 @@ namespace SnapShotServer
                         }
                         state.SubFlightCount++;
                         break;
+                    case "Move Waypoint Marker": state.Waypoint = new[] { State.Num(p[0]), State.Num(p[1]) }; state.VorCount++; break;
                     case "Manual Sequence Run": SequenceRuns(colon < 0 ? "" : request.Substring(colon + 1)); break;
                     case "Open a Flight Plan":
                         int project;
@@ -71,6 +74,7 @@ namespace SnapShotServer
             state.SelOn = State.Dist(tap, state.Photos[state.SelFirst]) <= State.Dist(tap, state.Photos[state.SelLast]) ? state.SelFirst : state.SelLast;
             state.Selected = s;
             state.SelCount++;
+            state.SelTriggers = state.TriggerCount;
             state.AbortedUntil = DateTime.MinValue;
         }
 

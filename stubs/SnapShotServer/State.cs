@@ -11,7 +11,7 @@ namespace SnapShotServer
     class Strip
     {
         public int Run, Sec, Leg, First, Last;
-        public double X1, Y1, X2, Y2, Alt;
+        public double X1, Y1, X2, Y2, Alt, Width, Base;
     }
 
     class Trigger
@@ -23,7 +23,8 @@ namespace SnapShotServer
 
     class State
     {
-        public const double SpeedKt = 120, PhotoSpacing = 500, MinIntervalMs = 2000;
+        // The aircraft keeps OffTrack metres right of its path.
+        public const double SpeedKt = 120, PhotoSpacing = 500, MinIntervalMs = 2000, OffTrack = 4;
         public readonly List<Strip> Strips = new List<Strip>();
         public readonly List<double[]> Photos = new List<double[]>();
         public readonly List<string[]> RunSequence = new List<string[]>();
@@ -32,10 +33,16 @@ namespace SnapShotServer
         public int Project = 1, ClientCount, SubFlightCount = 1, SelCount, TriggerCount, SmallPanelCount;
         public bool Gps = true, PhotoFlag, Simulation, AutoSequence, CloseProjectPending;
         public Strip Selected;
-        public int SelFirst, SelLast, SelOn, AbortedRun;
+        public int SelFirst, SelLast, SelOn, AbortedRun, SelTriggers;
         public DateTime AbortedUntil;
+        public string AbortedEndOfRun;
+        // Update-counted packets: header -> count, and the content the count was taken for.
+        public readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
+        public readonly Dictionary<string, string> Counted = new Dictionary<string, string>();
         public readonly List<Trigger> Triggers = new List<Trigger>();
         public string LastSmallPanel;
+        public double[] Waypoint;
+        public int VorCount;
 
         public State(string sampleDir)
         {
@@ -46,7 +53,8 @@ namespace SnapShotServer
                     Run = (int)r.Element("run_id"), Sec = (int)r.Element("sec_id"), Leg = (int)r.Element("leg_id"),
                     First = (int)r.Element("firstfoto"), Last = (int)r.Element("lastfoto"),
                     X1 = (double)r.Element("start.mmX"), Y1 = (double)r.Element("start.mmY"),
-                    X2 = (double)r.Element("last.mmX"), Y2 = (double)r.Element("last.mmY"), Alt = (double)r.Element("alt1")
+                    X2 = (double)r.Element("last.mmX"), Y2 = (double)r.Element("last.mmY"), Alt = (double)r.Element("alt1"),
+                    Width = (double)r.Element("spex.stripwidth"), Base = (double)r.Element("spex.pbase")
                 });
             foreach (string line in File.ReadAllLines(Path.Combine(sampleDir, "PhotoPosition.txt")).Where(l => l.Trim().Length > 0))
             {
@@ -81,8 +89,8 @@ namespace SnapShotServer
                 if (d <= len && len > 0)
                 {
                     double[] a = path[i - 1], b = path[i];
-                    double k = d / len;
-                    return new[] { a[0] + (b[0] - a[0]) * k, a[1] + (b[1] - a[1]) * k, Heading(a, b) };
+                    double k = d / len, right = OffTrack / len;
+                    return new[] { a[0] + (b[0] - a[0]) * k + (b[1] - a[1]) * right, a[1] + (b[1] - a[1]) * k - (b[0] - a[0]) * right, Heading(a, b) };
                 }
                 d -= len;
             }

@@ -217,6 +217,35 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
+        // The airspace's labels keep their size on screen as the camera zooms; its options panel opens with the 2D toggle
+        // (on) and the 3D scale slider, whose label the loader takes, and closes.
+        [Fact]
+        public void AirspaceLabelsFollowTheZoomAndItsOptionsPanelSetsTheDisplay()
+        {
+            using (App app = App.InDemo())
+            {
+                AirspacesLoader loader = ConfigurationFilesLoader.AirspaceLoader_Instance;
+                Airspace airspace = loader.airspaces.Single();
+                Assert.Equal("KDMO", airspace.icaoLabel.GetComponent<TextMesh>().text);
+                float start = Cameras.GetCameraDistance(), scale = airspace.icaoLabel.transform.localScale.x;
+                Assert.True(scale > 0);
+                app.Do("click 4 Zoom In Button", "wait 0.2");
+                Near(scale * Cameras.GetCameraDistance() / start, airspace.icaoLabel.transform.localScale.x, 0.0001f);
+                Near(airspace.icaoLabel.transform.localScale.x, airspace.lowupperlimitLabel.transform.localScale.x, 0);
+
+                app.Do("call Airspace Menu Panel AirspaceMenuPanelScript.ResetAirspaceOptionsPanel", "call Airspace 3D Scale Slider UISlider.set_value 0.5",
+                    "call AirspaceLoader AirspacesLoader.Set3DAirspaceScale");
+                Assert.Equal("0.0005", App.Label("ValueLabel"));
+                Near(0.0005f, loader.Scale3D, 0);
+                Renderer outline = airspace.AirspacePoints.vectorObject.GetComponent<Renderer>();
+                Assert.True(outline.enabled);
+                app.Do("click Reset 2D Airspaces Toggle", "call AirspaceLoader AirspacesLoader.ToggleAirspace2DDisplay");
+                Assert.False(outline.enabled);
+                app.Do("call Airspace Menu Panel AirspaceMenuPanelScript.HideAirspaceOptionsPanel");
+                Assert.Null(App.Find("Airspace Menu"));
+            }
+        }
+
         // Rule of J21: beyond camera 1's range the second overview camera takes over.
         [Fact]
         public void ZoomingOutPastCameraOnesRangeHandsOverToCameraTwo()

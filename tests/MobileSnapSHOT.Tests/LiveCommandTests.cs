@@ -133,18 +133,30 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // A tap on the map moves the waypoint cursor there and sends it to the server as the waypoint marker.
+        // A tap on the map sends the waypoint marker to the server; with the VOR waypoint display on, the server's texts
+        // file shows the "Waypoint" triangle there with the text to the nearest VOR. A second tap moves them; one request a tap.
         [Fact]
         public void ATapOnTheMapMovesTheWaypointMarker()
         {
             using (Live live = Live.InCockpit())
             {
+                Transform texts = ConfigurationFilesLoader.VorWaypointTexts_Instance.transform;
                 // After the loading screen's three seconds, the overview camera: x = (700 - 640) / 18, z = (300 - 360) / 18.
-                live.App.Do("wait 1.5", "tap 700 300", "wait 0.5");
+                live.App.Do("call Display Option Commands DisplayOptionCommands.ToggleVorWaypoint", "wait 1.5", "tap 700 300", "wait 1.5");
                 Assert.Equal(1, Count(live, "Move Waypoint Marker:500333,199666"));
-                Vector3 cursor = Interaction.cursor.transform.position;
-                Assert.Equal(3.33f, cursor.x, 2);
-                Assert.Equal(-3.33f, cursor.z, 2);
+                Assert.True(texts.Find("Waypoint").gameObject.activeInHierarchy && texts.Find("Text to Nearest VOR").gameObject.activeInHierarchy);
+                Vector3 triangle = texts.Find("Waypoint").position;
+                Assert.Equal(3.33f, triangle.x, 1);
+                Assert.Equal(-3.33f, triangle.z, 1);
+                // VOR BRAVO (503000,202000) is north-east of the marker.
+                Assert.Equal("BRAVO 049 deg 3.5 km", texts.Find("Text to Nearest VOR").GetComponent<TextMesh>().text);
+
+                live.App.Do("tap 580 420", "wait 1.5");
+                triangle = texts.Find("Waypoint").position;
+                Assert.Equal(-3.33f, triangle.x, 1);
+                Assert.Equal(3.33f, triangle.z, 1);
+                Assert.Equal("ALPHA 229 deg 3.5 km", texts.Find("Text to Nearest VOR").GetComponent<TextMesh>().text);
+                Assert.Equal(2, Count(live, "Request VOR Texts File:"));
             }
         }
 

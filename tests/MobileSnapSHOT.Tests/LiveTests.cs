@@ -179,6 +179,52 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
+        // J18: the server's trackup packets for a selected run: the turn circles (shown outside the run's view), the
+        // deviation outlines while the aircraft is established on the line, the off-track limit, the MSL profile and triangles.
+        [Fact]
+        public void ASelectedRunsTrackupShowsTheServersOverlaysWhileTheAircraftIsOnTheLine()
+        {
+            using (Live live = Live.InCockpit())
+            {
+                Assert.NotNull(Named("TurnRadius 1"));
+                Assert.Equal("R 120/25", ConfigurationFilesLoader.TurnRadidus_Instance.radiusLabel1.GetComponent<TextMesh>().text);
+
+                // Line 1, which the aircraft flies east 4 m right of it from the server's start.
+                live.App.Do("click Run Select Button", "press 600 279 1", "wait 3");
+                App.AssertRunEntered(1);
+                string[] established = { "Cross Track Deviation", "Course Deviation", "Upcoming Photo Guide" };
+                Assert.All(established, outline => Assert.NotNull(Named(outline)));
+                foreach (string outline in new[] { "Cross Track Deviation", "Course Deviation", "Left Altitude Deviation", "Right Altitude Deviation" })
+                    Assert.True(Named(outline) != null && Named(outline).GetComponent<MeshFilter>().mesh.vertices.Length > 0, outline);
+                // The strip (z -4.5, x -10 to 10) with half its 300 m width either side.
+                OffTrackLimitDisplayer limit = ConfigurationFilesLoader.OffTrackLimitDisplayer_Instance;
+                Vector3[] corners = { limit.corner1, limit.corner2, limit.corner3, limit.corner4 };
+                Assert.Equal(new[] { -10f, 10f, 10f, -10f, -6f, -6f, -3f, -3f }, corners.Select(c => c.x).Concat(corners.Select(c => c.z)).Select(v => (float)Math.Round(v, 2)));
+                Assert.NotNull(Named("Run Off Track Limit"));
+                Assert.NotNull(Named("Side Profile Panel"));
+                Assert.Equal(5, Named("Up Triangle Parent").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+
+                // Past the line's end the aircraft turns away: no longer established.
+                live.App.Do("wait 23");
+                Assert.All(established, outline => Assert.Null(Named(outline)));
+            }
+        }
+
+        // J18: the server's end-of-run panel after an abort, closed again when the server empties it; the triangles go.
+        [Fact]
+        public void AnAbortedRunShowsTheServersEndOfRunPanelUntilTheServerClosesIt()
+        {
+            using (Live live = Live.InCockpit())
+            {
+                live.App.Do("click Run Select Button", "press 600 279 1", "wait 3", "click 6 Trigger Camera Button", "wait 1", "click Snap Shot Abort Line Button", "wait 1");
+                Assert.Equal("Line 1 aborted\n\n1 photos fired out of 5 photos planned", App.Label("EndOfRunLabel"));
+                live.App.Do("wait 4");
+                Assert.Equal("", App.Label("EndOfRunLabel"));
+                Assert.False(ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode);
+                Assert.Equal(0, Named("Up Triangle Parent").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+            }
+        }
+
         // What another client of the server (its operator's console) sends on the interaction channel.
         static string Command(string command)
         {

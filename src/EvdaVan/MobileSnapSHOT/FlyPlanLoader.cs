@@ -1168,10 +1168,10 @@ namespace EvdaVan.MobileSnapSHOT
                 StreamReader reader = new StreamReader(ConfigurationFilesLoader.TcpFileRequester_Instance.VorWaypointTextsMemoryStream);
 
                 string fileContents;
-                // GetBuffer returns the whole internal array, which can be longer than Length.
-                // ISO-8859-1 maps each byte to one char.
+                // GetBuffer returns the whole internal array, which can be longer than Length, so
+                // only Length bytes are decoded. ISO-8859-1 maps each byte to one char.
                 byte[] b = ConfigurationFilesLoader.TcpFileRequester_Instance.VorWaypointTextsMemoryStream.GetBuffer();
-                fileContents = System.Text.Encoding.GetEncoding("iso-8859-1").GetString(b);
+                fileContents = System.Text.Encoding.GetEncoding("iso-8859-1").GetString(b, 0, (int)ConfigurationFilesLoader.TcpFileRequester_Instance.VorWaypointTextsMemoryStream.Length);
 
                 if (string.IsNullOrEmpty(fileContents))
                 {

@@ -846,9 +846,29 @@ public class MslTrianglesDisplayer : MonoBehaviour
     }
 
     // Update is called once per frame
+    // The selected run's triangles show in trackup and hide in the overview; they are cleared once the run is finished.
     void Update()
     {
-
+        if (!canShowMsl)
+            return;
+        if (!runSelected)
+        {
+            if (trianglesNeedDeactivated)
+                deactivateTrianglesAfterRunFinished();
+            return;
+        }
+        if (!ConfigurationFilesLoader.TrackupView_Instance.TrackUpMode)
+        {
+            deactivateTrianglesForOverview();
+            return;
+        }
+        if (trianglePositionsNeedUpdate)
+        {
+            trianglePositionsNeedUpdate = false;
+            updateMslTrianglesList();
+        }
+        updateScales();
+        updateTriangleDisplay();
     }
 }
 
