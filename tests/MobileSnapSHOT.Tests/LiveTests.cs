@@ -190,7 +190,7 @@ namespace MobileSnapSHOT.Tests
                 Assert.Equal("R 120/25", ConfigurationFilesLoader.TurnRadidus_Instance.radiusLabel1.GetComponent<TextMesh>().text);
 
                 // Line 1, which the aircraft flies east 4 m right of it from the server's start.
-                live.App.Do("click Run Select Button", "press 600 279 1", "wait 3");
+                live.App.Do("click Run Select Button", "press 600 279 1", "wait 5");
                 App.AssertRunEntered(1);
                 string[] established = { "Cross Track Deviation", "Course Deviation", "Upcoming Photo Guide" };
                 Assert.All(established, outline => Assert.NotNull(Named(outline)));
@@ -205,7 +205,7 @@ namespace MobileSnapSHOT.Tests
                 Assert.Equal(5, Named("Up Triangle Parent").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 
                 // Past the line's end the aircraft turns away: no longer established.
-                live.App.Do("wait 23");
+                live.App.Do("wait 21");
                 Assert.All(established, outline => Assert.Null(Named(outline)));
             }
         }
