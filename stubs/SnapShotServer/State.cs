@@ -30,7 +30,7 @@ namespace SnapShotServer
         public readonly List<string[]> RunSequence = new List<string[]>();
         readonly List<double[]> path = new List<double[]>();
 
-        public int Project = 1, ClientCount, SubFlightCount = 1, SelCount, TriggerCount, SmallPanelCount;
+        public int Project = 1, ClientCount, SubFlightCount = 1, SelCount, TriggerCount;
         public bool Gps = true, PhotoFlag, Simulation, AutoSequence, CloseProjectPending;
         public Strip Selected;
         public int SelFirst, SelLast, SelOn, AbortedRun, SelTriggers;
@@ -40,7 +40,6 @@ namespace SnapShotServer
         public readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
         public readonly Dictionary<string, string> Counted = new Dictionary<string, string>();
         public readonly List<Trigger> Triggers = new List<Trigger>();
-        public string LastSmallPanel;
         public double[] Waypoint;
         public int VorCount;
 

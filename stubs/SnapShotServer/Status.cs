@@ -84,8 +84,7 @@ namespace SnapShotServer
                 // The client shows the three texts run together.
                 p.Add(Invariant($"P23|POS ,{x} ,{y}"));
                 string small = Invariant($"MSL {alt},XTK {Math.Abs(xtk):0}");
-                if (small != state.LastSmallPanel) { state.LastSmallPanel = small; state.SmallPanelCount++; }
-                p.Add(Invariant($"P29|{state.SmallPanelCount},{small},0"));
+                p.Add(Counted("P29", small) + ",0");
                 string top = state.Selected != null ? "RUN " + state.Selected.Run + " SELECTED" : "NO RUN SELECTED";
                 p.Add("P32|" + top + "~255~255~255~0~0~128");
                 p.Add(Invariant($"P50|{distKm:0.0},km"));
