@@ -35,7 +35,7 @@ public class AirplaneGenerator : MonoBehaviour
 		float maxX = float.MinValue;
 		bool isZFound = false;
 		bool isNegativeX = false;
-		this.points = new Vector3[stringPoints.Length];
+		this.points = new Vector3[stringPoints.Length / 2];
 		// Values are read two at a time, so the string needs an even number of entries. With an
 		// odd count, stringPoints[i + 1] throws. The trailing comma is harmless because empty
 		// entries are removed.
