@@ -279,10 +279,9 @@ public class AltitudeDeviationDisplayer : MonoBehaviour
             vec = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_x_z_distance_to_run_start[i];
 
             // The next photo is the first one farther from the run start than the projected plane
-            // on both axes and on the same x side. If none matches, nextPhotoIndex keeps its
+            // in the x-z plane and on the same x side. If none matches, nextPhotoIndex keeps its
             // previous value.
-            if (Mathf.Abs(vec.x) > Mathf.Abs(IntersectionAirplaneToRunStart.x)
-                && Mathf.Abs(vec.z) > Mathf.Abs(IntersectionAirplaneToRunStart.z)
+            if ((vec.x * vec.x + vec.z * vec.z) > (IntersectionAirplaneToRunStart.x * IntersectionAirplaneToRunStart.x + IntersectionAirplaneToRunStart.z * IntersectionAirplaneToRunStart.z)
                 && Mathf.Sign(vec.x) == Mathf.Sign(IntersectionAirplaneToRunStart.x))
             {
                 this.nextPhotoIndex = i;
@@ -688,6 +687,15 @@ public class AltitudeDeviationDisplayer : MonoBehaviour
                 // vertices keep y at 0, and the object's transform supplies the height.
                 leftGo.GetComponent<MeshFilter>().mesh.CombineMeshes(leftCombined.ToArray(), true, false);
                 rightGo.GetComponent<MeshFilter>().mesh.CombineMeshes(rightCombined.ToArray(), true, false);
+
+                foreach (CombineInstance part in leftCombined)
+                {
+                    Destroy(part.mesh);
+                }
+                foreach (CombineInstance part in rightCombined)
+                {
+                    Destroy(part.mesh);
+                }
             }
             else
             {

@@ -194,6 +194,10 @@ namespace MobileSnapSHOT.Tests
                 App.AssertRunEntered(1);
                 string[] established = { "Cross Track Deviation", "Course Deviation", "Upcoming Photo Guide" };
                 Assert.All(established, outline => Assert.NotNull(Named(outline)));
+                // The guide stands at the next photo ahead of the aircraft; line 1's photos are 5 apart.
+                float aircraft = ConfigurationFilesLoader.AirplaneController_Instance.transform.position.x;
+                float guide = Named("Upcoming Photo Guide").GetComponent<MeshFilter>().mesh.vertices.Average(v => v.x);
+                Assert.InRange(guide - aircraft, 0f, 5f);
                 foreach (string outline in new[] { "Cross Track Deviation", "Course Deviation", "Left Altitude Deviation", "Right Altitude Deviation" })
                     Assert.True(Named(outline) != null && Named(outline).GetComponent<MeshFilter>().mesh.vertices.Length > 0, outline);
                 // The strip (z -4.5, x -10 to 10) with half its 300 m width either side.
