@@ -208,11 +208,9 @@ public class CourseDeviationDisplayer : MonoBehaviour
             // since back faces are culled.
             meshTriangles = new int[6] { 2, 3, 4, 4, 3, 2 };
         }
-        else if (planePosition.squaredDistanceToInXandZ(intersectionStart) < coursePosition.squaredDistanceToInXandZ(intersectionEnd))
+        else
         {
-            // When the heading segment does not cross the run line and the plane is nearer the
-            // line than the heading point, the area is a quad. Otherwise the arrays from the
-            // previous frame are drawn again.
+            // When the heading segment does not cross the run line, the area is a quad.
             meshVertices = new Vector3[4];
             meshVertices[0] = intersectionStart;
             meshVertices[1] = planePosition;
