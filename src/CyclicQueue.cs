@@ -68,7 +68,8 @@ public class CyclicQueue : Queue {
 	/// </returns>
 	public override bool Contains (object obj)
 	{	
-		foreach (object current in this.buffer) {
+		for (int j = this.headIndex + 1; j <= this.tailIndex; j++) {
+			object current = this.buffer [j % this.buffer.Length];
 			if (obj == null) {
 				if (current == null) {
 					return true;
@@ -164,8 +165,11 @@ public class CyclicQueue : Queue {
 	/// </summary>
 	public override void TrimToSize ()
 	{
-		// Capacity shrinks to the current Count. Example: capacity 10 holding 4 items becomes
-		// capacity 4, so later Enqueue calls start dropping items after 4.
+		// Capacity shrinks to the current Count, unless the queue is empty. Example: capacity 10
+		// holding 4 items becomes capacity 4, so later Enqueue calls start dropping items after 4.
+		if (this.Count == 0) {
+			return;
+		}
 		this.version++;
 		object[] values = this.ToArray ();
 		this.buffer = values;
