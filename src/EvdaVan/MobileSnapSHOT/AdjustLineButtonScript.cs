@@ -34,8 +34,8 @@ namespace EvdaVan.MobileSnapSHOT
 
                 FlightPlanPhotoPosition fpp = ConfigurationFilesLoader.FlyPlanLoader_Instance.SubFlightPlan1.LegPhotos.FirstOrDefault();
                 // Only the first leg photo is checked. FirstOrDefault returns null on an empty
-                // list, and reading fpp.colliderBox would then throw.
-                if (fpp.colliderBox != null && !fpp.colliderBox.enabled)
+                // list, so fpp is checked before its collider is read.
+                if (fpp != null && fpp.colliderBox != null && !fpp.colliderBox.enabled)
                 {
                     ConfigurationFilesLoader.FlyPlanLoader_Instance.EnableSubFlightPlanAdjustColliders(true);
                 }
