@@ -127,6 +127,7 @@ public class Airplane
         triggerColor = new Color32(0, 192, 0, 255);
         _triggerColor = triggerColor;
         borderColor = Color.black;
+        _heading = float.NaN;
 
 
         airplaneGo = new GameObject();
