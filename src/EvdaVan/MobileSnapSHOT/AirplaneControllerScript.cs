@@ -277,8 +277,8 @@ public class AirplaneControllerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// The run path is built from the selected photos before the list is reversed, so the path
-    /// order stays as selected even when the start point is not selected.
+    /// The run path, start and end follow the selected photos list, which is already in flight
+    /// order: the track-up view reverses it when the end point is selected.
     /// </summary>
     void SetRunPath()
     {
@@ -291,18 +291,10 @@ public class AirplaneControllerScript : MonoBehaviour {
         for (var i = 0; i < selectedphotoList.Count; i++)
             runPath.Add(selectedphotoList[i].GetFlatPosition());
 
-        Vector3 startPos, endPos;
-        if (!ConfigurationFilesLoader.SnapShotInteraction_Instance.IsStartPointSelected){
-            // Reverse works on the shared list in place, so the selected photos list seen
-            // elsewhere is reversed too; an empty list makes First and Last throw.
-            selectedphotoList.Reverse();
-            startPos = selectedphotoList.Last().GetFlatPosition();
-            endPos = selectedphotoList.First().GetFlatPosition();
-        }
-        else{
-            startPos = selectedphotoList.First().GetFlatPosition();
-            endPos = selectedphotoList.Last().GetFlatPosition();
-        }
+        // The shared list is read as it is, not reversed; an empty list makes First and Last
+        // throw.
+        Vector3 startPos = selectedphotoList.First().GetFlatPosition();
+        Vector3 endPos = selectedphotoList.Last().GetFlatPosition();
         
         // dir points from end to start, so adding the scaled offset pushes the start back beyond
         // the line and the end forward past it; with a start offset of 0.1 and a 1000-unit line
