@@ -136,15 +136,15 @@ public class Airspace
             // Positions are flattened onto a plane 0.75 below the strip height, so the outline
             // draws just under the flight-plan strips.
             flatpositions.Add(new Vector3(positions[i].x, FlyPlanStrip.Height - 0.75f, positions[i].z));
-            // The else-if means one point never sets both min and max, so with a single position
-            // maxPosX stays negative infinity and width becomes infinite.
+            // Each point is compared against both min and max, so a single position sets both
+            // and width is zero.
             if (positions[i].x < minPosX)
                 minPosX = positions[i].x;
-            else if (positions[i].x > maxPosX)
+            if (positions[i].x > maxPosX)
                 maxPosX = positions[i].x;
             if (positions[i].z < minPosZ)
                 minPosZ = positions[i].z;
-            else if (positions[i].z > maxPosZ)
+            if (positions[i].z > maxPosZ)
                 maxPosZ = positions[i].z;
         }
 
