@@ -106,7 +106,7 @@ public class AirspaceInfoScript : MonoBehaviour
             AirspaceObject.icaoLabel.FindChildTransform("Background").SetLocalScaleX(ConfigurationFilesLoader.AirspaceLoader_Instance.LabelScaleValue * 8f);
 
             //updat the label for track up mode
-            if (ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode && ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1 > 0)
+            if (ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode && ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1 >= 0)
             {
                 if (ConfigurationFilesLoader.SnapShotInteraction_Instance.IsStartPointSelected)
                 {
