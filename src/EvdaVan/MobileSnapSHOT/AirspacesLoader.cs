@@ -6,6 +6,7 @@ namespace EvdaVan.MobileSnapSHOT
     using UnityEngine;
     using System.Xml.Linq;
     using System;
+    using System.Globalization;
     using Vectrosity;
     using System.Linq;
     using UnityEngine.UI;
@@ -232,9 +233,9 @@ namespace EvdaVan.MobileSnapSHOT
                     element.Element("SubCategory").Value, airspace);
 
                 // Color
-                airspace.color.r = (float)double.Parse(element.Element("ColorR").Value);
-                airspace.color.g = (float)double.Parse(element.Element("ColorG").Value);
-                airspace.color.b = (float)double.Parse(element.Element("ColorB").Value);
+                airspace.color.r = (float)double.Parse(element.Element("ColorR").Value, CultureInfo.InvariantCulture);
+                airspace.color.g = (float)double.Parse(element.Element("ColorG").Value, CultureInfo.InvariantCulture);
+                airspace.color.b = (float)double.Parse(element.Element("ColorB").Value, CultureInfo.InvariantCulture);
                 // Element(...).Value throws if markerShown is absent; only an empty element falls
                 // through to the ICAO rule.
                 val = element.Element("markerShown").Value;
@@ -264,10 +265,10 @@ namespace EvdaVan.MobileSnapSHOT
                 }
 
                 // Lower limit
-                airspace.minimumHeightInFeet = (float)double.Parse(element.Element("LLimit_ft").Value);
+                airspace.minimumHeightInFeet = (float)double.Parse(element.Element("LLimit_ft").Value, CultureInfo.InvariantCulture);
 
                 // Upper limit
-                airspace.maximumHeightInFeet = (float)double.Parse(element.Element("ULimit_ft").Value);
+                airspace.maximumHeightInFeet = (float)double.Parse(element.Element("ULimit_ft").Value, CultureInfo.InvariantCulture);
 
                 // Convert normalized x, y (0.0 to 1.0) to Unity x, y coordinate and add it in the position array.
                 IEnumerable<XElement> descendants = null;
@@ -552,6 +553,9 @@ namespace EvdaVan.MobileSnapSHOT
             for (;;)
             {
                 float camDistance = ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance();
+                bool forceUpdate = IsForceUpdateAirspaces;
+                // The flag is cleared even if a chunked refresh was skipped while scaling was on.
+                IsForceUpdateAirspaces = false;
                 // In chunk mode only the selected airspaces are refreshed, split across two
                 // coroutines a frame apart to spread the cost.
                 if (IsChunkAirspace &&
@@ -559,7 +563,7 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     if (prevOnAirspaceCount != this.onAirspaces.Count ||
                        prevCameraDistance != camDistance ||
-                       IsForceUpdateAirspaces)
+                       forceUpdate)
                     {
                         int prevSize = onAirspaces.Count;
                         // For 5 selected the halves are 0-1 and 2-4.
@@ -580,7 +584,7 @@ namespace EvdaVan.MobileSnapSHOT
                     }
                 }
                 else if (prevCameraDistance != camDistance ||
-                        IsForceUpdateAirspaces)
+                        forceUpdate)
                 {
                     for (int i = 0; i < airspaces.Count; i++)
                     {
@@ -599,8 +603,6 @@ namespace EvdaVan.MobileSnapSHOT
                     prevCameraDistance = camDistance;
                 }
 
-                // The flag is cleared even if a chunked refresh was skipped while scaling was on.
-                IsForceUpdateAirspaces = false;
                 yield return null;
             }
         }
