@@ -13,7 +13,7 @@ namespace EvdaVan.MobileSnapSHOT {
 
         // A line is basically formed with shafLength, width, anlgle
         // Additionaly we specify the tail position of this line.
-        // Normally, unity default of z axis is forward direction. But we use x axis.
+        // Normally, unity default of z axis is forward direction. We use z axis too.
         // With these parameters we can update the display meeting these conditions:
         // 1. Regenerate a new mesh if shaftLength, width changed
         // 2. Update transform.position if head position changed
@@ -279,7 +279,7 @@ namespace EvdaVan.MobileSnapSHOT {
             tail = tailPosition;
 
             // update angle
-            angle = System.Math.Atan2(head.z - tail.z, head.x - tail.x) / System.Math.PI * 180;
+            angle = System.Math.Atan2(head.x - tail.x, head.z - tail.z);
 
             // update shaftLenth
             // Pythagorean Theorem
