@@ -13,7 +13,7 @@ private int _childCount;
 	
 	// Update is called once per frame
 	void Update () {
-		float width = Screen.width + _grid.cellWidth;
+		float width = Screen.width - _grid.cellWidth;
 		float minwidth = _grid.maxPerLine * _grid.cellWidth;
 
 		// Drops one button per row when a full row of cells no longer fits across the screen.
@@ -21,7 +21,7 @@ private int _childCount;
 			_grid.maxPerLine -= 1;
 			_grid.enabled = true;
 		}
-		// Adds one button per row when the screen is wider than a full row.
+		// Adds one button per row when the screen is wider than a full row plus one more cell.
 		if(width > minwidth){
 			_grid.maxPerLine += 1;
 			_grid.enabled = true;
