@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace EvdaVan.MobileSnapSHOT
@@ -184,7 +185,7 @@ namespace EvdaVan.MobileSnapSHOT
                             new MidMeridianPosition(int.Parse(el.Element("last.mmX").Value), int.Parse(el.Element("last.mmY").Value))));
                 }
                 x = el.Element("alt1");
-                strip.altitude = (float)double.Parse(x.Value);
+                strip.altitude = (float)double.Parse(x.Value, CultureInfo.InvariantCulture);
                 // This per-run altitude is overwritten later by the average of all runs.
                 strip.startPosition.y = strip.altitude;
                 strip.endPosition.y = strip.startPosition.y;
@@ -217,12 +218,12 @@ namespace EvdaVan.MobileSnapSHOT
                 // Note that first photo index normally uses last photo index as its constraint (first must be smaller than, or equal to, the last), but that is not assured here.
                 // Same with last photo index, it normally uses the first photo index as its constraint (i.e. last must be larger than, or equal to, the first.)
                 // But that is not assured here.
-                strip.displayedFirstPhotoIndex = strip.firstPhotoIndex;
-                strip.displayedLastPhotoIndex = strip.lastPhotoIndex;
                 x = el.Element("firstfoto");
                 strip.firstPhotoIndex = int.Parse(x.Value);
                 x = el.Element("lastfoto");
                 strip.lastPhotoIndex = int.Parse(x.Value);
+                strip.displayedFirstPhotoIndex = strip.firstPhotoIndex;
+                strip.displayedLastPhotoIndex = strip.lastPhotoIndex;
 
                 if (Position.type == Position.Types.LatitudeLongitude)
                 {
