@@ -24,9 +24,9 @@ namespace EvdaVan.MobileSnapSHOT
 
         public static void initializeEntries()
         {
-            // This can be null when no display panel stream has arrived. The null is then
-            // published globally, and the name lookups that walk that list throw.
-            statusEntries = DisplayStatusEntry.loadDisplayPanelFromFile();
+            // This can be null when no display panel stream has arrived. An empty list is then
+            // published globally, so the name lookups that walk that list find nothing.
+            statusEntries = DisplayStatusEntry.loadDisplayPanelFromFile() ?? new List<DisplayStatusEntry>();
             
             // The mover and the global lookups share this one list instance, so visibility changes
             // made through either one are seen by both.
