@@ -216,8 +216,15 @@ namespace EvdaVan.MobileSnapSHOT{
 
 			//End Position = to take X and Z value of the current selection. Coordinate system of X and Y.
 			if (gesture.Selection) {
-				// Stays zero without a selection, so the offset below becomes -startPosition.
+				// Without a selection the finger position is projected onto the start height.
 				endPosition = gesture.Raycast.Hit3D.point;
+			} else {
+				endPosition = startPosition;
+				Ray endRay = Camera.main.ScreenPointToRay(gesture.Position);
+				float endEnter;
+				if (new Plane(Vector3.up, startPosition).Raycast(endRay, out endEnter)) {
+					endPosition = endRay.GetPoint(endEnter);
+				}
 			}
 
 			if (phase == ContinuousGesturePhase.Ended) {
