@@ -33,8 +33,7 @@ namespace EvdaVan.MobileSnapSHOT
 	    private void Update () 
         {
             // The plan is looked up lazily each frame until found, because the plans may not be
-            // loaded yet when Start runs. Until a match exists, OnClick would dereference a null
-            // plan.
+            // loaded yet when Start runs. Until a match exists, OnClick does nothing.
             if(_ferryPlan == null)
                 SetFerryPlan();
 
@@ -45,6 +44,9 @@ namespace EvdaVan.MobileSnapSHOT
 
         private void OnClick()
         {
+            if (_ferryPlan == null)
+                return;
+
             if(_ferryPlan.isCurrent == true)
                 SetCurrentColor();
             else
