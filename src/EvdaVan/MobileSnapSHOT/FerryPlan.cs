@@ -327,10 +327,10 @@ namespace EvdaVan.MobileSnapSHOT
             positionOffsets = new List<Vector3>();
             for (int i = 0; i < positions.Count; i++)
             {
-                // Each vertex is raised by PlanPositionOffset times its index. With an offset of
-                // 0.01, vertex 3 rises 0.03. Coincident edges then do not z-fight.
+                // Each vertex is raised by PlanPositionOffset times the plan's layer. With an offset of
+                // 0.01, layer 3 rises 0.03. Coincident edges then do not z-fight.
                 positionOffsets.Add(new Vector3(positions[i].x,
-                    positions[i].y + _ferryPlanLoader.PlanPositionOffset * i,
+                    positions[i].y + _ferryPlanLoader.PlanPositionOffset * layer,
                     positions[i].z));
             }
         }
@@ -350,6 +350,7 @@ namespace EvdaVan.MobileSnapSHOT
             _ferryPlanLoader = ConfigurationFilesLoader.FerryPlanLoader_Instance;
             layer = currentLayer++;
             boundingBox = new BBox();
+            initBoundingBox();
             // The first point is appended to close the outline. Every call to this method appends
             // it again.
             positions.Add(positions[0]);
