@@ -275,6 +275,12 @@ namespace MobileSnapSHOT.Tests
                     ConfigurationFilesLoader.FerryPlanLoader_Instance.parent2DLabels.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray());
 
                 live.App.Do("click \"2. Block B\"", "wait 0.2");
+                // Leaving ferry mode with another plan chosen hides its load confirmation.
+                Transform ok = ConfigurationFilesLoader.FerryPlanLoader_Instance.FerryLoadPanel.transform.Find("OK Button");
+                Assert.True(ok.gameObject.activeInHierarchy);
+                live.App.Do("click 15 Ferry Mode Button", "wait 0.5");
+                Assert.False(ok.gameObject.activeInHierarchy);
+                live.App.Do("click 15 Ferry Mode Button", "wait 0.5", "click \"2. Block B\"", "wait 0.2");
                 Assert.Equal("Load \"2. Block B\"?", App.Label("Ferry Plan Label"));
                 live.App.Do("click Ferry Plan Load Panel/OK Button", "wait 1");
                 Assert.Contains("Open a Flight Plan:Sample,1,Block B,2", live.Server.ReceivedCommands);

@@ -358,6 +358,7 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 this.SetFerryLoadName();
             }
+            NGUITools.SetActiveChildren(FerryLoadPanel, enable);
         }
 
         public Vector3 GetFerryPlanCenter(string name)
