@@ -211,13 +211,17 @@ namespace EvdaVan.MobileSnapSHOT
                 if(photoLine!=null)
                 photoLine.vectorObject.name = "Photo id:" + this.id + ",legId:" + this.photolegID + ",stripId:" + this.stripID;
 
-                     // Removes the first half of the children under the leg's planned photos
-                     // parent; with 10 children the first 5 are destroyed.
+                     // Removes earlier tick objects under the leg's planned photos parent that
+                     // carry this tick's name.
                      var  parentObject = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanPlannedPhotosParent(photolegID);
-                int count = parentObject.childCount / 2;
+                if (parentObject == null || photoLine == null)
+                    return;
+                int count = parentObject.childCount;
                 for (int i = 0; i < count; i++)
                 {
-                    GameObject.Destroy(parentObject.GetChild(i).gameObject);
+                    Transform child = parentObject.GetChild(i);
+                    if (child != photoLine.vectorObject.transform && child.name == photoLine.vectorObject.name)
+                        GameObject.Destroy(child.gameObject);
                 }
 
             }
@@ -562,9 +566,9 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 line.vectorObject.transform.SetParent(ConfigurationFilesLoader.FlyPlanLoader_Instance.parentUpdatedPhotoXsGameObject.transform);
                 line.vectorObject.tag = "UpdatedPosition";
-                // Color is set through sharedMaterial, so it changes every line sharing that
-                // material.
-                line.vectorObject.GetComponent<Renderer>().sharedMaterial.color = color;
+                // Color is set on this line's own material instance.
+                line.vectorObject.GetComponent<Renderer>().material.color = color;
+                line.points3 = points;
                 line.lineWidth = linewidth;
                 line.Draw3D();
                 line.active = true;
@@ -606,9 +610,12 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 xLine1.lineWidth = linewidth;
                 xLine1.Draw3D();
-                // Assumes xLine2 exists whenever xLine1 does and is active.
-                xLine2.lineWidth = linewidth;
-                xLine2.Draw3D();
+                // xLine2 is missing when only one line was drawn.
+                if (xLine2 != null)
+                {
+                    xLine2.lineWidth = linewidth;
+                    xLine2.Draw3D();
+                }
             }
         }
 
@@ -637,6 +644,7 @@ namespace EvdaVan.MobileSnapSHOT
 			info = info.Replace("id:", string.Empty);
 			info = info.Replace("sectionId", string.Empty);
 			info = info.Replace("legId", string.Empty);
+			info = info.Replace("stripId", string.Empty);
 			info = info.Replace("userId", string.Empty);
 			info = info.Replace(",", string.Empty);
             string[] information = info.Split(':');
