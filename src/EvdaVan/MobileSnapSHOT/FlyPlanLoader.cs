@@ -777,12 +777,12 @@ namespace EvdaVan.MobileSnapSHOT
                 strips.Add(flyPlanStrip);
 
                 // The key is plain digit concatenation with no separator. For example, run 12,
-                // section 3, leg 1, user 4 gives "12314". Dictionary.Add throws on a repeated key.
+                // section 3, leg 1, user 4 gives "12314". A repeated key replaces the earlier entry.
                 flyPlanStrip.dictionaryKey = ((int)flyPlanStrip.id).ToString() +
                         ((int)flyPlanStrip.sectionId).ToString() + ((int)flyPlanStrip.legId).ToString() +
                         ((int)flyPlanStrip.userId).ToString();
 
-                stripDictionary.Add(flyPlanStrip.dictionaryKey, flyPlanStrip);
+                stripDictionary[flyPlanStrip.dictionaryKey] = flyPlanStrip;
 
                 if (flyPlanStrip.isSinglePhotoStrip)
                 {
@@ -1033,6 +1033,8 @@ namespace EvdaVan.MobileSnapSHOT
             }
             catch (Exception ex)
             {
+                runSequenceFileUpdated = false;
+                runSequenceFileBeingAccessed = false;
                 Debug.LogError(ex.Message);
                 Debug.LogError(ex.StackTrace);
             }
@@ -1456,8 +1458,8 @@ namespace EvdaVan.MobileSnapSHOT
 
                 loopCounter = 0;
                 // Collapses sorted trigger numbers into a range list. For example, [5,6,7,9]
-                // yields "5-7,9" with photoCount 3.
-                for (i = 1; i < missedPhotoTriggers.Count; ++i)
+                // yields "5-7,9" with photoCount 4.
+                for (i = 0; i < missedPhotoTriggers.Count; ++i)
                 {
                     if (i == missedPhotoTriggers.Count - 1)
                     {
@@ -2802,7 +2804,10 @@ namespace EvdaVan.MobileSnapSHOT
                 StartCoroutine(DrawOverviewRunPhotos());
             }
             // A SelectedStrip is required here, because the overflow parent is chosen by its leg.
-            RemoveOverflowPhotos();
+            if (ConfigurationFilesLoader.SnapShotInteraction_Instance.SelectedStrip != null)
+            {
+                RemoveOverflowPhotos();
+            }
         }
 
         /// <summary>
@@ -3267,7 +3272,7 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 // A photo is compared against the strip id, and it is hidden unless it matches and
                 // its tick is enabled.
-                if (selectedPhotos[i].id != ConfigurationFilesLoader.SnapShotInteraction_Instance.SelectedStrip.id
+                if (selectedPhotos[i].stripID != ConfigurationFilesLoader.SnapShotInteraction_Instance.SelectedStrip.id
                     || selectedPhotos[i].IsDisablePhotoTick)
                 {
                     selectedPhotos[i].EnablePhotoTick(false);
