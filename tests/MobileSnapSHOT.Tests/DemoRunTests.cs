@@ -76,8 +76,9 @@ namespace MobileSnapSHOT.Tests
         {
             using (App app = App.InDemo())
             {
-                // In the demo overview strip 2's start point (x -5.5) is at (445, 307), its second photo (x -2.5) at (552, 307).
-                app.Do("click 9 Adjust Line Button", "drag Gestures 445 307 552 307", "wait 0.5");
+                // In the demo overview strip 2's start point (x -5.5) is at (445, 302), just above the photo row, and
+                // its second photo (x -2.5) is at x 552.
+                app.Do("click 9 Adjust Line Button", "drag Gestures 445 302 552 302", "wait 0.5");
                 FlyPlanStrip strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(2);
                 Assert.Equal(7, strip.displayedFirstPhotoIndex);
                 Assert.Equal(10, strip.displayedLastPhotoIndex);

@@ -252,8 +252,8 @@ namespace EvdaVan.MobileSnapSHOT
                 // returned.
                 return new Vector3[4];
             }
-            float delta_x = Math.Abs(endPosition.x - startPosition.x);
-            float delta_z = Math.Abs(endPosition.z - startPosition.z);
+            float delta_x = endPosition.x - startPosition.x;
+            float delta_z = endPosition.z - startPosition.z;
             float stripLength = (float)Math.Sqrt(delta_x * delta_x + delta_z * delta_z);
             Vector3[] v = new Vector3[4];
             // A zero-length strip would divide by zero below, so it also returns four zero
@@ -893,8 +893,19 @@ namespace EvdaVan.MobileSnapSHOT
             colliderScaler = scaler;
         }
 
+        private float? startPointBaseDepth;
+        private float? endPointBaseDepth;
+
         public void ScaleStripEndPoints(float scale,float offsetY)
         {
+            if (!startPointBaseDepth.HasValue)
+            {
+                startPointBaseDepth = StartEndPoints.StartPoint.transform.localScale.z;
+            }
+            if (!endPointBaseDepth.HasValue)
+            {
+                endPointBaseDepth = StartEndPoints.EndPoint.transform.localScale.z;
+            }
             StartEndPoints.StartPoint.transform.position = GetFlatCurrentStartPosition() + GetStartOffset();
             // The marker is lowered by offsetY and then raised by the leg's y offset.
             StartEndPoints.StartPoint.transform.SetPositionY(StartEndPoints.StartPoint.transform.position.y - offsetY + LegOffset.y);
@@ -905,7 +916,7 @@ namespace EvdaVan.MobileSnapSHOT
                 StartEndPoints.StartPoint.transform.position += preselectOffset;
             }
 
-            StartEndPoints.StartPoint.transform.localScale = new Vector3(scale,scale * 0.5f, StartEndPoints.StartPoint.transform.localScale.z + 0.1f);
+            StartEndPoints.StartPoint.transform.localScale = new Vector3(scale,scale * 0.5f, startPointBaseDepth.Value + 0.1f);
             StartEndPoints.StartCollider.size = new Vector3(2, 2, 0.2f);
 
 
@@ -917,7 +928,7 @@ namespace EvdaVan.MobileSnapSHOT
                 StartEndPoints.EndPoint.transform.position += preselectOffset;
             }
 
-            StartEndPoints.EndPoint.transform.localScale = new Vector3(scale, scale * 0.5f, StartEndPoints.EndPoint.transform.localScale.z + 0.1f);
+            StartEndPoints.EndPoint.transform.localScale = new Vector3(scale, scale * 0.5f, endPointBaseDepth.Value + 0.1f);
             StartEndPoints.EndCollider.size = new Vector3(2, 2, 0.2f);
         }
 
