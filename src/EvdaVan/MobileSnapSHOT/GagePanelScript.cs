@@ -389,10 +389,11 @@ namespace EvdaVan.MobileSnapSHOT
         //Update our On Line Cross Course-ness
         private void UpdateCrossCourseOnLine()
         {
-            // Plain absolute difference with no 360 wrap, so 359 against 1 reads as 358 and hits
-            // the bar clamp.
-            float difference = Mathf.Abs(CrossCourseValue - CrossCourseSelectedRunValue);
-            float bar_rotation = CrossCourseValue < CrossCourseSelectedRunValue ? 0 : 180;
+            // Shortest signed difference across north, so 359 against 1 reads as 2 on the
+            // rising side.
+            float delta = Mathf.DeltaAngle(CrossCourseValue, CrossCourseSelectedRunValue);
+            float difference = Mathf.Abs(delta);
+            float bar_rotation = delta > 0 ? 0 : 180;
             CrossCourseBar.transform.localPosition = Vector3.zero;
             CrossCourseBarHighlight.transform.localPosition = CrossCourseBar.transform.localPosition;
 
@@ -405,14 +406,14 @@ namespace EvdaVan.MobileSnapSHOT
                 CrossCourseBar.enabled = CrossCourseBarHighlight.enabled = false;
                 NGUITools.SetActive(CrossCourseArrow, false);
             }
-            else if (CrossCourseValue < CrossCourseSelectedRunValue)
+            else if (delta > 0)
             {
                 CrossCourseBar.enabled = true;
                 CrossCourseBar.pivot = UIWidget.Pivot.Left;
                 CrossCourseBarHighlight.enabled = true;
                 NGUITools.SetActive(CrossCourseArrow, true);
             }
-            else if (CrossCourseValue > CrossCourseSelectedRunValue)
+            else if (delta < 0)
             {
                 CrossCourseBar.enabled = true;
                 CrossCourseBar.pivot = UIWidget.Pivot.Right;
@@ -436,7 +437,7 @@ namespace EvdaVan.MobileSnapSHOT
                 CrossCourseBarHighlight.color = Color.yellow;
 
                 //Update arrow's position
-                if (CrossCourseValue < CrossCourseSelectedRunValue) CrossCourseArrow.transform.localPosition = new Vector3(Mathf.Abs(value) - CrossCourseArrowOffset, 0, 0);
+                if (delta > 0) CrossCourseArrow.transform.localPosition = new Vector3(Mathf.Abs(value) - CrossCourseArrowOffset, 0, 0);
                 else CrossCourseArrow.transform.localPosition = new Vector3(-value + CrossCourseArrowOffset, 0, 0);
             }
         }
@@ -494,8 +495,8 @@ namespace EvdaVan.MobileSnapSHOT
                     int num_to_put = ((int)CrossCourseValue) + (int)dir_i;
 
                     // Near zero the left labels run up to 360 instead of going negative. Example
-                    // at 1: 358, 359, 360 and then 001 in the centre. At 0 none of the branches
-                    // starts the loop, so those labels stay at zero.
+                    // at 1: 358, 359, 360 and then 001 in the centre. At 0 the left labels read
+                    // 357, 358 and 359.
                     if (CrossCourseValue < 3 && i < centerslot && looppedVal != 360)
                     {
                         if ((int)CrossCourseValue == 1 && !isLooped)
@@ -507,6 +508,12 @@ namespace EvdaVan.MobileSnapSHOT
                         else if ((int)CrossCourseValue == 2 && !isLooped)
                         {
                             looppedVal = 359;
+                            isLooped = true;
+                        }
+
+                        else if ((int)CrossCourseValue == 0 && !isLooped)
+                        {
+                            looppedVal = 357;
                             isLooped = true;
                         }
 
