@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace EvdaVan.MobileSnapSHOT
@@ -18,13 +19,13 @@ namespace EvdaVan.MobileSnapSHOT
 
 				public static LatitudeLongitudePosition ParseStrings(string latitudeString,string longitudeString)
 				{
-						// double.Parse follows the current culture's number format and throws on
+						// double.Parse uses the invariant culture's number format and throws on
 						// bad or null input. The result is then narrowed to float, about 7
 						// significant digits.
 						return new LatitudeLongitudePosition()
 						{
-								latitude = (float)double.Parse(latitudeString),
-								longitude = (float)double.Parse(longitudeString)
+								latitude = (float)double.Parse(latitudeString, CultureInfo.InvariantCulture),
+								longitude = (float)double.Parse(longitudeString, CultureInfo.InvariantCulture)
 						};
 				}
 				public static LatitudeLongitudePosition convertVector3ToLatLon(Vector3 unityPosition)
