@@ -73,9 +73,9 @@ namespace EvdaVan.MobileSnapSHOT
             StartPoint.transform.localEulerAngles = new Vector3(StartPoint.transform.localEulerAngles.x - 90f, StartPoint.transform.localEulerAngles.y - 180, StartPoint.transform.localEulerAngles.z);
                        
 
-            float localScaleX = StartPoint.transform.localEulerAngles.x - 90;
-            float localScaleY = StartPoint.transform.localEulerAngles.y - 180;
-            float localScaleZ = StartPoint.transform.localEulerAngles.z;
+            float localScaleX = StartPoint.transform.localScale.x;
+            float localScaleY = StartPoint.transform.localScale.y;
+            float localScaleZ = StartPoint.transform.localScale.z;
 
             // The collider starts disabled. The marker can only be hit once other code turns the
             // collider on.
