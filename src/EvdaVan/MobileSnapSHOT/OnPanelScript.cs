@@ -51,7 +51,7 @@ namespace EvdaVan.MobileSnapSHOT
                 TotalPressedTime = Time.time - prevPressedTime;
                 // Once the press is held longer than PressedTimer, the long-press handler fires on
                 // every later frame until the press is released.
-                if (TotalPressedTime > PressedTimer)
+                if (TotalPressedTime > PressedTimer && name == acitvePanel)
                     SetLongPressEvent();
             }
 
