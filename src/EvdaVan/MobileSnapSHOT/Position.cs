@@ -75,7 +75,7 @@ namespace EvdaVan.MobileSnapSHOT
         /// <param name="splitOption">Split option.</param>
         public static Vector3 NormlizedToVector3(string text, string delimiter, StringSplitOptions splitOption)
         {
-            string[] seperator = { " " };
+            string[] seperator = { delimiter };
             string[] splitText = text.Split(seperator, splitOption);
             // The text must split into at least two tokens. Fewer throws IndexOutOfRangeException.
             return NormlizedToVector3(splitText[0], splitText[1]);
