@@ -29,6 +29,17 @@ namespace MobileSnapSHOT.Tests
         }
 
         [Fact]
+        public void LeavingRunSelectionDuringTheCountdownSelectsNoLine()
+        {
+            using (App app = App.InDemo())
+            {
+                app.Do("click Run Select Button", HoldNearLine2, "wait 0.2", "click Run Select Button", "wait 2.5");
+                Assert.False(Interaction.IsRunStarted);
+                Assert.False(ConfigurationFilesLoader.CameraController_Instance.IsTrackupMode);
+            }
+        }
+
+        [Fact]
         public void TheAircraftFliesTheLineFiresEachPhotoAndGoesBackToItsCircle()
         {
             using (App app = App.InDemo())

@@ -221,6 +221,9 @@ namespace EvdaVan.MobileSnapSHOT
 
                 DragScript.isLineSelected = false;
 
+                startTimer = false;
+                ResetRunSelectMessage(false);
+
                 ToggleLayer.color = NormalColor;
 
                 ConfigurationFilesLoader.SnapShotInteraction_Instance.SelectedVectorStrip.active = false;
@@ -250,6 +253,8 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     ToggleLayer.color = NormalColor;
                     runSelectButtonLabel.color = Color.black;
+                    startTimer = false;
+                    ResetRunSelectMessage(false);
                 }
 
                 // Clears the on-panel flag so the camera controller handles input again.
