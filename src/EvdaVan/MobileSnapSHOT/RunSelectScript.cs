@@ -328,6 +328,8 @@ public class RunSelectScript : MonoBehaviour {
 						isHandlerCanceled = touches [0].phase == TouchPhase.Canceled;
 					}
 
+				} else if ( stopWatch.ElapsedMilliseconds != 0 ) {
+					stopWatch.Reset();
 				}
 			} else {
 				inputPosition = Input.mousePosition;
