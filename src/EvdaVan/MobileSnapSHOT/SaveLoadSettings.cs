@@ -86,8 +86,14 @@ namespace EvdaVan.MobileSnapSHOT
 
             // Each call copies position, scale and active state from the live panel into the
             // existing entry and stores the same entry back.
-            SaveLoadMobileSettings.Current.NavigationPaneleData = SaveUIPanel(ConfigurationFilesLoader.NavigationPanel_Instance.gameObject, SaveLoadMobileSettings.Current.NavigationPaneleData);
-            SaveLoadMobileSettings.Current.PhotoPaneleData = SaveUIPanel(ConfigurationFilesLoader.PhotoPanel_Instance.gameObject, SaveLoadMobileSettings.Current.PhotoPaneleData);
+            if (ConfigurationFilesLoader.NavigationPanel_Instance != null)
+            {
+                SaveLoadMobileSettings.Current.NavigationPaneleData = SaveUIPanel(ConfigurationFilesLoader.NavigationPanel_Instance.gameObject, SaveLoadMobileSettings.Current.NavigationPaneleData);
+            }
+            if (ConfigurationFilesLoader.PhotoPanel_Instance != null)
+            {
+                SaveLoadMobileSettings.Current.PhotoPaneleData = SaveUIPanel(ConfigurationFilesLoader.PhotoPanel_Instance.gameObject, SaveLoadMobileSettings.Current.PhotoPaneleData);
+            }
             SaveLoadMobileSettings.Current.HeadingPanelData = SaveUIPanel(ConfigurationFilesLoader.GagePanel_Instance.HeadingPanel, SaveLoadMobileSettings.Current.HeadingPanelData);
             SaveLoadMobileSettings.Current.CrossTrackPanelData = SaveUIPanel(ConfigurationFilesLoader.GagePanel_Instance.CrossTrackPanel, SaveLoadMobileSettings.Current.CrossTrackPanelData);
             SaveLoadMobileSettings.Current.CrossCourseData = SaveUIPanel(ConfigurationFilesLoader.GagePanel_Instance.CrossCoursePanel, SaveLoadMobileSettings.Current.CrossCourseData);
