@@ -180,7 +180,6 @@ namespace EvdaVan.MobileSnapSHOT
       legId = 0;
       selectedStrip = null;
 
-      total_photos = 0;
       validPhotoMslData = false;
 
       // Reset all the photo configuration data that may have been imported from previous runs.
@@ -192,6 +191,7 @@ namespace EvdaVan.MobileSnapSHOT
         photo_id[photoNumber] = -1;
         photo_x_z_distance_to_run_start[photoNumber] = Vector3.zero;
       } // end of ...loop through existing photo msl data
+      total_photos = 0;
     } // end of >abortRun()
 
     /// <summary>
@@ -354,8 +354,8 @@ namespace EvdaVan.MobileSnapSHOT
         } // end of ...loop through the displayed photos
         photo_msl_min = float.MaxValue;
         photo_msl_max = float.MinValue;
-        // Min and max are taken over the whole list, including any entries past total_photos.
-        for (int j = 0; j < photo_msl.Count; j++)
+        // Min and max are taken over the displayed photos only.
+        for (int j = 0; j < total_photos; j++)
         {
           if (photo_msl[j] < photo_msl_min)
           {
