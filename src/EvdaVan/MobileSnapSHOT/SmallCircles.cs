@@ -165,7 +165,7 @@ namespace EvdaVan.MobileSnapSHOT
             // MeshFilter.mesh gives this object its own mesh instance, so rebuilding it does not
             // affect other circles.
             Mesh mesh = circle.GetComponent<MeshFilter>().mesh;
-            this.createCircleMesh(_sides, mesh);
+            this.createCircleMesh(sides, mesh);
         }
 
         public void updateDisplay()
