@@ -217,9 +217,9 @@ namespace EvdaVan.MobileSnapSHOT
 
                 yield return website;
 
-                // Success needs the ping finished and the page containing the version marker text;
+                // Success needs the page downloaded and containing the version marker text;
                 // otherwise the loop waits or times out.
-                if (ping.isDone && website.isDone && website.text.Contains("btn-success btn-shortcode\" target=\"_self\">Mobile SnapSHOT "))
+                if (website.isDone && website.text.Contains("btn-success btn-shortcode\" target=\"_self\">Mobile SnapSHOT "))
                 {
                     isConnectedText.text = "Checking for Updates...";
                     yield return new WaitForSeconds(1f);
