@@ -39,6 +39,7 @@ namespace EvdaVan.MobileSnapSHOT
         public UIToggle Toggle;
         private Transform _toggleTransform;
         private BoxCollider _uiToggleCollider;
+        private float _toggleColliderSize;
         private UILabel _label;
 
         public bool IsEdit
@@ -65,6 +66,7 @@ namespace EvdaVan.MobileSnapSHOT
                 Toggle = transform.FindChild("Status Toggle").GetComponent<UIToggle>();
                 _toggleTransform = Toggle.transform;
                 _uiToggleCollider = Toggle.gameObject.GetComponent<BoxCollider>();
+                _toggleColliderSize = _uiToggleCollider.size.x;
                 SetToggleCollider();
 
                 // Background UI Stuff
@@ -94,7 +96,7 @@ namespace EvdaVan.MobileSnapSHOT
 
         private void SetToggleCollider()
         {
-            float size = _uiToggleCollider.size.x;
+            float size = _toggleColliderSize;
             // Doubles the width of the tap area and shifts it inward by half a size, toward the
             // screen centre for each side.
             _uiToggleCollider.size = new Vector3(size * 2, size, 0);
