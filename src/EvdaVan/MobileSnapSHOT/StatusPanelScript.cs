@@ -923,7 +923,7 @@ namespace EvdaVan.MobileSnapSHOT
 					CameraLabel5.text = CameraText5;
 				}
 
-			} else {
+			} else if (CameraText1 == string.Empty) {
 				NGUITools.SetActiveChildren (CameraPanel, false);
 			}
 		}
