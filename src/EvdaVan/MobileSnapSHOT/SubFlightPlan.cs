@@ -219,6 +219,8 @@ namespace EvdaVan.MobileSnapSHOT
                 float origCenter2 = Vector3.Distance(((Transform)endPointChildren.FindChild(endPointString)).transform.position, ((MeshRenderer)closestOther.GetComponent<MeshRenderer>()).bounds.center);
                 float percentage = origCenter1 - origCenter2;
 
+                newPositionCopy = endPointChildren.FindChild(endPointString).position;
+
                 if (!ConfigurationFilesLoader.IsDemoMode)          
                 {
                     // Drag position in the end point's local space. Zero or above moves the point
@@ -286,8 +288,8 @@ namespace EvdaVan.MobileSnapSHOT
                     }
                 }
 
-				// When no branch above set a position this call, newPositionCopy still holds the
-				// last position it was given.
+				// When no branch above set a position this call, newPositionCopy holds the point's
+				// current position, so the point stays where it is.
 				endPointChildren.FindChild(endPointString).SetPosition(newPositionCopy);	// may need to change this back to a flat check
 
                 string[] photoStrings = photoString.Split(new char[] { ',', ':' });
