@@ -153,6 +153,7 @@ namespace EvdaVan.MobileSnapSHOT
                       }
 
                 }
+                yield return null;
             
             }
 
