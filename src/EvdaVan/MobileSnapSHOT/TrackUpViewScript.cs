@@ -953,7 +953,7 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     SetTrackupSelectedPhotos();
                 }
-                for (int i = 0; i < (SelectedPhotosList.Count + 1); i++)
+                for (int i = 0; i < SelectedPhotosList.Count; i++)
                 {
                     if (colorIndex % 2 == 0)
                     {
@@ -963,7 +963,8 @@ namespace EvdaVan.MobileSnapSHOT
                     {
                         myColor = RenderHelper.GetColor32(custom_colors.ORANGE_1, 255);
                     }
-                    SelectedPhotosList[0].SetTrackUpView(PhotoScale, SelectedLineWidth, myColor);
+                    SelectedPhotosList[i].SetTrackUpView(PhotoScale, SelectedLineWidth, myColor);
+                    colorIndex++;
                 }
             }
             if(FlyPlanLoader.boolRecord.chaining){
