@@ -17,7 +17,7 @@ namespace EvdaVan.MobileSnapSHOT
 		private int[] meshTriangles;
 		private Vector3 pos = Vector3.zero;
 		private Vector3[] meshBorderVertices;
-		private bool meshNeedRegenerated;
+		private bool meshNeedRegenerated = true;
 		private bool redraw;
 		public bool shown;
 		private Vector3[] referencePoints = new Vector3[3];
@@ -243,7 +243,7 @@ namespace EvdaVan.MobileSnapSHOT
 				return;
 			} 
 			// Changes only take effect here; SetPosition and SetSizeAndWdith just flag the work.
-			if (this.redraw) {
+			if (this.redraw || !this.triangleGo.activeSelf) {
 				this.triangleGo.SetActive (false);
 				this.triangleGo.transform.position = this.pos;
 
