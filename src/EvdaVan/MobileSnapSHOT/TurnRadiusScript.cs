@@ -379,7 +379,7 @@ namespace EvdaVan.MobileSnapSHOT {
 		
 		private void SetLabelBackground (GameObject radiusLabel)
 		{ 
-			radiusLabel.GetComponentInChildren<MeshRenderer> ().material.color = GameObject.FindGameObjectWithTag ("Ground").GetComponent<MeshRenderer> ().material.color;
+			radiusLabel.transform.FindChild ("Background").GetComponent<MeshRenderer> ().material.color = GameObject.FindGameObjectWithTag ("Ground").GetComponent<MeshRenderer> ().material.color;
 		}
 		
 		public void RemoveRadiusCircles ()
