@@ -164,7 +164,7 @@ namespace EvdaVan.MobileSnapSHOT {
 			GameObject cornerUpper = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			cornerUpper.name = "corner upper";
 			cornerUpper.tag = "Corner";
-			cornerUpper.GetComponent<MeshCollider>().enabled = false;
+			cornerUpper.GetComponent<BoxCollider>().enabled = false;
 			cornerUpper.transform.position = new Vector3(32, 12, 35);
 			cornerUpper.GetComponent<Renderer>().material.color = Color.cyan;
 			cornerUpper.transform.localScale = new Vector3(1, 1, 1);
@@ -172,7 +172,7 @@ namespace EvdaVan.MobileSnapSHOT {
 			GameObject cornerLower = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			cornerLower.name = "corner lower";
 			cornerLower.tag = "Corner";
-			cornerLower.GetComponent<MeshCollider>().enabled = false;
+			cornerLower.GetComponent<BoxCollider>().enabled = false;
 			cornerLower.transform.position = new Vector3(5, 2, 15);;
 			cornerLower.GetComponent<Renderer>().material.color = Color.blue;
 			cornerLower.transform.localScale = new Vector3(1, 1, 1);
