@@ -173,7 +173,7 @@ namespace EvdaVan.MobileSnapSHOT {
 			GameObject p1 = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			p1.name = "P1";
 			p1.tag = "Corner";
-			p1.GetComponent<MeshCollider>().enabled = false;
+			p1.GetComponent<BoxCollider>().enabled = false;
 			p1.transform.position = new Vector3(-10, 10, 0);
 			p1.GetComponent<Renderer>().material.color = Color.red;
 			p1.transform.localScale = new Vector3(1, 1, 1);
@@ -181,7 +181,7 @@ namespace EvdaVan.MobileSnapSHOT {
 			GameObject p2 = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			p2.name = "P2";
 			p2.tag = "Corner";
-			p2.GetComponent<MeshCollider>().enabled = false;
+			p2.GetComponent<BoxCollider>().enabled = false;
 			p2.transform.position = new Vector3(-10, 10, -10);;
 			p2.GetComponent<Renderer>().material.color = Color.red;
 			p2.transform.localScale = new Vector3(1, 1, 1);
@@ -189,7 +189,7 @@ namespace EvdaVan.MobileSnapSHOT {
 			GameObject p3 = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			p3.name = "P3";
 			p3.tag = "Corner";
-			p3.GetComponent<MeshCollider>().enabled = false;
+			p3.GetComponent<BoxCollider>().enabled = false;
 			p3.transform.position = new Vector3(-40, 10, -5);
 			p3.GetComponent<Renderer>().material.color = Color.blue;
 			p3.transform.localScale = new Vector3(1, 1, 1);
