@@ -135,9 +135,10 @@ namespace EvdaVan.MobileSnapSHOT
 		{
 			// Re-sizes only when the shared size changes, so a screen resize is followed without
 			// re-laying the button every frame.
-			if(_configButtonSprite.width != SnapShotStaticPanelScript.TopButtonRectSize)
+			int expectedButtonSize = ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted ? (int)(SnapShotStaticPanelScript.TopButtonRectSize * 0.75f) : SnapShotStaticPanelScript.TopButtonRectSize;
+			if(_configButtonSprite.width != expectedButtonSize)
 			{
-				SetConfigButton(SnapShotStaticPanelScript.TopButtonRectSize);
+				SetConfigButton(expectedButtonSize);
 			}
 
 			UpdateToggleButtons();
