@@ -109,6 +109,18 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 UnityEngine.Debug.LogError(ex.ToString());
                 UnityEngine.Debug.LogError(ex.StackTrace);
+                // Keep receiving after a failed packet unless the client has been closed.
+                if (client != null && !(ex is ObjectDisposedException))
+                {
+                    try
+                    {
+                        client.BeginReceive(new AsyncCallback(recv), null);
+                    }
+                    catch (Exception rex)
+                    {
+                        UnityEngine.Debug.LogError(rex.ToString());
+                    }
+                }
             }
         } // end recv()
 
