@@ -535,7 +535,9 @@ namespace EvdaVan.MobileSnapSHOT
                 reloadNewLevel = true;
                 project.newProject = true;
             }
-            else if (projectNumber != project.projectNumber && areaNumber != project.areaNumber)
+            else if ((projectNumber != project.projectNumber && areaNumber != project.areaNumber)
+                || (project.projectNumber != -1 && projectNumber != project.projectNumber)
+                || (project.areaNumber != -1 && areaNumber != project.areaNumber))
             {
                 reloadNewLevel = true;
                 project.newProject = true;
