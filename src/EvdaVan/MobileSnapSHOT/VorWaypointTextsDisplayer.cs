@@ -378,6 +378,7 @@ namespace EvdaVan.MobileSnapSHOT
 			if (ConfigurationFilesLoader.SnapShotButtonPanel_Instance.TrackupButton.IsTrackup)
 				{
 				// no data when trackup is on
+				lastCameraUsed  = null; // force a resize and redisplay when trackup is turned off
 			    triangle.shown  = false;
 			    triangle.updateDisplay();
 				showTexts(false);
