@@ -663,9 +663,9 @@ namespace EvdaVan.MobileSnapSHOT
                 Debug.Log("VOR MemoryStream is Empty!");
                 return;
             }            
-            // Lines are split only on Environment.NewLine. Data with other line endings ends up as
-            // one line or keeps stray '\r' characters.
-            vorFileLines = atsPositionsString.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);            
+            // Lines are split on "\r\n", "\n" and "\r", so data with any of these line endings is
+            // read line by line.
+            vorFileLines = atsPositionsString.Split(new string[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.None);            
         }       
 
         /*
@@ -686,9 +686,11 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 return;
             }
-            // int.Parse throws on an id that is not numeric, which stops the whole load inside
-            // Start. Ids beyond the int range fail as well, even though the field is a long.
-            vor.id = int.Parse(returnString[0]); 
+            // A line whose id is not numeric or is beyond the long range is skipped quietly.
+            if (!long.TryParse(returnString[0], out vor.id))
+            {
+                return;
+            }
             vor.position = Position.NormlizedToVector3(returnString[1], returnString[2]);
             // The height from the parsed position is replaced so that all markers lie on the same
             // vor layer.
