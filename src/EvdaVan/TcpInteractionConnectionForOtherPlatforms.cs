@@ -50,6 +50,11 @@ namespace EvdaVan
                             cleanUpBufferTimer = new System.Threading.Timer (OnTimedEvent);
                             break;
                         } catch (Exception) {
+                            // A socket whose connect failed is not used again: a new one tries
+                            // after a short pause.
+                            client.Close ();
+                            Thread.Sleep (100);
+                            client = new Socket (AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                         }
                     }
 
@@ -320,6 +325,7 @@ namespace EvdaVan
                             int vbDefaultButton = -1;
                             string vbButtonsString = "";
                             ConfigurationFilesLoader.TcpInteraction_Instance.parseMsgBoxRequest (data, ref vbMessage, ref vbDefaultButton, ref vbButtonsString);
+                            lastPacketHeader = string.Empty;
                         }
                     }
                 } catch (Exception e) {
@@ -387,6 +393,7 @@ namespace EvdaVan
                             int vbDefaultButton = -1;
                             string vbButtonsString = "";
                             ConfigurationFilesLoader.TcpInteraction_Instance.parseMsgBoxRequest (data, ref vbMessage, ref vbDefaultButton, ref vbButtonsString);
+                            lastPacketHeader = string.Empty;
                             if (recievedTcpInteraction == TcpInteraction.ErrorCode.ServerError) {
                                 return recievedTcpInteraction;
                             }
