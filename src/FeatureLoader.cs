@@ -188,8 +188,7 @@ public class FeatureLoader : MonoBehaviour {
 			
 		}//endif
 
-		// With no BuildRequirement both stay -1, and since every since-value is at least -1, the
-		// strict compare below adds no support.
+		// With no BuildRequirement both stay -1, and the compare below then adds no support.
 		int clientCombined = -1;
 		int serverCombined = -1;
 		if (ConfigurationFilesLoader.BuildRequirement_Instance != null){
@@ -223,17 +222,17 @@ public class FeatureLoader : MonoBehaviour {
 			}
 			
 			
-			// Strictly less than, so a feature whose since-build equals the running build is not
-			// marked by this test; a missing since-build (-1) passes whenever a build is known.
+			// Less than or equal, so a feature whose since-build equals the running build is
+			// marked; a missing since-build (-1) passes whenever a build is known.
 			// This only ever sets flags, never clears them.
-			if (sinceClientCombined < clientCombined)
+			if (clientCombined != -1 && sinceClientCombined <= clientCombined)
 			{
 				
 				this.features[i].clientSupported = true;
 				
 			} 
 
-			if (sinceServerCombined < serverCombined)
+			if (serverCombined != -1 && sinceServerCombined <= serverCombined)
 			{
 				
 				this.features[i].serverSupported = true;
