@@ -845,6 +845,7 @@ public class MslSideProfilePanelScript : MonoBehaviour
             this.profileVertices = mesh.vertices;
             this.profileUvs = mesh.uv;
             this.profileTriangles = mesh.triangles;
+            Destroy(mesh);
             return;
         }
 
@@ -979,6 +980,10 @@ public class MslSideProfilePanelScript : MonoBehaviour
         mesh.RecalculateNormals();
         mesh.RecalculateBounds();
 
+        if (lineMesh != null)
+        {
+            Destroy(lineMesh);
+        }
         lineMesh = mesh;
     }
 
@@ -1273,7 +1278,11 @@ public class MslSideProfilePanelScript : MonoBehaviour
             {
                 // Once a touch is being followed, the same index in Input.touches is read each
                 // frame. If touches are added or removed, the index can point at a different touch
-                // or run past the end of the array.
+                // or run past the end of the array, in which case the touch is dropped.
+                if (trackTouchIndex >= touches.Length)
+                {
+                    trackTouchIndex = -1;
+                }
                 if (trackTouchIndex > -1)
                 {
                     inputPosition = touches[trackTouchIndex].position;
@@ -1389,9 +1398,10 @@ public class MslSideProfilePanelScript : MonoBehaviour
         if (ConfigurationFilesLoader.CameraController_Instance.CurrentView.Equals(camera_views.OVERVIEW))
         {
             hideGo(panelGo);
-            // Any drag in progress is dropped while the overview is shown. trackTouchIndex is not
-            // reset.
+            // Any drag in progress is dropped while the overview is shown, and the tracked touch
+            // is released.
             panelStatus = PanelStatus.Normal;
+            trackTouchIndex = -1;
             return;
         }
 
@@ -1490,8 +1500,13 @@ public class MslSideProfilePanelScript : MonoBehaviour
             // expected labels. The outer border grows left for height labels and down for distance
             // labels. It also grows right by half a distance label, because the last label is
             // centred on its tick.
+            this.showGo(this.panelGo);
+            this.heightTextDimensionGo.SetActive(true);
+            this.distanceTextDimensionGo.SetActive(true);
             textBoundsHeight = this.heightTextDimensionGo.GetComponent<Renderer>().bounds;
             textBoundsDistance = this.distanceTextDimensionGo.GetComponent<Renderer>().bounds;
+            this.heightTextDimensionGo.SetActive(false);
+            this.distanceTextDimensionGo.SetActive(false);
 
             textHeightSize.x = textBoundsHeight.max.x - textBoundsHeight.min.x;
             textHeightSize.y = textBoundsDistance.max.y - textBoundsDistance.min.y;
@@ -1531,9 +1546,9 @@ public class MslSideProfilePanelScript : MonoBehaviour
             // 100 + 10 = 150 slots, each photo gets width/150.
             this.per_pbase_distance = this.panelWidth / (this.selrun.total_photos + this.pbases_in_front + this.pbases_in_back);
             // The height range is stretched over 1/1.5 of the panel height, leaving headroom. If
-            // photo_msl_max equals photo_msl_min this divides by zero and scalingY becomes
-            // infinite.
-            this.scalingY = this.panelHeight / ((this.selrun.photo_msl_max - this.selrun.photo_msl_min) * 1.5f);
+            // photo_msl_max equals photo_msl_min the scaling is zero and the profile is drawn
+            // flat.
+            this.scalingY = (this.selrun.photo_msl_max > this.selrun.photo_msl_min) ? this.panelHeight / ((this.selrun.photo_msl_max - this.selrun.photo_msl_min) * 1.5f) : 0f;
             // The profile's minimum MSL is drawn 20% of the panel height above the data box's
             // bottom edge. This leaves room for the distance ticks.
             this.centerY = this.panelHeight * 0.2f;
