@@ -3202,6 +3202,9 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().animationCurve = curve;
                 break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().animationCurve = curve;
+                break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().animationCurve = curve;
                 break;
@@ -3244,6 +3247,9 @@ public static class NGUIExtensions
                 break;
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().duration = duration;
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().duration = duration;
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().duration = duration;
@@ -3288,6 +3294,9 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().delay = delay;
                 break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().delay = delay;
+                break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().delay = delay;
                 break;
@@ -3331,6 +3340,9 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().tweenGroup = group;
                 break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().tweenGroup = group;
+                break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().tweenGroup = group;
                 break;
@@ -3373,6 +3385,9 @@ public static class NGUIExtensions
                 break;
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().ignoreTimeScale = ignore;
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().ignoreTimeScale = ignore;
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().ignoreTimeScale = ignore;
@@ -3419,6 +3434,9 @@ public static class NGUIExtensions
                 break;
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().AddOnFinished(finished);
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().AddOnFinished(finished);
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().AddOnFinished(finished);
@@ -3507,6 +3525,9 @@ public static class NGUIExtensions
                 break;
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().PlayForward();
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().PlayForward();
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().PlayForward();
@@ -3602,6 +3623,10 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().ResetToBeginning();
                 go.GetTweenTransformComponent().PlayForward();
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().ResetToBeginning();
+                go.GetTweenVolumeComponent().PlayForward();
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().ResetToBeginning();
