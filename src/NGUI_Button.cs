@@ -118,8 +118,10 @@ public class NGUI_Button : NGUI_Widget {
 	/// </summary>
 	public void FadeOutTargetDisable(Transform target){
 		target.GetComponent<NGUI_Effects_Fade> ().PlayFadeOut ();
-		target.GetComponent<NGUI_Effects_Fade> ().SetOnFinished (new EventDelegate (delegate() {
+		EventDelegate onFadedOut = new EventDelegate (delegate() {
 			target.gameObject.SetActive(false);
-		}));
+		});
+		onFadedOut.oneShot = true;
+		target.GetComponent<NGUI_Effects_Fade> ().SetOnFinished (onFadedOut);
 	}
 }

@@ -11,6 +11,9 @@ public class EventDelegate
     MonoBehaviour mTarget;
     string mMethodName;
 
+    // A one-shot delegate leaves its list once it has run.
+    public bool oneShot;
+
     public EventDelegate(Callback call) { mCallback = call; }
 
     public EventDelegate(MonoBehaviour target, string methodName)
@@ -54,7 +57,11 @@ public class EventDelegate
     {
         if (list == null) return;
         foreach (EventDelegate del in list.ToArray())
-            if (del != null) del.Execute();
+            if (del != null)
+            {
+                del.Execute();
+                if (del.oneShot) list.Remove(del);
+            }
     }
 
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
