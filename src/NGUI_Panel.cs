@@ -18,8 +18,8 @@ public class NGUI_Panel : NGUI_Widget {
 	public Color TitleColor;
 
 	/// <summary>
-	/// BLANK panels skip the background, title and drag setup; initPanelType still resizes
-	/// _bgObject afterwards.
+	/// BLANK panels skip the background, title and drag setup; initPanelType does not resize
+	/// _bgObject for them.
 	/// </summary>
 	void Awake () {
 		InitPanelComponent ();
@@ -62,6 +62,7 @@ public class NGUI_Panel : NGUI_Widget {
 			break;
 		}
 
-		_bgObject.SetUIComponentSize (ngui_types.SPRITE, Width, Height);
+		if (PanelType != panel_types.BLANK)
+			_bgObject.SetUIComponentSize (ngui_types.SPRITE, Width, Height);
 	}
 }
