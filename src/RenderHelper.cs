@@ -140,7 +140,7 @@ public static class RenderHelper
 
     public static bool IsEqualColor(Color a, Color32 b)
     {
-        if (a.r == b.r && a.g == b.g && a.b == b.b)
+        if (IsEqualColor((Color32)a, b))
             return true;
 
         return false;
@@ -156,7 +156,7 @@ public static class RenderHelper
 
     public static bool IsEqualColor(Color32 a, Color b)
     {
-        if (a.r == b.r && a.g == b.g && a.b == b.b)
+        if (IsEqualColor(a, (Color32)b))
             return true;
 
         return false;
@@ -181,7 +181,7 @@ public static class RenderHelper
             // white's value.
             if (int.TryParse(component.Trim(), out test))
             {
-                float value = float.Parse(component.Trim());
+                float value = float.Parse(component.Trim()) / 255f;
                 if (index == 0)
                     color.r = value;
                 else if (index == 1)
