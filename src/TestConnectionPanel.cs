@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Net;
@@ -20,6 +21,8 @@ public class TestConnectionPanel : MonoBehaviour {
 	const int UDP_LISTEN_PORT = 1401;		// This is the port used when Receiving Packets from the main computer.
 
 	Color _normalColor;						// The "normal" color of a button, when enabled for use.
+
+	UdpClient _recvClient;					// The socket of a receive test in progress, if any.
 
 
 	// Use this for initialization
@@ -45,6 +48,16 @@ public class TestConnectionPanel : MonoBehaviour {
 	void Update () 
 	{
 		
+	}
+
+	// Releases the port of a receive test that was still waiting.
+	void OnDestroy ()
+	{
+		if (_recvClient != null)
+		{
+			_recvClient.Close();
+			_recvClient = null;
+		}
 	}
 
 
@@ -134,11 +147,22 @@ public class TestConnectionPanel : MonoBehaviour {
 
 	private void RecievePacketFromServer()
 	{
-		// Receive blocks with no timeout, freezing the app until any packet reaches the port, so
-		// the "Waiting" text will not draw until then.
+		StartCoroutine(RecievePacketRoutine());
+	}
+
+	private IEnumerator RecievePacketRoutine()
+	{
+		// Waits a frame at a time until a packet reaches the port, so the app keeps running and
+		// the "Waiting" text draws meanwhile.
 		using (UdpClient udpClient = new UdpClient(UDP_LISTEN_PORT))
 		{
+			_recvClient = udpClient;
 			RecvPktResponseLabel.text = "Waiting for response...";
+
+			while (udpClient.Available == 0)
+			{
+				yield return null;
+			}
 
 			// Break to examine message from main computer.
 			IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
@@ -152,6 +176,7 @@ public class TestConnectionPanel : MonoBehaviour {
 			
 			
 			RecvPktResponseLabel.text = "Received packet from: " + remoteIP;
+			_recvClient = null;
 		}
 
 	}

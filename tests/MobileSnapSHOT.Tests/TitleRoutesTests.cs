@@ -29,7 +29,8 @@ namespace MobileSnapSHOT.Tests
                 Assert.Equal("Ping Success to IP Address: 127.0.0.1", App.Label("PingResponsLabel"));
                 Assert.True(App.Find("RecvPktButton").GetComponent<BoxCollider>().enabled);
 
-                // The receive blocks until a datagram arrives: one is sent every 50 ms until it has.
+                // The receive waits frame by frame until a datagram arrives: one is sent every 50 ms
+                // until it has.
                 using (CancellationTokenSource stop = new CancellationTokenSource())
                 {
                     Task.Run(async () =>
@@ -41,7 +42,7 @@ namespace MobileSnapSHOT.Tests
                                 await Task.Delay(50);
                             }
                     });
-                    app.Do("call Test Connection Panel TestConnectionPanel.TestRecvPktFromServer");
+                    app.Do("call Test Connection Panel TestConnectionPanel.TestRecvPktFromServer", "wait 1");
                     stop.Cancel();
                 }
                 Assert.Equal("Received packet from: 127.0.0.1", App.Label("RecvPktResponseLabel"));
