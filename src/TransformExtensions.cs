@@ -140,7 +140,7 @@ public static class TransformExtensions {
 		//for each sibling (default it 2), compare with name of GO.  If a match is found then add the SIBLING (not the GO) to the array that gets returned
 		for (int i = 0; i < sibling.parent.childCount; i++) {
 			Transform child = sibling.parent.GetChild(i);
-			if (child != null && child != sibling && sibling.name.Equals(name)) {
+			if (child != null && child != sibling && child.name.Equals(name)) {
 				temp.Add (child);
 			}
 		}
