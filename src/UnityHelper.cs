@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -38,9 +39,9 @@ public static class UnityHelper
 		// Expects "(x,y,z)": the first and last characters are dropped, so the input needs at
 		// least three commas-separated numbers and two enclosing characters.
 		string[] temp = rString.Substring(1, rString.Length-2).Split(',');
-		float x = float.Parse(temp[0]);
-		float y = float.Parse(temp[1]);
-		float z = float.Parse(temp[2]);
+		float x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+		float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+		float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 		Vector3 rValue = new Vector3(x, y, z);
 		return rValue;
 	}
