@@ -47,8 +47,9 @@ namespace EvdaVan.MobileSnapSHOT
 				
 				Debug.Log ("Begin connect to TCP file server: " + this.remoteIP + ":" + this.remotePort);
 				
-				// Retries with no delay or limit until Connect succeeds, so it blocks the caller
-				// while the server is unreachable.
+				// Retries until Connect succeeds, so it blocks the caller while the server is
+				// unreachable. A socket whose connect failed is not used again: a new one tries
+				// after a short pause.
 				while(true)
 				{
 					try
@@ -58,7 +59,9 @@ namespace EvdaVan.MobileSnapSHOT
 					}//endtry
 					catch(Exception e) 
 					{ 
-						
+						client.Close();
+						System.Threading.Thread.Sleep(100);
+						client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 					}//endcatch
 				}//endwhile
 				
