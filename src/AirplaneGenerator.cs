@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Holds a built-in aircraft outline as comma-separated x,z pairs and scales it so that the largest
@@ -42,7 +43,7 @@ public class AirplaneGenerator : MonoBehaviour
 		for (int i = 0; i < stringPoints.Length; i += 2)
 		{
 			int pointIndex = i / 2;
-			this.points[pointIndex] = new Vector3(float.Parse(stringPoints[i]), 0, float.Parse(stringPoints[i + 1]));
+			this.points[pointIndex] = new Vector3(float.Parse(stringPoints[i], CultureInfo.InvariantCulture), 0, float.Parse(stringPoints[i + 1], CultureInfo.InvariantCulture));
 			if (points[pointIndex].z < 0)
 			{
 				isZFound = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using UnityEngine;
 using System.Text;
@@ -256,8 +257,8 @@ public class DriftAngleDisplayer : MonoBehaviour
 		bool headLocationAvailable;
 		Vector3 headLocation = Vector3.zero;
 		
-		newAngle = double.Parse(strings[0]);
-		newWca = double.Parse(strings[1]);
+		newAngle = double.Parse(strings[0], CultureInfo.InvariantCulture);
+		newWca = double.Parse(strings[1], CultureInfo.InvariantCulture);
 		sizeOfHeadLocation = int.Parse(strings[2]);
 		headLocationAvailable = sizeOfHeadLocation != 0;
 		if (headLocationAvailable == true)

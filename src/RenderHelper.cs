@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// Static helpers for toggling renderers and for building, comparing and parsing colours.
@@ -181,7 +182,7 @@ public static class RenderHelper
             // white's value.
             if (int.TryParse(component.Trim(), out test))
             {
-                float value = float.Parse(component.Trim()) / 255f;
+                float value = float.Parse(component.Trim(), CultureInfo.InvariantCulture) / 255f;
                 if (index == 0)
                     color.r = value;
                 else if (index == 1)

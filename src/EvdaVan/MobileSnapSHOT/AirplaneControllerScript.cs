@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Vectrosity;
@@ -859,22 +860,22 @@ public class AirplaneControllerScript : MonoBehaviour {
         //heading could be NaN
         //it's okay, receivedHeading will be set to NaN
         if (split.Length >= 4)
-            receivedHeading = (float)double.Parse(split[3]);
+            receivedHeading = (float)double.Parse(split[3], CultureInfo.InvariantCulture);
 
         if (split.Length >= 5)
-            receivedTurnRadius = (float)double.Parse(split[4]);
+            receivedTurnRadius = (float)double.Parse(split[4], CultureInfo.InvariantCulture);
 
         if (split.Length >= 6)
-            gpsAltitude = (float)double.Parse(split[5]);
+            gpsAltitude = (float)double.Parse(split[5], CultureInfo.InvariantCulture);
 
         if (split.Length >= 7)
             receivedShowingTurningRadiusStatus = bool.Parse(split[6]);
 
         if(split.Length >= 8)
-            receivedSpeedOverGround = (float)double.Parse(split[7]);        
+            receivedSpeedOverGround = (float)double.Parse(split[7], CultureInfo.InvariantCulture);        
 
         if (split.Length >= 9)
-            Convergence = (float)double.Parse(split[8]);
+            Convergence = (float)double.Parse(split[8], CultureInfo.InvariantCulture);
 
         // Speed over ground feeds the forward nudge in Update; the convergence offset is added on
         // every packet, even one without a convergence field, so the value grows by ConvergeOffset

@@ -278,8 +278,8 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     // Store center of the airspace.
                     airspace.center = LatitudeLongitudePosition.NormlizedToUnity(
-                        (float)double.Parse(element.Element("Center_Lat").Value),
-                        (float)double.Parse(element.Element("Center_Long").Value));
+                        (float)double.Parse(element.Element("Center_Lat").Value, CultureInfo.InvariantCulture),
+                        (float)double.Parse(element.Element("Center_Long").Value, CultureInfo.InvariantCulture));
                     descendants = element.Descendants("PointLatLong");
                 }
                 else if (Position.type == Position.Types.MidMeridian)

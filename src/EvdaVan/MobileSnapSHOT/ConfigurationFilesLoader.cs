@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace EvdaVan.MobileSnapSHOT
 {
@@ -632,7 +633,7 @@ namespace EvdaVan.MobileSnapSHOT
                     SnapShotStaticPanel_Instance.TopButtonCount = int.Parse(setting);
                     break;
                 case "ButtonIconScale":
-                    SnapShotButtonPanel_Instance.ButtonIconScale = float.Parse(setting);
+                    SnapShotButtonPanel_Instance.ButtonIconScale = float.Parse(setting, CultureInfo.InvariantCulture);
                     break;
                 case "ToolsTabPanelEnabled":
                     // The object is found twice because GameObject.Find returns null once the

@@ -161,11 +161,11 @@ namespace EvdaVan.MobileSnapSHOT
 
                 if (Position.type == Position.Types.LatitudeLongitude)
                 {
-                    latLong.latitude = (float)double.Parse(el.Element("start.Latitude").Value);
-                    latLong.longitude = (float)double.Parse(el.Element("start.Longitude").Value);
+                    latLong.latitude = (float)double.Parse(el.Element("start.Latitude").Value, CultureInfo.InvariantCulture);
+                    latLong.longitude = (float)double.Parse(el.Element("start.Longitude").Value, CultureInfo.InvariantCulture);
                     strip.startPosition = LatitudeLongitudePosition.NormlizedToUnity(latLong);
-                    latLong.latitude = (float)double.Parse(el.Element("last.Latitude").Value);
-                    latLong.longitude = (float)double.Parse(el.Element("last.Longitude").Value);
+                    latLong.latitude = (float)double.Parse(el.Element("last.Latitude").Value, CultureInfo.InvariantCulture);
+                    latLong.longitude = (float)double.Parse(el.Element("last.Longitude").Value, CultureInfo.InvariantCulture);
                     strip.endPosition = LatitudeLongitudePosition.NormlizedToUnity(latLong);
                 }
                 else if (Position.type == Position.Types.MidMeridian)
@@ -198,7 +198,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                 x = el.Element("spex.stripwidth");
                 strip.specification = new RunSpecification();
-                strip.specification.stripWidth = (float)double.Parse(x.Value);
+                strip.specification.stripWidth = (float)double.Parse(x.Value, CultureInfo.InvariantCulture);
 
                 // Strip width is kept, converted, only for mid-meridian data. In any other mode it
                 // is forced to 0.
@@ -327,15 +327,15 @@ namespace EvdaVan.MobileSnapSHOT
 
                 ConfigurationFilesLoader.AirspaceLoader_Instance.assignAirspaceCategoryAndSubcategory(el.Element("Category").Value, el.Element("SubCategory").Value, airspace);
 
-                airspace.color.r = (float)double.Parse(el.Element("ColorR").Value);
-                airspace.color.g = (float)double.Parse(el.Element("ColorG").Value);
-                airspace.color.b = (float)double.Parse(el.Element("ColorB").Value);
-                airspace.minimumHeightInFeet = (float)double.Parse(el.Element("LLimit_ft").Value);
-                airspace.maximumHeightInFeet = (float)double.Parse(el.Element("ULimit_ft").Value);
+                airspace.color.r = (float)double.Parse(el.Element("ColorR").Value, CultureInfo.InvariantCulture);
+                airspace.color.g = (float)double.Parse(el.Element("ColorG").Value, CultureInfo.InvariantCulture);
+                airspace.color.b = (float)double.Parse(el.Element("ColorB").Value, CultureInfo.InvariantCulture);
+                airspace.minimumHeightInFeet = (float)double.Parse(el.Element("LLimit_ft").Value, CultureInfo.InvariantCulture);
+                airspace.maximumHeightInFeet = (float)double.Parse(el.Element("ULimit_ft").Value, CultureInfo.InvariantCulture);
 
                 if (Position.type == Position.Types.LatitudeLongitude)
                 {
-                    airspace.center = LatitudeLongitudePosition.NormlizedToUnity((float)double.Parse(el.Element("Center_Lat").Value), (float)double.Parse(el.Element("Center_Long").Value));
+                    airspace.center = LatitudeLongitudePosition.NormlizedToUnity((float)double.Parse(el.Element("Center_Lat").Value, CultureInfo.InvariantCulture), (float)double.Parse(el.Element("Center_Long").Value, CultureInfo.InvariantCulture));
                     xePoints = el.Descendants("PointLatLong"); // the SECOND occurance ... number of points . iterations
                 }
                 else if (Position.type == Position.Types.MidMeridian)
@@ -404,9 +404,9 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 lineCoordinates = new List<Vector3>();
                 lineIndex = int.Parse(el.Element("LineIndex").Value);
-                lineColor.r = (float)double.Parse(el.Element("ColorR").Value);
-                lineColor.g = (float)double.Parse(el.Element("ColorG").Value);
-                lineColor.b = (float)double.Parse(el.Element("ColorB").Value);
+                lineColor.r = (float)double.Parse(el.Element("ColorR").Value, CultureInfo.InvariantCulture);
+                lineColor.g = (float)double.Parse(el.Element("ColorG").Value, CultureInfo.InvariantCulture);
+                lineColor.b = (float)double.Parse(el.Element("ColorB").Value, CultureInfo.InvariantCulture);
                 // Unity Color channels run 0 to 1, so 255 saturates to fully opaque.
                 lineColor.a = 255; // lines' opacity are all settled on 100%
                 // A line with no ShowInTrackup element is hidden in trackup.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml.Linq;
 
@@ -165,18 +166,18 @@ namespace EvdaVan.MobileSnapSHOT
                         {
                             //I want the left border of the overlay box to be close to and to the left of the value text.
                             //
-                            ULX = (int)(double.Parse(rightOfBox.Value) * Screen.width) - entryWidth - 10;
+                            ULX = (int)(double.Parse(rightOfBox.Value, CultureInfo.InvariantCulture) * Screen.width) - entryWidth - 10;
                             // ULY is the top of the box. Each Rect below pre-increments it, so the
                             // first label sits one entryHeight (30) lower.
-                            ULY = (int)(double.Parse(topOfBox.Value) * Screen.height);
+                            ULY = (int)(double.Parse(topOfBox.Value, CultureInfo.InvariantCulture) * Screen.height);
 
                         }                        
                         //for photo panel i will put entries on top of each other so position x = the  x position i found in the file , y position fixed as top of box
                         //we start writing at the top box
                         else if (string.Compare(inXMLpanelName.Value, "Photo panel") == 0)
                         {
-                            ULX = (int)(double.Parse(leftOfBox.Value) * Screen.width);
-                            ULY = (int)(double.Parse(topOfBox.Value) * Screen.height);
+                            ULX = (int)(double.Parse(leftOfBox.Value, CultureInfo.InvariantCulture) * Screen.width);
+                            ULY = (int)(double.Parse(topOfBox.Value, CultureInfo.InvariantCulture) * Screen.height);
                         
                         }
                    

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -325,8 +326,8 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                double val1 = double.Parse(temp[0]);
-                double val2 = double.Parse(temp[1]);
+                double val1 = double.Parse(temp[0], CultureInfo.InvariantCulture);
+                double val2 = double.Parse(temp[1], CultureInfo.InvariantCulture);
                 GagePanelScript.CrossCourseValue = (float)val1;
                 GagePanelScript.CrossCourseSelectedRunValue = (float)val2;
             }
@@ -348,7 +349,7 @@ namespace EvdaVan.MobileSnapSHOT
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
                 int val1 = int.Parse(temp[0]);
-                double val2 = double.Parse(temp[1]);
+                double val2 = double.Parse(temp[1], CultureInfo.InvariantCulture);
                 GagePanelScript.CourseDeviationValue = -val1;
                 GagePanelScript.CourseDeviationIncrement = (float)val2;
             }
@@ -370,7 +371,7 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                double incrementPerSecond = double.Parse(temp[0]);
+                double incrementPerSecond = double.Parse(temp[0], CultureInfo.InvariantCulture);
                 int plannedAltitude = int.Parse(temp[1]);
                 string plannedAltSource = (temp[2]);
                 int liveAltitude = int.Parse(temp[3]);
@@ -633,8 +634,8 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                double tasValue = double.Parse(temp[0]);
-                double bankValue = double.Parse(temp[1]);
+                double tasValue = double.Parse(temp[0], CultureInfo.InvariantCulture);
+                double bankValue = double.Parse(temp[1], CultureInfo.InvariantCulture);
                 // Field layout: TAS, bank, then five X/Z pairs. The first pair is parsed but not
                 // stored. TAS and bank are truncated toward zero when cast to int.
                 Vector3 firstPoint = Position.NormlizedToVector3(temp[2], temp[3]);

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -324,7 +325,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                         int index = int.Parse(data[0]);
                         bool valid_msl = bool.Parse(data[1]);
-                        float msl = (float)double.Parse(data[2]);
+                        float msl = (float)double.Parse(data[2], CultureInfo.InvariantCulture);
 
                         // Index 0 and indices past the planned list are ignored.
                         if (index > 0 && index < photoPositions.Count)
@@ -644,12 +645,12 @@ namespace EvdaVan.MobileSnapSHOT
                 // start/last fields for that system only.
                 if (Position.type == Position.Types.LatitudeLongitude)
                 {
-                    lat_long.latitude = (float)double.Parse(el.Element("start.Latitude").Value);
-                    lat_long.longitude = (float)double.Parse(el.Element("start.Longitude").Value);
+                    lat_long.latitude = (float)double.Parse(el.Element("start.Latitude").Value, CultureInfo.InvariantCulture);
+                    lat_long.longitude = (float)double.Parse(el.Element("start.Longitude").Value, CultureInfo.InvariantCulture);
                     flyPlanStrip.startPosition = LatitudeLongitudePosition.NormlizedToUnity(lat_long);
 
-                    lat_long.latitude = (float)double.Parse(el.Element("last.Latitude").Value);
-                    lat_long.longitude = (float)double.Parse(el.Element("last.Longitude").Value);
+                    lat_long.latitude = (float)double.Parse(el.Element("last.Latitude").Value, CultureInfo.InvariantCulture);
+                    lat_long.longitude = (float)double.Parse(el.Element("last.Longitude").Value, CultureInfo.InvariantCulture);
                     flyPlanStrip.endPosition = LatitudeLongitudePosition.NormlizedToUnity(lat_long);
                 }
                 else if (Position.type == Position.Types.MidMeridian)
@@ -670,7 +671,7 @@ namespace EvdaVan.MobileSnapSHOT
                 }
 
                 tmpEl = el.Element("alt1");
-                flyPlanStrip.altitude = (float)double.Parse(tmpEl.Value);
+                flyPlanStrip.altitude = (float)double.Parse(tmpEl.Value, CultureInfo.InvariantCulture);
 
                 // The strip altitude is used as y for now; after all runs are read, the loop below
                 // replaces it with the shared average height.
@@ -696,12 +697,12 @@ namespace EvdaVan.MobileSnapSHOT
 
                 tmpEl = el.Element("spex.stripwidth");
                 flyPlanStrip.specification = new RunSpecification();
-                flyPlanStrip.specification.stripWidth = (float)double.Parse(tmpEl.Value);
+                flyPlanStrip.specification.stripWidth = (float)double.Parse(tmpEl.Value, CultureInfo.InvariantCulture);
 
                 tmpEl = el.Element("spex.pbase");
                 if (null != tmpEl)
                 {
-                    flyPlanStrip.specification.pbase_meter = (float)double.Parse(tmpEl.Value);
+                    flyPlanStrip.specification.pbase_meter = (float)double.Parse(tmpEl.Value, CultureInfo.InvariantCulture);
                 }
 
                 // pbase_unity is only meaningful in mid-meridian mode; in latitude/longitude mode
@@ -764,9 +765,9 @@ namespace EvdaVan.MobileSnapSHOT
                     if (flyPlanStrip.trackupBackgroundPoints.Count > 0)
                     {
                         // tbColorR, tbColorG, tbColorB
-                        flyPlanStrip.trackupBackgroundColor.r = (byte)(double.Parse(el.Element("tbColorR").Value));
-                        flyPlanStrip.trackupBackgroundColor.g = (byte)(double.Parse(el.Element("tbColorG").Value));
-                        flyPlanStrip.trackupBackgroundColor.b = (byte)(double.Parse(el.Element("tbColorB").Value));
+                        flyPlanStrip.trackupBackgroundColor.r = (byte)(double.Parse(el.Element("tbColorR").Value, CultureInfo.InvariantCulture));
+                        flyPlanStrip.trackupBackgroundColor.g = (byte)(double.Parse(el.Element("tbColorG").Value, CultureInfo.InvariantCulture));
+                        flyPlanStrip.trackupBackgroundColor.b = (byte)(double.Parse(el.Element("tbColorB").Value, CultureInfo.InvariantCulture));
                         flyPlanStrip.trackupBackgroundColor.a = 255;
                     }
                 }
