@@ -106,7 +106,7 @@ namespace EvdaVan.MobileSnapSHOT
             if (string.IsNullOrEmpty(text))
                 return;
             // parse
-            string[] mmStripString = text.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] mmStripString = text.Split(new string[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.RemoveEmptyEntries);
             string[] mmCoordinates = mmStripString[0].Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             // assign into mid-meridian position
             MidMeridianPosition.SetCenter(int.Parse(mmCoordinates[0]), int.Parse(mmCoordinates[1]));
@@ -282,9 +282,9 @@ namespace EvdaVan.MobileSnapSHOT
             TextAsset demo = Resources.Load("Demo Flight Plan Photos") as TextAsset; // name of the file
             if (string.IsNullOrEmpty(demo.text))
                 return;
-            // Lines are split on the platform newline. A file saved with other line endings may
-            // stay as one entry.
-            string[] subStrings = demo.text.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
+            // Lines are split on "\r\n", "\n" and "\r", so data with any of these line endings is
+            // read line by line.
+            string[] subStrings = demo.text.Split(new string[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.RemoveEmptyEntries);
             for (int subStringIndex = 0; subStringIndex < subStrings.Length; subStringIndex++)
             {
                 if (subStrings[subStringIndex].Length > 0)

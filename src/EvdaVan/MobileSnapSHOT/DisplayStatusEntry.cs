@@ -305,9 +305,9 @@ namespace EvdaVan.MobileSnapSHOT
         private static void loadSnapShot32IniFile()
         {
             TextAsset fileAsset = (TextAsset)Resources.Load("SNAPSHOT32");
-            // Lines are split on the platform newline only. A file using another line ending stays
-            // one line, and the keys below are not found.
-            string[] lines = fileAsset.text.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
+            // Lines are split on "\r\n", "\n" and "\r", so data with any of these line endings is
+            // read line by line.
+            string[] lines = fileAsset.text.Split(new string[] { "\r\n", "\n", "\r" }, System.StringSplitOptions.None);
 
             string[] keyVal = null;
 

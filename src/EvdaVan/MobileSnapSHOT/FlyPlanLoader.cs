@@ -313,7 +313,7 @@ namespace EvdaVan.MobileSnapSHOT
 
             // Each line is index,validMsl,msl. A malformed line throws, and parsing stops at that
             // point.
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
             char[] seperator = { ',' };
 
             {
@@ -383,7 +383,7 @@ namespace EvdaVan.MobileSnapSHOT
                 return;
             }
 
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
 
             // Too many planned photos to handle: show the warning scene.
             if (LinesOfdata.Length >= 100000)
@@ -432,7 +432,7 @@ namespace EvdaVan.MobileSnapSHOT
             }
 
             // Empty entries are kept in the split and are skipped by the length check below.
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
             for (int i = 0; i < LinesOfdata.Length; i++)
             {
@@ -471,7 +471,7 @@ namespace EvdaVan.MobileSnapSHOT
                 return;
             }
 
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
             // Only the first line is read, as start,end; the indices are 1-based, as
             // updateStatusOfPhotoUpdateList assumes.
@@ -506,7 +506,7 @@ namespace EvdaVan.MobileSnapSHOT
                 return;
             }
 
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
             for (int i = 0; i < LinesOfdata.Length; i++)
             {
@@ -554,7 +554,7 @@ namespace EvdaVan.MobileSnapSHOT
                 return;
             }
 
-            string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
             for (int i = 0; i < LinesOfdata.Length; i++)
             {
@@ -922,7 +922,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                 // Each line has 16 comma fields: id, section, leg, required, shown, refly, seq,
                 // legOrder, first, last, onFirst, onLast, halfSkipOn/Off, suspendOn/Off.
-                string[] LinesOfdata = fileContents.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                string[] LinesOfdata = fileContents.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
                 char[] seperator = { ',' };
                 // startingIndex carries over between lines, so the lines are expected in the same
                 // order as the strips.

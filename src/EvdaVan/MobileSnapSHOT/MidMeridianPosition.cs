@@ -156,7 +156,7 @@ namespace EvdaVan.MobileSnapSHOT
 
             // Only the first non-empty line is used, as "x,y"; a missing field or non-integer
             // throws.
-            string[] lines = txt.Split(new string[] { System.Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = txt.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
 
             string[] tmp = lines[0].Split(delimeter, StringSplitOptions.RemoveEmptyEntries);
             flightPlanMmCenter.x = int.Parse(tmp[0]);
