@@ -3483,6 +3483,9 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().SetOnFinished(finished);
                 break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().SetOnFinished(finished);
+                break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().SetOnFinished(finished);
                 break;
@@ -3570,6 +3573,9 @@ public static class NGUIExtensions
                 break;
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().PlayReverse();
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().PlayReverse();
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().PlayReverse();
@@ -3681,6 +3687,10 @@ public static class NGUIExtensions
             case tween_types.TRANSFORM:
                 go.GetTweenTransformComponent().ResetToBeginning();
                 go.GetTweenTransformComponent().PlayReverse();
+                break;
+            case tween_types.VOLUME:
+                go.GetTweenVolumeComponent().ResetToBeginning();
+                go.GetTweenVolumeComponent().PlayReverse();
                 break;
             case tween_types.FOV:
                 go.GetTweenFOVComponent().ResetToBeginning();
