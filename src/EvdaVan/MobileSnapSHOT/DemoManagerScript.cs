@@ -242,10 +242,10 @@ namespace EvdaVan.MobileSnapSHOT
                 ConfigurationFilesLoader.FlyPlanLoader_Instance.strips.Add(strip);
 
                 // The key concatenates the ids with no separator. For example, ids 1,2,3,4 give
-                // "1234", and 12,3,4,5 and 1,23,4,5 both give "12345". Dictionary.Add throws on a
-                // repeated key.
+                // "1234", and 12,3,4,5 and 1,23,4,5 both give "12345". A repeated key replaces the
+                // earlier entry.
                 strip.dictionaryKey = strip.id.ToString() + strip.sectionId.ToString() + strip.legId.ToString() + strip.userId.ToString();
-                ConfigurationFilesLoader.FlyPlanLoader_Instance.stripDictionary.Add(strip.dictionaryKey, strip);
+                ConfigurationFilesLoader.FlyPlanLoader_Instance.stripDictionary[strip.dictionaryKey] = strip;
             }
 
             // All runs share the average altitude. With no Run elements the float division is 0/0,
