@@ -1142,7 +1142,7 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     SetTrackupSelectedPhotos();
                 }
-                for (int i = 0; i < (SelectedPhotosList.Count + 1); i++)
+                for (int i = 0; i < SelectedPhotosList.Count; i++)
                 {
                     if (colorIndex % 2 == 0)
                     {
@@ -1154,7 +1154,8 @@ namespace EvdaVan.MobileSnapSHOT
                     }
                     yield return null;
 
-                    SelectedPhotosList[0].SetTrackUpView(PhotoScale, SelectedLineWidth, myColor);
+                    SelectedPhotosList[i].SetTrackUpView(PhotoScale, SelectedLineWidth, myColor);
+                    colorIndex++;
 
                 }
             }
