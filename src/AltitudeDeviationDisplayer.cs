@@ -242,14 +242,14 @@ public class AltitudeDeviationDisplayer : MonoBehaviour
 
         updateIntersections();
 
-        if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_x_z_distance_to_run_start.Count == 0)
+        if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.total_photos == 0)
         {
             // -1 marks a run with no photos. No photo index matches it, so no guide line is built.
             this.nextPhotoIndex = -1;
             this.planePositionUpdated = true;
             return;
         }
-        if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_x_z_distance_to_run_start.Count == 1)
+        if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.total_photos == 1)
         {
             //just 1 photo that is the end photo, not show deviation
             this.nextPhotoIndex = 0;
@@ -274,7 +274,7 @@ public class AltitudeDeviationDisplayer : MonoBehaviour
             return;
         }
 
-        for (i = 0; i < ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_x_z_distance_to_run_start.Count; i++)
+        for (i = 0; i < ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.total_photos; i++)
         {
             vec = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_x_z_distance_to_run_start[i];
 
@@ -389,7 +389,7 @@ public class AltitudeDeviationDisplayer : MonoBehaviour
                 leftCombined = new List<CombineInstance>();
                 rightCombined = new List<CombineInstance>();
 
-                for (i = 0; i < ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_positions.Count; i++)
+                for (i = 0; i < ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.total_photos; i++)
                 {
                     newPoint1 = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.photo_positions[i];
                     newPoint1.y = this.runStartPos.y;

@@ -1658,7 +1658,7 @@ public class MslSideProfilePanelScript : MonoBehaviour
             }
             // This is world units per nautical mile along the profile line. It is the photo slots'
             // total width divided by the run length in NM. A zero-length run divides by zero here.
-            float relativeLengthOfDistanceLine = (this.per_pbase_distance * this.selrun.photo_msl.Count) / amslDifference;
+            float relativeLengthOfDistanceLine = (this.per_pbase_distance * this.selrun.total_photos) / amslDifference;
             if (increment > 0)
             {
                 // Ticks start at 0 NM at the first photo and stop before the run's length. The
