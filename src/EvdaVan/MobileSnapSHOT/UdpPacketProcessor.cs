@@ -667,7 +667,7 @@ namespace EvdaVan.MobileSnapSHOT
             char[] delimiterChars = { ',' };
             string[] splited = data.Split(delimiterChars);
             int updateCount;
-            int stripId, click1, click2;
+            int stripId, sectionId, legId;
             FlyPlanStrip strip=null;
 
             updateCount = int.Parse(splited[0]);
@@ -679,8 +679,8 @@ namespace EvdaVan.MobileSnapSHOT
 
             Debug.Log("processSelRunTypePacket(): new data: " + data);
             stripId = int.Parse(splited[1]);
-            click1 = int.Parse(splited[2]);
-            click2 = int.Parse(splited[3]);
+            sectionId = int.Parse(splited[2]);
+            legId = int.Parse(splited[3]);
             bool isDisplayingRunBeingFlown = (int.Parse(splited[4]) == 0) ? false : true;
             int displayedFirstIndex = int.Parse(splited[5]);
             int displayedLastIndex = int.Parse(splited[6]);
@@ -689,7 +689,7 @@ namespace EvdaVan.MobileSnapSHOT
 
             if (stripId != 0)
             {
-                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(stripId, click1, click2);
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(stripId, sectionId, legId);
                 ConfigurationFilesLoader.SnapShotInteraction_Instance.SelectedStrip = strip; 
             }
             else
@@ -713,14 +713,14 @@ namespace EvdaVan.MobileSnapSHOT
 
             if (stripId != 0 && strip == null)
             {
-                if (click2 != 1 || click1 != 1)
+                if (legId != 1 || sectionId != 1)
                 {
                     Debug.Log("processSelRunTypePacket(): server incompatibilty detected: Make sure the server is configured properly.  On snapSHOT server 4-Config-->23-Mobile device server, make sure \"All Clients support sub flight plan\" is checked. ");
 
                 }
                 else
                 {
-                    Debug.Log("processSelRunTypePacket(): error detected: cannot find the run " + stripId + "-" + click1 + "-" + click2);
+                    Debug.Log("processSelRunTypePacket(): error detected: cannot find the run " + stripId + "-" + sectionId + "-" + legId);
                 }
                 updateCountForSelRunType = updateCount;
                 return;
@@ -769,8 +769,8 @@ namespace EvdaVan.MobileSnapSHOT
             }
             Debug.Log("UdpPacketProcessor.processSelRunTypePacket (): startingPos: " + startingPos.toStringExt());
             ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId = stripId;
-            ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.sectionId = click1;
-            ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.legId = click2;
+            ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.sectionId = sectionId;
+            ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.legId = legId;
             ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.singleShotRun = isDisplayingRunBeingFlown;
             ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.selectedStrip = strip;
             if (strip != null)
@@ -991,7 +991,7 @@ namespace EvdaVan.MobileSnapSHOT
 
             int updateCount = int.Parse(splited1[0]);
 
-            int index, stripId, click1, click2, sequenceNumber, OnIndex;
+            int index, stripId, sectionId, legId, sequenceNumber, OnIndex;
             int firstOnIndex = 0;
             string[] splited2;
             int i, j;
@@ -1015,19 +1015,19 @@ namespace EvdaVan.MobileSnapSHOT
                 if (splited2.Length > 4)
                 {
                     stripId = int.Parse(splited2[0]);
-                    click1 = int.Parse(splited2[1]);
-                    click2 = int.Parse(splited2[2]);
+                    sectionId = int.Parse(splited2[1]);
+                    legId = int.Parse(splited2[2]);
                     sequenceNumber = int.Parse(splited2[3]);
                     OnIndex = int.Parse(splited2[4]);
                 }
                 else {
                     stripId = int.Parse(splited2[0]);
-                    click1 = int.Parse(splited2[1]);
-                    click2 = 1;
+                    sectionId = int.Parse(splited2[1]);
+                    legId = 1;
                     sequenceNumber = int.Parse(splited2[2]);
                     OnIndex = int.Parse(splited2[3]);
                 }
-                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(stripId, click1, click2, ref firstOnIndex);
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(stripId, sectionId, legId, ref firstOnIndex);
                 if (ConfigurationFilesLoader.SnapShotInteraction_Instance.IsPickSequence)
                 {
                     SequenceButtonScript.ClosePickSequence();
@@ -1073,7 +1073,7 @@ namespace EvdaVan.MobileSnapSHOT
         private int updateCountForConfNavPacket;
 
         //RunLeg|123;,123,3,123,3:0,4:7,7,8,4:7,7,9:0,0,0:13,14,15:0,0,0|
-        //Runs;Count;stripNumber,click1,order,shown,suspend,suspend,suspend,skip,skip,skip;....
+        //Runs;Count;stripNumber,sectionId,order,shown,suspend,suspend,suspend,skip,skip,skip;....
 
 
 
@@ -1136,7 +1136,7 @@ namespace EvdaVan.MobileSnapSHOT
             char[] delimiterChars3 = { ',' };
 
             int numberOfRuns;
-            int strip_run_id, click1, orderCombination, shownCombination, stringSplitId;
+            int strip_run_id, sectionId, orderCombination, shownCombination, stringSplitId;
 
             int i, j, k, l;
 
@@ -1190,7 +1190,7 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     //no subflightplan support.
                     strip_run_id = int.Parse(splited1[0]);
-                    click1 = 1;
+                    sectionId = 1;
                     orderCombination = int.Parse(splited1[1][0].ToString());
                     shownCombination = int.Parse(splited1[1][1].ToString());
                     stringSplitId = 2;
@@ -1198,7 +1198,7 @@ namespace EvdaVan.MobileSnapSHOT
                 else if (splited1.Length == normalSplitSize)
                 {
                     strip_run_id = int.Parse(splited1[0]);
-                    click1 = int.Parse(splited1[1]);
+                    sectionId = int.Parse(splited1[1]);
                     orderCombination = int.Parse(splited1[2][0].ToString());
                     shownCombination = int.Parse(splited1[2][1].ToString());
                     stringSplitId = 3;
@@ -1208,7 +1208,7 @@ namespace EvdaVan.MobileSnapSHOT
                     return;
                 }
 
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, click1, 1, ref updateCount);
+                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
                 for (k = changedStripIndex; k < updateCount && k < ConfigurationFilesLoader.FlyPlanLoader_Instance.strips.Count; k++)
                 {
                     temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[k];
@@ -1363,7 +1363,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                 }
                 stringSplitId += 1;
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, click1, 1, ref updateCount);
+                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
 
                 if (temp == null)
                 {
@@ -1376,7 +1376,7 @@ namespace EvdaVan.MobileSnapSHOT
                 temp.legsSkipHalfOnIndex = skipOnIndex1;
                 temp.legsSkipHalfOffIndex = skipOffIndex1;
 
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, click1, 2, ref updateCount);
+                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 2, ref updateCount);
                 if (temp != null)
                 {
                     temp.legOrder = order2;
@@ -1386,7 +1386,7 @@ namespace EvdaVan.MobileSnapSHOT
                     temp.legsSkipHalfOnIndex = skipOnIndex2;
                     temp.legsSkipHalfOffIndex = skipOffIndex2;
                 }
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, click1, 3, ref updateCount);
+                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 3, ref updateCount);
                 if (temp != null)
                 {
                     temp.legOrder = order3;
@@ -1603,20 +1603,20 @@ namespace EvdaVan.MobileSnapSHOT
 
 
             int strip_run_id;
-            int click1;
-            int click2;
+            int sectionId;
+            int legId;
             Vector3 startPosition;
             Vector3 middlePosition;
             Vector3 endPosition;
 
             strip_run_id = int.Parse(splited[1]);
-            click1 = int.Parse(splited[2]);
-            click2 = int.Parse(splited[3]);
+            sectionId = int.Parse(splited[2]);
+            legId = int.Parse(splited[3]);
             startPosition = Position.NormlizedToVector3(splited[4], splited[5]);
             middlePosition = Position.NormlizedToVector3(splited[6], splited[7]);
             endPosition = Position.NormlizedToVector3(splited[8], splited[9]);
 
-            ConfigurationFilesLoader.FlyPlanLoader_Instance.nextRunInChain.strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, click1, click2);
+            ConfigurationFilesLoader.FlyPlanLoader_Instance.nextRunInChain.strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, legId);
             ConfigurationFilesLoader.FlyPlanLoader_Instance.nextRunInChain.startPosition = startPosition;
             ConfigurationFilesLoader.FlyPlanLoader_Instance.nextRunInChain.middlePosition = middlePosition;
             ConfigurationFilesLoader.FlyPlanLoader_Instance.nextRunInChain.endPosition = endPosition;
