@@ -1077,11 +1077,11 @@ namespace EvdaVan.MobileSnapSHOT
 
 
 
-		private void convertOrderToBooleanCombination(int order, out bool b1, out bool b2, out bool b3)
+		private void convertOrderToBooleanCombination(int order, out bool leg1Shown, out bool leg2Shown, out bool leg3Shown)
 		{
-			b1 = (order & 4) == 4;
-			b2 = (order & 2) == 2;
-			b3 = (order & 1) == 1;
+			leg1Shown = (order & 4) == 4;
+			leg2Shown = (order & 2) == 2;
+			leg3Shown = (order & 1) == 1;
 		}
         private bool inBetween(int n1, int n2, int n)
         {
@@ -1143,9 +1143,9 @@ namespace EvdaVan.MobileSnapSHOT
             int order1 = 0;
             int order2 = 0;
             int order3 = 0;
-            bool b1 = false;
-            bool b2 = false;
-            bool b3 = false;
+            bool leg1Shown = false;
+            bool leg2Shown = false;
+            bool leg3Shown = false;
 
             int suspendOnIndex1 = 0;
 
@@ -1215,7 +1215,7 @@ namespace EvdaVan.MobileSnapSHOT
                     if (temp.legId == 1)
                     {
                         temp.legOrder = order1;
-                        temp.legShown = b1;
+                        temp.legShown = leg1Shown;
                         temp.legsSuspendOnIndex = suspendOnIndex1;
                         temp.legsSuspendOffIndex = suspendOffIndex1;
                         temp.legsSkipHalfOnIndex = skipOnIndex1;
@@ -1224,7 +1224,7 @@ namespace EvdaVan.MobileSnapSHOT
                     else if (temp.legId == 2)
                     {
                         temp.legOrder = order2;
-                        temp.legShown = b2;
+                        temp.legShown = leg2Shown;
                         temp.legsSuspendOnIndex = suspendOnIndex2;
                         temp.legsSuspendOffIndex = suspendOffIndex2;
                         temp.legsSkipHalfOnIndex = skipOnIndex2;
@@ -1234,7 +1234,7 @@ namespace EvdaVan.MobileSnapSHOT
                     else if (temp.legId == 3)
                     {
                         temp.legOrder = order3;
-                        temp.legShown = b3;
+                        temp.legShown = leg3Shown;
                         temp.legsSuspendOnIndex = suspendOnIndex3;
                         temp.legsSuspendOffIndex = suspendOffIndex3;
                         temp.legsSkipHalfOnIndex = skipOnIndex3;
@@ -1291,7 +1291,7 @@ namespace EvdaVan.MobileSnapSHOT
                     order3 = 0;
                 }
 
-                convertOrderToBooleanCombination(shownCombination, out b1, out b2, out b3);
+                convertOrderToBooleanCombination(shownCombination, out leg1Shown, out leg2Shown, out leg3Shown);
 
                 if (splited1[stringSplitId] == string.Empty)
                 {
@@ -1370,7 +1370,7 @@ namespace EvdaVan.MobileSnapSHOT
                     return;
                 }
                 temp.legOrder = order1;
-                temp.legShown = b1;
+                temp.legShown = leg1Shown;
                 temp.legsSuspendOnIndex = suspendOnIndex1;
                 temp.legsSuspendOffIndex = suspendOffIndex1;
                 temp.legsSkipHalfOnIndex = skipOnIndex1;
@@ -1380,7 +1380,7 @@ namespace EvdaVan.MobileSnapSHOT
                 if (temp != null)
                 {
                     temp.legOrder = order2;
-                    temp.legShown = b2;
+                    temp.legShown = leg2Shown;
                     temp.legsSuspendOnIndex = suspendOnIndex2;
                     temp.legsSuspendOffIndex = suspendOffIndex2;
                     temp.legsSkipHalfOnIndex = skipOnIndex2;
@@ -1390,7 +1390,7 @@ namespace EvdaVan.MobileSnapSHOT
                 if (temp != null)
                 {
                     temp.legOrder = order3;
-                    temp.legShown = b3;
+                    temp.legShown = leg3Shown;
                     temp.legsSuspendOnIndex = suspendOnIndex3;
                     temp.legsSuspendOffIndex = suspendOffIndex3;
                     temp.legsSkipHalfOnIndex = skipOnIndex3;
@@ -1407,7 +1407,7 @@ namespace EvdaVan.MobileSnapSHOT
                         if (temp.legId == 1)
                         {
                             temp.legOrder = order1;
-                            temp.legShown = b1;
+                            temp.legShown = leg1Shown;
                             temp.legsSuspendOnIndex = suspendOnIndex1;
                             temp.legsSuspendOffIndex = suspendOffIndex1;
                             temp.legsSkipHalfOnIndex = skipOnIndex1;
@@ -1416,7 +1416,7 @@ namespace EvdaVan.MobileSnapSHOT
                         else if (temp.legId == 2)
                         {
                             temp.legOrder = order2;
-                            temp.legShown = b2;
+                            temp.legShown = leg2Shown;
                             temp.legsSuspendOnIndex = suspendOnIndex2;
                             temp.legsSuspendOffIndex = suspendOffIndex2;
                             temp.legsSkipHalfOnIndex = skipOnIndex2;
@@ -1426,7 +1426,7 @@ namespace EvdaVan.MobileSnapSHOT
                         else if (temp.legId == 3)
                         {
                             temp.legOrder = order3;
-                            temp.legShown = b3;
+                            temp.legShown = leg3Shown;
                             temp.legsSuspendOnIndex = suspendOnIndex3;
                             temp.legsSuspendOffIndex = suspendOffIndex3;
                             temp.legsSkipHalfOnIndex = skipOnIndex3;
