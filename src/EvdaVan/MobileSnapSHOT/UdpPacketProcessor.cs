@@ -1167,7 +1167,7 @@ namespace EvdaVan.MobileSnapSHOT
 
             string[] splited = data.Split(delimiterChars, System.StringSplitOptions.RemoveEmptyEntries);
 
-            FlyPlanStrip temp;
+            FlyPlanStrip strip;
             if (hasNewSubflightplanFileUpdatePacket)
             {
                 return;
@@ -1208,37 +1208,37 @@ namespace EvdaVan.MobileSnapSHOT
                     return;
                 }
 
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
                 for (k = changedStripIndex; k < updateCount && k < ConfigurationFilesLoader.FlyPlanLoader_Instance.strips.Count; k++)
                 {
-                    temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[k];
-                    if (temp.legId == 1)
+                    strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[k];
+                    if (strip.legId == 1)
                     {
-                        temp.legOrder = order1;
-                        temp.legShown = leg1Shown;
-                        temp.legsSuspendOnIndex = suspendOnIndex1;
-                        temp.legsSuspendOffIndex = suspendOffIndex1;
-                        temp.legsSkipHalfOnIndex = skipOnIndex1;
-                        temp.legsSkipHalfOffIndex = skipOffIndex1;
+                        strip.legOrder = order1;
+                        strip.legShown = leg1Shown;
+                        strip.legsSuspendOnIndex = suspendOnIndex1;
+                        strip.legsSuspendOffIndex = suspendOffIndex1;
+                        strip.legsSkipHalfOnIndex = skipOnIndex1;
+                        strip.legsSkipHalfOffIndex = skipOffIndex1;
                     }
-                    else if (temp.legId == 2)
+                    else if (strip.legId == 2)
                     {
-                        temp.legOrder = order2;
-                        temp.legShown = leg2Shown;
-                        temp.legsSuspendOnIndex = suspendOnIndex2;
-                        temp.legsSuspendOffIndex = suspendOffIndex2;
-                        temp.legsSkipHalfOnIndex = skipOnIndex2;
-                        temp.legsSkipHalfOffIndex = skipOffIndex2;
+                        strip.legOrder = order2;
+                        strip.legShown = leg2Shown;
+                        strip.legsSuspendOnIndex = suspendOnIndex2;
+                        strip.legsSuspendOffIndex = suspendOffIndex2;
+                        strip.legsSkipHalfOnIndex = skipOnIndex2;
+                        strip.legsSkipHalfOffIndex = skipOffIndex2;
 
                     }
-                    else if (temp.legId == 3)
+                    else if (strip.legId == 3)
                     {
-                        temp.legOrder = order3;
-                        temp.legShown = leg3Shown;
-                        temp.legsSuspendOnIndex = suspendOnIndex3;
-                        temp.legsSuspendOffIndex = suspendOffIndex3;
-                        temp.legsSkipHalfOnIndex = skipOnIndex3;
-                        temp.legsSkipHalfOffIndex = skipOffIndex3;
+                        strip.legOrder = order3;
+                        strip.legShown = leg3Shown;
+                        strip.legsSuspendOnIndex = suspendOnIndex3;
+                        strip.legsSuspendOffIndex = suspendOffIndex3;
+                        strip.legsSkipHalfOnIndex = skipOnIndex3;
+                        strip.legsSkipHalfOffIndex = skipOffIndex3;
 
                     }
 
@@ -1363,38 +1363,38 @@ namespace EvdaVan.MobileSnapSHOT
 
                 }
                 stringSplitId += 1;
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 1, ref updateCount);
 
-                if (temp == null)
+                if (strip == null)
                 {
                     return;
                 }
-                temp.legOrder = order1;
-                temp.legShown = leg1Shown;
-                temp.legsSuspendOnIndex = suspendOnIndex1;
-                temp.legsSuspendOffIndex = suspendOffIndex1;
-                temp.legsSkipHalfOnIndex = skipOnIndex1;
-                temp.legsSkipHalfOffIndex = skipOffIndex1;
+                strip.legOrder = order1;
+                strip.legShown = leg1Shown;
+                strip.legsSuspendOnIndex = suspendOnIndex1;
+                strip.legsSuspendOffIndex = suspendOffIndex1;
+                strip.legsSkipHalfOnIndex = skipOnIndex1;
+                strip.legsSkipHalfOffIndex = skipOffIndex1;
 
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 2, ref updateCount);
-                if (temp != null)
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 2, ref updateCount);
+                if (strip != null)
                 {
-                    temp.legOrder = order2;
-                    temp.legShown = leg2Shown;
-                    temp.legsSuspendOnIndex = suspendOnIndex2;
-                    temp.legsSuspendOffIndex = suspendOffIndex2;
-                    temp.legsSkipHalfOnIndex = skipOnIndex2;
-                    temp.legsSkipHalfOffIndex = skipOffIndex2;
+                    strip.legOrder = order2;
+                    strip.legShown = leg2Shown;
+                    strip.legsSuspendOnIndex = suspendOnIndex2;
+                    strip.legsSuspendOffIndex = suspendOffIndex2;
+                    strip.legsSkipHalfOnIndex = skipOnIndex2;
+                    strip.legsSkipHalfOffIndex = skipOffIndex2;
                 }
-                temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 3, ref updateCount);
-                if (temp != null)
+                strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetStripByID(strip_run_id, sectionId, 3, ref updateCount);
+                if (strip != null)
                 {
-                    temp.legOrder = order3;
-                    temp.legShown = leg3Shown;
-                    temp.legsSuspendOnIndex = suspendOnIndex3;
-                    temp.legsSuspendOffIndex = suspendOffIndex3;
-                    temp.legsSkipHalfOnIndex = skipOnIndex3;
-                    temp.legsSkipHalfOffIndex = skipOffIndex3;
+                    strip.legOrder = order3;
+                    strip.legShown = leg3Shown;
+                    strip.legsSuspendOnIndex = suspendOnIndex3;
+                    strip.legsSuspendOffIndex = suspendOffIndex3;
+                    strip.legsSkipHalfOnIndex = skipOnIndex3;
+                    strip.legsSkipHalfOffIndex = skipOffIndex3;
                 }
                 changedStripIndex = updateCount;
 
@@ -1403,34 +1403,34 @@ namespace EvdaVan.MobileSnapSHOT
                     for (k = updateCount; k < ConfigurationFilesLoader.FlyPlanLoader_Instance.strips.Count; k++)
                     {
 
-                        temp = ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[k];
-                        if (temp.legId == 1)
+                        strip = ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[k];
+                        if (strip.legId == 1)
                         {
-                            temp.legOrder = order1;
-                            temp.legShown = leg1Shown;
-                            temp.legsSuspendOnIndex = suspendOnIndex1;
-                            temp.legsSuspendOffIndex = suspendOffIndex1;
-                            temp.legsSkipHalfOnIndex = skipOnIndex1;
-                            temp.legsSkipHalfOffIndex = skipOffIndex1;
+                            strip.legOrder = order1;
+                            strip.legShown = leg1Shown;
+                            strip.legsSuspendOnIndex = suspendOnIndex1;
+                            strip.legsSuspendOffIndex = suspendOffIndex1;
+                            strip.legsSkipHalfOnIndex = skipOnIndex1;
+                            strip.legsSkipHalfOffIndex = skipOffIndex1;
                         }
-                        else if (temp.legId == 2)
+                        else if (strip.legId == 2)
                         {
-                            temp.legOrder = order2;
-                            temp.legShown = leg2Shown;
-                            temp.legsSuspendOnIndex = suspendOnIndex2;
-                            temp.legsSuspendOffIndex = suspendOffIndex2;
-                            temp.legsSkipHalfOnIndex = skipOnIndex2;
-                            temp.legsSkipHalfOffIndex = skipOffIndex2;
+                            strip.legOrder = order2;
+                            strip.legShown = leg2Shown;
+                            strip.legsSuspendOnIndex = suspendOnIndex2;
+                            strip.legsSuspendOffIndex = suspendOffIndex2;
+                            strip.legsSkipHalfOnIndex = skipOnIndex2;
+                            strip.legsSkipHalfOffIndex = skipOffIndex2;
 
                         }
-                        else if (temp.legId == 3)
+                        else if (strip.legId == 3)
                         {
-                            temp.legOrder = order3;
-                            temp.legShown = leg3Shown;
-                            temp.legsSuspendOnIndex = suspendOnIndex3;
-                            temp.legsSuspendOffIndex = suspendOffIndex3;
-                            temp.legsSkipHalfOnIndex = skipOnIndex3;
-                            temp.legsSkipHalfOffIndex = skipOffIndex3;
+                            strip.legOrder = order3;
+                            strip.legShown = leg3Shown;
+                            strip.legsSuspendOnIndex = suspendOnIndex3;
+                            strip.legsSuspendOffIndex = suspendOffIndex3;
+                            strip.legsSkipHalfOnIndex = skipOnIndex3;
+                            strip.legsSkipHalfOffIndex = skipOffIndex3;
 
                         }
                     }
