@@ -1290,8 +1290,8 @@ namespace EvdaVan.MobileSnapSHOT
                         Transform parentSubFlightPlanStripsCollider = ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanStripsCollidersParent(k);
                         for (int a = 0; a < parentSubFlightPlanStripsCollider.childCount; ++a)
                         {
-                            GameObject gentleman = parentSubFlightPlanStripsCollider.GetChildGameObject(a);
-                            newPos = gentleman.transform.InverseTransformPoint(new Vector3(position.x, gentleman.transform.position.y, position.z));
+                            GameObject stripCollider = parentSubFlightPlanStripsCollider.GetChildGameObject(a);
+                            newPos = stripCollider.transform.InverseTransformPoint(new Vector3(position.x, stripCollider.transform.position.y, position.z));
                             distance = newPos.x;
                         }
                     }
