@@ -221,7 +221,7 @@ public class MslLinesScript : MonoBehaviour
 		Vector3 scale = new Vector3();
 
 		float distance = 0f;
-		float temp2 = 0f;
+		float lineLength = 0f;
 
 
         // In TopDown Mode
@@ -329,10 +329,10 @@ public class MslLinesScript : MonoBehaviour
 			rightPosition = temp;
 		}
 
-		// temp2 is the full line length in pixels. Example: a 20-pixel wingspan gives (20 + 4) * 4
+		// lineLength is the full line length in pixels. Example: a 20-pixel wingspan gives (20 + 4) * 4
 		// = 96, then 96 * 1.25 = 120, so each half is 60 pixels.
-		temp2 = distance;
-		temp2 *= 1.25f;
+		lineLength = distance;
+		lineLength *= 1.25f;
 
 		// The thin line sits 4 pixels below the anchor and the thick lines 4 pixels above it, so
 		// they never overlap.
@@ -346,8 +346,8 @@ public class MslLinesScript : MonoBehaviour
 		positionInPanelViewCenter.y -= thinLinePixelWidth * 0.5f;
 		positionInPanelViewRight.y += thinLinePixelWidth * 0.5f;
 
-		positionInPanelViewCenter.x += temp2 * 0.5f;
-		positionInPanelViewRight.x -= temp2 * 0.5f;
+		positionInPanelViewCenter.x += lineLength * 0.5f;
+		positionInPanelViewRight.x -= lineLength * 0.5f;
 
 		positionInPanelViewLeft = panelCamera.ScreenToWorldPoint (
 			positionInPanelViewLeft
@@ -374,7 +374,7 @@ public class MslLinesScript : MonoBehaviour
 
 		// Which thick line reaches the deviation panel depends on which side of the aircraft the
 		// panel sits. The line on the panel's side is stretched to the panel's x; the other keeps
-		// a fixed length of temp2 * 0.5 pixels.
+		// a fixed length of lineLength * 0.5 pixels.
 		if (AltitudeDeviationPanel.transform.position.x < positionInPanelViewLeft.x) {
 			positionInPanelViewLeft = anchorPosition;
 			positionInPanelViewLeft.z = 0;
@@ -386,8 +386,8 @@ public class MslLinesScript : MonoBehaviour
 			positionInPanelViewCenter.y -= thickLinesPixelWidth * 0.5f;
 			positionInPanelViewRight.y += thickLinesPixelWidth * 0.5f;
 
-			positionInPanelViewCenter.x -= temp2 * 0.5f;
-			positionInPanelViewRight.x -= temp2 * 0.5f;
+			positionInPanelViewCenter.x -= lineLength * 0.5f;
+			positionInPanelViewRight.x -= lineLength * 0.5f;
 
 			positionInPanelViewLeft = panelCamera.ScreenToWorldPoint (
 				positionInPanelViewLeft
@@ -402,7 +402,7 @@ public class MslLinesScript : MonoBehaviour
 			);
 
 			// The right end is pinned to the panel's world x, so this line's length follows the
-			// panel, not temp2.
+			// panel, not lineLength.
 			positionInPanelViewRight.x = AltitudeDeviationPanel.transform.position.x;
 
 			scale = new Vector3 (
@@ -423,8 +423,8 @@ public class MslLinesScript : MonoBehaviour
 			positionInPanelViewCenter.y -= thickLinesPixelWidth * 0.5f;
 			positionInPanelViewRight.y += thickLinesPixelWidth * 0.5f;
 
-			positionInPanelViewCenter.x += temp2 * 0.5f;
-			positionInPanelViewRight.x += temp2;
+			positionInPanelViewCenter.x += lineLength * 0.5f;
+			positionInPanelViewRight.x += lineLength;
 
 			positionInPanelViewLeft = panelCamera.ScreenToWorldPoint (
 				positionInPanelViewLeft
@@ -456,8 +456,8 @@ public class MslLinesScript : MonoBehaviour
 			positionInPanelViewCenter.y -= thickLinesPixelWidth * 0.5f;
 			positionInPanelViewRight.y += thickLinesPixelWidth * 0.5f;
 
-			positionInPanelViewRight.x += temp2 * 0.5f;
-			positionInPanelViewCenter.x += temp2;
+			positionInPanelViewRight.x += lineLength * 0.5f;
+			positionInPanelViewCenter.x += lineLength;
 
 			positionInPanelViewLeft = panelCamera.ScreenToWorldPoint (
 				positionInPanelViewLeft
@@ -492,8 +492,8 @@ public class MslLinesScript : MonoBehaviour
 			positionInPanelViewCenter.y -= thickLinesPixelWidth * 0.5f;
 			positionInPanelViewRight.y += thickLinesPixelWidth * 0.5f;
 
-			positionInPanelViewCenter.x -= temp2 * 0.5f;
-			positionInPanelViewRight.x -= temp2;
+			positionInPanelViewCenter.x -= lineLength * 0.5f;
+			positionInPanelViewRight.x -= lineLength;
 			
 			positionInPanelViewLeft = panelCamera.ScreenToWorldPoint (
 				positionInPanelViewLeft
