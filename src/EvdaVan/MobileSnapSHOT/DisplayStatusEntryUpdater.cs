@@ -264,10 +264,10 @@ namespace EvdaVan.MobileSnapSHOT
                 char[] separators = { ',' };
                 String[] lists = data.Split(separators);
                 char[] split1 = { '\r', '\n' };
-                String[] b1 = lists[0].Split(split1, System.StringSplitOptions.None);
+                String[] firstLines = lists[0].Split(split1, System.StringSplitOptions.None);
                 char[] split2 = { '\r', '\n' };
-                String[] b2 = lists[1].Split(split2, System.StringSplitOptions.None);
-                string[] merged2blists = mergeTwoLists(b1, b2);
+                String[] secondLines = lists[1].Split(split2, System.StringSplitOptions.None);
+                string[] merged2blists = mergeTwoLists(firstLines, secondLines);
                 Color32 bgColor = ColorParser.ParseColor32Strings(lists[2], lists[3], lists[4]);
                 Color32 textColor = ColorParser.ParseColor32Strings(lists[5], lists[6], lists[7]);
                 for (int i = 0; i < merged2blists.Length; i++)
@@ -304,10 +304,10 @@ namespace EvdaVan.MobileSnapSHOT
                 char[] separators = { ',' };
                 String[] lists = data.Split(separators);
                 char[] split1 = { '\r', '\n' };
-                String[] b1 = lists[0].Split(split1, System.StringSplitOptions.RemoveEmptyEntries);
+                String[] firstLines = lists[0].Split(split1, System.StringSplitOptions.RemoveEmptyEntries);
                 char[] split2 = { '\r', '\n' };
-                String[] b2 = lists[1].Split(split2, System.StringSplitOptions.RemoveEmptyEntries);
-                string[] merged2blists = mergeTwoLists(b1, b2);
+                String[] secondLines = lists[1].Split(split2, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] merged2blists = mergeTwoLists(firstLines, secondLines);
             }
             catch (Exception ex)
             {
@@ -326,10 +326,10 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                double val1 = double.Parse(temp[0], CultureInfo.InvariantCulture);
-                double val2 = double.Parse(temp[1], CultureInfo.InvariantCulture);
-                GagePanelScript.CrossCourseValue = (float)val1;
-                GagePanelScript.CrossCourseSelectedRunValue = (float)val2;
+                double crossCourse = double.Parse(temp[0], CultureInfo.InvariantCulture);
+                double selectedRunCrossCourse = double.Parse(temp[1], CultureInfo.InvariantCulture);
+                GagePanelScript.CrossCourseValue = (float)crossCourse;
+                GagePanelScript.CrossCourseSelectedRunValue = (float)selectedRunCrossCourse;
             }
             catch (Exception ex)
             {
@@ -348,10 +348,10 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                int val1 = int.Parse(temp[0]);
-                double val2 = double.Parse(temp[1], CultureInfo.InvariantCulture);
-                GagePanelScript.CourseDeviationValue = -val1;
-                GagePanelScript.CourseDeviationIncrement = (float)val2;
+                int courseDeviation = int.Parse(temp[0]);
+                double courseDeviationIncrement = double.Parse(temp[1], CultureInfo.InvariantCulture);
+                GagePanelScript.CourseDeviationValue = -courseDeviation;
+                GagePanelScript.CourseDeviationIncrement = (float)courseDeviationIncrement;
             }
             catch (Exception ex)
             {
@@ -826,7 +826,7 @@ namespace EvdaVan.MobileSnapSHOT
                 //1#1,200020,10211900,10211900;200021,1021191,1021191~2#1,200021,1021190,1021190
                 //0#0#1#1,200020,10211900,10211900;200021,1021191,1021191~2#1,200021,1021190,1021190
                 char[] separatorForNonsenseAtBegin1 = { '#' };
-                String[] b1 = data.Split(separatorForNonsenseAtBegin1, StringSplitOptions.RemoveEmptyEntries);
+                String[] sections = data.Split(separatorForNonsenseAtBegin1, StringSplitOptions.RemoveEmptyEntries);
 
                 char[] separatorForRun2 = { ';' };
                 char[] separatorForPass = { ',' };
@@ -843,7 +843,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                 // The same update count as the last applied packet means nothing new, so the
                 // adjust list and strip ranges are left exactly as they were.
-                int updateCount = int.Parse(b1[0]);
+                int updateCount = int.Parse(sections[0]);
                 if (updateCount == updateCountForRunAdjust)
                 {
                     return;
@@ -857,9 +857,9 @@ namespace EvdaVan.MobileSnapSHOT
                     ConfigurationFilesLoader.FlyPlanLoader_Instance.strips[i].displayedPhotoIndicesChangedByUdpate = false;
                 }
 
-                for (i = 1; i < b1.Length; i++)
+                for (i = 1; i < sections.Length; i++)
                 {
-                    string[] posArrayB1 = b1[i].Split(separatorForRun2, StringSplitOptions.RemoveEmptyEntries);
+                    string[] posArrayB1 = sections[i].Split(separatorForRun2, StringSplitOptions.RemoveEmptyEntries);
                     int firstLineId = int.Parse(posArrayB1[0]);
                     for (j = 1; j < posArrayB1.Length; j++)
                     {
