@@ -129,16 +129,16 @@ namespace EvdaVan.MobileSnapSHOT
             TextAsset demo = Resources.Load("Demo Flight Plan Strips") as TextAsset; // name of the file
             if (string.IsNullOrEmpty(demo.text))
                 return;
-            XElement xee = XElement.Parse(demo.text); // the entire page
+            XElement root = XElement.Parse(demo.text); // the entire page
 
             // choose what the current Flight Plan is
-            IEnumerable<XElement> xe = xee.Descendants("Run");
+            IEnumerable<XElement> runs = root.Descendants("Run");
 
             IEnumerable<XElement> trackupBackgroundPointsList = null;
             XElement x;
             Vector3 tempPoint;
             float totalAltitude = 0f;
-            foreach (XElement el in xe) // iterate through all the strips
+            foreach (XElement el in runs) // iterate through all the strips
             {
                 FlyPlanStrip strip = new FlyPlanStrip();
                 x = el.Element("run_id");
@@ -289,11 +289,11 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 if (subStrings[subStringIndex].Length > 0)
                 {
-                    FlightPlanPhotoPosition fpph = ConfigurationFilesLoader.FlyPlanLoader_Instance.readFlyPlanPhotoPositions(subStrings[subStringIndex]);
-                    fpph.position.y = FlyPlanStrip.Height;
-                    fpph.type = FlightPlanPhotoPosition.Type.Index;
-                    fpph.flagged = false;
-                    ConfigurationFilesLoader.FlyPlanLoader_Instance.photoPositions.Add(fpph);
+                    FlightPlanPhotoPosition photoPosition = ConfigurationFilesLoader.FlyPlanLoader_Instance.readFlyPlanPhotoPositions(subStrings[subStringIndex]);
+                    photoPosition.position.y = FlyPlanStrip.Height;
+                    photoPosition.type = FlightPlanPhotoPosition.Type.Index;
+                    photoPosition.flagged = false;
+                    ConfigurationFilesLoader.FlyPlanLoader_Instance.photoPositions.Add(photoPosition);
                 }
             }
         }
@@ -311,12 +311,12 @@ namespace EvdaVan.MobileSnapSHOT
             TextAsset demo = Resources.Load("Demo Flight Plan Airspaces") as TextAsset; // name of the file
             if (string.IsNullOrEmpty(demo.text))
                 return;
-            XElement xee = XElement.Parse(demo.text); // the entire page
+            XElement root = XElement.Parse(demo.text); // the entire page
             // Each Airspace element becomes one airspace with its own point list.
-            IEnumerable<XElement> xe = xee.Descendants("Airspace"); // the FIRST occurance ... 1 iteration
+            IEnumerable<XElement> airspaces = root.Descendants("Airspace"); // the FIRST occurance ... 1 iteration
             IEnumerable<XElement> xePoints;
             List<Vector3> totalPoints = new List<Vector3>();
-            foreach (XElement el in xe) // iterate through all the airspaces
+            foreach (XElement el in airspaces) // iterate through all the airspaces
             {
                 Airspace airspace = new Airspace();
                 airspace.positions = new List<Vector3>();
@@ -385,8 +385,8 @@ namespace EvdaVan.MobileSnapSHOT
             TextAsset demo = Resources.Load("Demo Flight Plan GIS") as TextAsset; // name of the file
             if (string.IsNullOrEmpty(demo.text))
                 return;
-            XElement xee = XElement.Parse(demo.text); // the entire page
-            IEnumerable<XElement> xe = xee.Descendants("Line"); // "Line" is the parent node, a <Line> element has 4 elements: LineIndex, Color, (PointLatLong||mmXY), and ShowInTrackup
+            XElement root = XElement.Parse(demo.text); // the entire page
+            IEnumerable<XElement> lines = root.Descendants("Line"); // "Line" is the parent node, a <Line> element has 4 elements: LineIndex, Color, (PointLatLong||mmXY), and ShowInTrackup
 
             IEnumerable<XElement> xePoints;
             Color lineColor = new Color();
@@ -400,7 +400,7 @@ namespace EvdaVan.MobileSnapSHOT
             float gisLineY = FlyPlanStrip.Height - 0.15f; // offset the elevation of the strips
             
             bool lineShown;
-            foreach (XElement el in xe) // iterate through all the lines
+            foreach (XElement el in lines) // iterate through all the lines
             {
                 lineCoordinates = new List<Vector3>();
                 lineIndex = int.Parse(el.Element("LineIndex").Value);
@@ -448,10 +448,10 @@ namespace EvdaVan.MobileSnapSHOT
             if (string.IsNullOrEmpty(demo.text))
                 return;
 
-            XElement xee = XElement.Parse(demo.text); // the entire page
-            IEnumerable<XElement> xe = xee.Descendants("Button"); // parent
+            XElement root = XElement.Parse(demo.text); // the entire page
+            IEnumerable<XElement> buttons = root.Descendants("Button"); // parent
 
-            foreach (XElement el in xe) // iterate through all the buttons
+            foreach (XElement el in buttons) // iterate through all the buttons
             {
                 int index = int.Parse(el.Attribute("index").Value);
                 string name = el.Attribute("name").Value;
