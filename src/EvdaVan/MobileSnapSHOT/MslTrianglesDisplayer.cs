@@ -111,34 +111,34 @@ public class MslTrianglesDisplayer : MonoBehaviour
 
     private GameObject instantiateTrianglePrefab(bool upTriangle, string name)
     {
-        GameObject gameObject;
+        GameObject triangle;
 
         if (upTriangle)
         {
-            gameObject          = GameObject.Instantiate(upTrianglePrefab)  as GameObject ;
-            gameObject.transform.parent = upTrianglesParent.transform;
+            triangle          = GameObject.Instantiate(upTrianglePrefab)  as GameObject ;
+            triangle.transform.parent = upTrianglesParent.transform;
         }
         else
         {
-            gameObject = GameObject.Instantiate(downTrianglePrefab) as GameObject;
-            gameObject.transform.parent = downTrianglesParent.transform;
+            triangle = GameObject.Instantiate(downTrianglePrefab) as GameObject;
+            triangle.transform.parent = downTrianglesParent.transform;
         }
 
         Debug.Log("instantiateTrianglePrefab(): upTriangle: " + upTriangle + " name: " + name); 
-        gameObject.name = name;
+        triangle.name = name;
 
-        return gameObject;
+        return triangle;
     }
 
 
 
     private GameObject instantiateTextPrefab(string name )
     {
-        GameObject gameObject   = GameObject.Instantiate(textPrefab)  as GameObject;            
-        gameObject.transform.parent = textParent.transform;
-         gameObject.name = name;
+        GameObject label   = GameObject.Instantiate(textPrefab)  as GameObject;            
+        label.transform.parent = textParent.transform;
+         label.name = name;
 
-        return gameObject;
+        return label;
     }
 
 
