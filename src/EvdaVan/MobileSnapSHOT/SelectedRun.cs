@@ -59,8 +59,8 @@ namespace EvdaVan.MobileSnapSHOT
     public float photo_msl_min;
 
     #region Debugging Instance Fields
-    GameObject go1;
-    GameObject go2;
+    GameObject firstPhotoMarker;
+    GameObject lastPhotoMarker;
     GameObject go3;
     #endregion /// Debugging Instance Fields
     
@@ -440,38 +440,38 @@ namespace EvdaVan.MobileSnapSHOT
     DebugDisplay()
     {
 			// Debug cubes are created on first use and reused on later calls.
-			if (go1 == null)
+			if (firstPhotoMarker == null)
 			{
-				go1 = GameObject.CreatePrimitive(PrimitiveType.Cube);
-				go1.name = "Selected Run First Photo";
+				firstPhotoMarker = GameObject.CreatePrimitive(PrimitiveType.Cube);
+				firstPhotoMarker.name = "Selected Run First Photo";
 			} // end of ...if the game object was not initialized.
-			if (go2 == null)
+			if (lastPhotoMarker == null)
 			{
-        go2 = GameObject.CreatePrimitive(PrimitiveType.Cube);
-				go2.name = "Selected Run Last Photo";
+        lastPhotoMarker = GameObject.CreatePrimitive(PrimitiveType.Cube);
+				lastPhotoMarker.name = "Selected Run Last Photo";
 			} // end of >if the game object was not initialized
 
-			go1.transform.localScale = new Vector3(10, 10, 10);
-			go2.transform.localScale = new Vector3(10, 10, 10);
+			firstPhotoMarker.transform.localScale = new Vector3(10, 10, 10);
+			lastPhotoMarker.transform.localScale = new Vector3(10, 10, 10);
 
-			go1.transform.position = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedFirstPhotoPosition;
-			go2.transform.position = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedLastPhotoPosition;
+			firstPhotoMarker.transform.position = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedFirstPhotoPosition;
+			lastPhotoMarker.transform.position = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedLastPhotoPosition;
 
 			// Red marks the approaching photo, green the exiting photo and blue a photo inside the
 			// run.
 			if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedFirstPhotoIndex == ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.approachingPhotoIndex)
-				go1.GetComponent<Renderer> ().material.color = Color.red; // run boundary
+				firstPhotoMarker.GetComponent<Renderer> ().material.color = Color.red; // run boundary
 			else if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedFirstPhotoIndex == ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.exitingPhotoIndex)
-				go1.GetComponent<Renderer> ().material.color = Color.green; // run boundary
+				firstPhotoMarker.GetComponent<Renderer> ().material.color = Color.green; // run boundary
 			else
-				go1.GetComponent<Renderer> ().material.color = Color.blue; // in run
+				firstPhotoMarker.GetComponent<Renderer> ().material.color = Color.blue; // in run
 
 			if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedLastPhotoIndex == ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.approachingPhotoIndex)
-				go2.GetComponent<Renderer> ().material.color = Color.red;
+				lastPhotoMarker.GetComponent<Renderer> ().material.color = Color.red;
 			else if (ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.displayedLastPhotoIndex == ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.exitingPhotoIndex)
-				go2.GetComponent<Renderer> ().material.color = Color.green;
+				lastPhotoMarker.GetComponent<Renderer> ().material.color = Color.green;
 			else
-				go2.GetComponent<Renderer> ().material.color = Color.blue;
+				lastPhotoMarker.GetComponent<Renderer> ().material.color = Color.blue;
 		} // end of >DebugDisplay()
     #endregion /// Debugging Methods
   } // end of >SelectedRun
