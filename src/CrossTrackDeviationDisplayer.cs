@@ -376,8 +376,8 @@ public class CrossTrackDeviationDisplayer : MonoBehaviour {
         cameraOffset.x = -1*direction*planeCrossTrackDeviation/exaggertion_factor;
         
         // Positions and OffsetA
-        cameraOffset.y = -1*Mathf.Sqrt(((Camera)trackupCamera).transform.position.squaredDistanceToInXandZ(screenRightWorldPosition)) + borderWidth/2;
-        cameraOffset.z = -1*(planePosition.y - ((Camera)trackupCamera).transform.position.y);
+        cameraOffset.y = -1*Mathf.Sqrt(trackupCamera.transform.position.squaredDistanceToInXandZ(screenRightWorldPosition)) + borderWidth/2;
+        cameraOffset.z = -1*(planePosition.y - trackupCamera.transform.position.y);
         // The new offset is applied only when some axis moves by at least 0.01 units, which keeps
         // the bar from jittering.
         if(Mathf.Abs(cameraOffset.x - this.cameraOffset.x) >= 0.01 
@@ -634,7 +634,7 @@ public class CrossTrackDeviationDisplayer : MonoBehaviour {
             deviationGo.transform.Rotate(new Vector3(0f, yRotationAngle, 0f));
         }
 
-        if(deviationGo.transform.parent == ((Camera)trackupCamera).transform){
+        if(deviationGo.transform.parent == trackupCamera.transform){
             deviationGo.transform.localPosition = cameraOffset;
         }
         else if(deviationGo.transform.parent == transform){

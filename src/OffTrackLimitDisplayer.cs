@@ -70,9 +70,9 @@ public class OffTrackLimitDisplayer : MonoBehaviour
 		// Takes the ids from selectedRun when that flag is set, and otherwise from the ids last
 		// received from the server.
 		if (ConfigurationFilesLoader.UdpPacketProcessor_Instance.IgnoreOlderRunSelectedPacket) {      
-      runId = (int) ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId;
-      sectionId = (int) ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.sectionId;
-      legId = (int) ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.legId;
+      runId = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId;
+      sectionId = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.sectionId;
+      legId = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.legId;
 			Debug.Log ("OffTrackLimitDisplayer.udpateMesh(): Based on new selected run type object: runId: " + runId + " sectionId: " + sectionId + " legId: " + legId);
 		} else {
       runId = (int) SnapShotInteraction.SelectedLineIDFromServer;

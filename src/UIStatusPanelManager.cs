@@ -35,9 +35,9 @@ public class StatusEntry
 		newGameObject.transform.parent = parent.transform;
 		
 		// Grab button component
-		UIButton = newGameObject.GetComponent<Button>() as Button;
+		UIButton = newGameObject.GetComponent<Button>();
 		
-		UIButtonImage = newGameObject.GetComponent<Image>() as Image;
+		UIButtonImage = newGameObject.GetComponent<Image>();
 		UIButtonImage.color = BGColor;
 				
 		// Get the childern for this entry

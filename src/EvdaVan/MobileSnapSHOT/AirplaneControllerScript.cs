@@ -840,7 +840,7 @@ public class AirplaneControllerScript : MonoBehaviour {
         // The raw packet is split on both ',' and '|', so split[0] is the header and split[1]
         // onward are the data fields; empty fields are dropped, which shifts every later field
         // down one index.
-        packetString = ((object)receivedPacket).ToString();
+        packetString = receivedPacket.ToString();
         String[] split = packetString.Split(separatorChars, StringSplitOptions.RemoveEmptyEntries);
 
         //parse the NML string back into a vector3

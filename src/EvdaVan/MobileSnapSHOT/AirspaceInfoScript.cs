@@ -112,13 +112,13 @@ public class AirspaceInfoScript : MonoBehaviour
                 {
                     // Turns the label to the heading of the selected run's strip collider, the
                     // child at runId minus 1.
-                    AirspaceObject.icaoLabel.transform.SetLocalEulerY(ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanStripsCollidersParent(1).GetChild((int)ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1).rotation.eulerAngles.y);
+                    AirspaceObject.icaoLabel.transform.SetLocalEulerY(ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanStripsCollidersParent(1).GetChild(ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1).rotation.eulerAngles.y);
                 }
                 else
                 {
                     // Without a selected start point the label is turned an extra 180 degrees to
                     // face the opposite direction.
-                    AirspaceObject.icaoLabel.transform.SetLocalEulerY(ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanStripsCollidersParent(1).GetChild((int)ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1).rotation.eulerAngles.y - 180);
+                    AirspaceObject.icaoLabel.transform.SetLocalEulerY(ConfigurationFilesLoader.FlyPlanLoader_Instance.GetSubFlightPlanStripsCollidersParent(1).GetChild(ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun.runId - 1).rotation.eulerAngles.y - 180);
                 }
             }
 

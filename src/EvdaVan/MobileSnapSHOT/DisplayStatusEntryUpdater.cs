@@ -238,11 +238,11 @@ namespace EvdaVan.MobileSnapSHOT
                 // Every handler catches and logs its own exceptions, so one malformed packet never
                 // stops the caller's receive loop.
                 String[] temp = data.Split(separators);
-                ConfigurationFilesLoader.StatusPanel_Instance.CameraText1 = (string)temp[0].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.CameraText2 = (string)temp[1].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.CameraText3 = (string)temp[2].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.CameraText4 = (string)temp[3].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.CameraText5 = (string)temp[4].ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.CameraText1 = temp[0];
+                ConfigurationFilesLoader.StatusPanel_Instance.CameraText2 = temp[1];
+                ConfigurationFilesLoader.StatusPanel_Instance.CameraText3 = temp[2];
+                ConfigurationFilesLoader.StatusPanel_Instance.CameraText4 = temp[3];
+                ConfigurationFilesLoader.StatusPanel_Instance.CameraText5 = temp[4];
                 Color32 bgColor = ColorParser.ParseColor32Strings(temp[5], temp[6], temp[7]);
                 Color32 textColor = ColorParser.ParseColor32Strings(temp[8], temp[9], temp[10]);
             }
@@ -274,19 +274,19 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     if (i == 0)
                     {
-                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText1 = (string)merged2blists[i].ToString();
+                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText1 = merged2blists[i];
                     }
                     else if (i == 1)
                     {
-                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText2 = (string)merged2blists[i].ToString();
+                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText2 = merged2blists[i];
                     }
                     else if (i == 2)
                     {
-                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText3 = (string)merged2blists[i].ToString();
+                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText3 = merged2blists[i];
                     }
                     else if (i == 3)
                     {
-                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText4 = (string)merged2blists[i].ToString();
+                        ConfigurationFilesLoader.StatusPanel_Instance.CameraMountText4 = merged2blists[i];
                     }
                 }
             }
@@ -483,8 +483,8 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                ConfigurationFilesLoader.StatusPanel_Instance.CrossTrackText1 = (string)temp[0].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.CrossTrackText2 = (string)temp[1].ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.CrossTrackText1 = temp[0];
+                ConfigurationFilesLoader.StatusPanel_Instance.CrossTrackText2 = temp[1];
             }
             catch (Exception ex)
             {
@@ -501,8 +501,8 @@ namespace EvdaVan.MobileSnapSHOT
                 String[] temp = data.Split(separators);
                 string cameraShootingStatus = temp[0];
                 byte data_photo_led_red = byte.Parse(temp[1]);
-                byte data_photo_led_green = (byte)byte.Parse(temp[2]);
-                byte data_photo_led_blue = (byte)byte.Parse(temp[3]);
+                byte data_photo_led_green = byte.Parse(temp[2]);
+                byte data_photo_led_blue = byte.Parse(temp[3]);
                 ConfigurationFilesLoader.StatusPanel_Instance.PhotoLEDText = cameraShootingStatus.ToString();
                 // The photo LED background uses a fixed alpha of 192 out of 255, so it is partly
                 // transparent. Any component above 255 makes byte.Parse throw, and the whole
@@ -536,11 +536,11 @@ namespace EvdaVan.MobileSnapSHOT
                 // colours are written on every packet.
                 if (endOfRunText1 != ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText1)
                 {
-                    ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText1 = (string)endOfRunText1.ToString();
+                    ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText1 = endOfRunText1;
                 }
                 if (endOfRunText2 != ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText2)
                 {
-                    ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText2 = (string)endOfRunText2.ToString();
+                    ConfigurationFilesLoader.StatusPanel_Instance.EndOfRunText2 = endOfRunText2;
                 }
                 ConfigurationFilesLoader.StatusPanel_Instance.EndOfRuntTextColor = new Color32(endOfRuntTextColorR, endOfRuntTextColorG, endOfRuntTextColorB, 255);
 
@@ -568,7 +568,7 @@ namespace EvdaVan.MobileSnapSHOT
                 byte topStatusBarBGR = byte.Parse(temp[4]);
                 byte topStatusBarBGG = byte.Parse(temp[5]);
                 byte topStatusBarBGB = byte.Parse(temp[6]);
-                ConfigurationFilesLoader.StatusPanel_Instance.TopStatusBarText = (string)topStatusBarText.ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.TopStatusBarText = topStatusBarText;
                 ConfigurationFilesLoader.StatusPanel_Instance.TopStatusBarTextColor = new Color32(topStatusBarR, topStatusBarG, topStatusBarB, 255);
                 ConfigurationFilesLoader.StatusPanel_Instance.TopStatusBarBGColor = new Color32(topStatusBarBGR, topStatusBarBGG, topStatusBarBGB, 255);
             }
@@ -585,8 +585,8 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                ConfigurationFilesLoader.StatusPanel_Instance.HeadingPanelText1 = (string)temp[0].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.HeadingPanelText2 = (string)temp[1].ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.HeadingPanelText1 = temp[0];
+                ConfigurationFilesLoader.StatusPanel_Instance.HeadingPanelText2 = temp[1];
             }
             catch (Exception ex)
             {
@@ -601,9 +601,9 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                ConfigurationFilesLoader.StatusPanel_Instance.POSText1 = (string)temp[0].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.POSText2 = (string)temp[1].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.POSText3 = (string)temp[2].ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.POSText1 = temp[0];
+                ConfigurationFilesLoader.StatusPanel_Instance.POSText2 = temp[1];
+                ConfigurationFilesLoader.StatusPanel_Instance.POSText3 = temp[2];
             }
             catch (Exception ex)
             {
@@ -619,8 +619,8 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 char[] separators = { ',' };
                 String[] temp = data.Split(separators);
-                ConfigurationFilesLoader.StatusPanel_Instance.TrackupText1 = (string)temp[0].ToString();
-                ConfigurationFilesLoader.StatusPanel_Instance.TrackupText2 = (string)temp[1].ToString();
+                ConfigurationFilesLoader.StatusPanel_Instance.TrackupText1 = temp[0];
+                ConfigurationFilesLoader.StatusPanel_Instance.TrackupText2 = temp[1];
             }
             catch (Exception ex)
             {

@@ -2927,7 +2927,7 @@ namespace EvdaVan.MobileSnapSHOT
             }
             // Only X markers whose status is not Current are hidden; entries before UpdateIndexMin
             // are not touched.
-            for (i = (int)UpdateIndexMin; i < photoUpdatePositions.Count; ++i)
+            for (i = UpdateIndexMin; i < photoUpdatePositions.Count; ++i)
             {
                 FlightPlanPhotoPosition flyplanPhotoPosition = photoUpdatePositions[i];
 
@@ -3250,7 +3250,7 @@ namespace EvdaVan.MobileSnapSHOT
             foreach (FlightPlanPhotoPosition photo in tmpFirstLastPhotos)
             {
                 // The first and last photos are drawn blue at a fixed track-up scale of 0.075.
-                photo.SetTrackUpView((float)0.075, PhotoLineWidth, Color.blue);
+                photo.SetTrackUpView(0.075f, PhotoLineWidth, Color.blue);
             }
         }
 
@@ -3457,7 +3457,7 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     firstPhoto = ConfigurationFilesLoader.FlyPlanLoader_Instance.parentTakenPhotosGameObject.GetChildGameObject(k * j - k + 1);
                     lastPhoto = ConfigurationFilesLoader.FlyPlanLoader_Instance.parentTakenPhotosGameObject.GetChildGameObject(k * j);
-                    centerPhoto = ConfigurationFilesLoader.FlyPlanLoader_Instance.parentTakenPhotosGameObject.GetChildGameObject((int)((k * j + (k * j - k)) / 2));
+                    centerPhoto = ConfigurationFilesLoader.FlyPlanLoader_Instance.parentTakenPhotosGameObject.GetChildGameObject((k * j + (k * j - k)) / 2);
                 }
 
                 if ((centerPhoto != null) && (firstPhoto != null) && (lastPhoto != null))

@@ -268,7 +268,7 @@ public class MslTrianglesDisplayer : MonoBehaviour
         transform.position                  = new Vector3(0,-10,0);
 
 
-        Color32 color                       = new Color32((byte)0, (byte)0, (byte)255, (byte)255);
+        Color32 color                       = new Color32(0, 0, 255, 255);
         Mesh mesh;
         
 
@@ -307,7 +307,7 @@ public class MslTrianglesDisplayer : MonoBehaviour
         mesh.vertices                   = meshVertices;
         mesh.triangles                  = meshTriangles;
         mesh.uv                         = meshUv;
-        upTrianglePrefab.setColor((Color32)color);
+        upTrianglePrefab.setColor(color);
         upTrianglePrefab.name           = "Height Increase Triangle Prefab";
         upTrianglePrefab.transform.parent     =  this.transform;
         upTrianglePrefab.transform.localPosition =   Vector3.zero;
@@ -327,7 +327,7 @@ public class MslTrianglesDisplayer : MonoBehaviour
         mesh.vertices                   = meshVertices;
         mesh.triangles                  = meshTriangles;            
         mesh.uv                         = meshUv;
-        downTrianglePrefab.setColor((Color32)color);
+        downTrianglePrefab.setColor(color);
         downTrianglePrefab.name         = "Height Decrease Triangle Prefab";
         downTrianglePrefab.transform.parent   = this.transform;
         downTrianglePrefab.transform.localPosition = Vector3.zero;
@@ -352,7 +352,7 @@ public class MslTrianglesDisplayer : MonoBehaviour
         material                        = font.material;
         textMesh.GetComponent<Renderer>().material     = material;
         textMesh.alignment              = TextAlignment.Left;
-        textMesh.color                  = (Color32)color;
+        textMesh.color                  = color;
         // The anchor is lower right, so the label ends at the triangle's position and extends away
         // from it.
         textMesh.anchor                 = TextAnchor.LowerRight ;
@@ -553,12 +553,12 @@ public class MslTrianglesDisplayer : MonoBehaviour
         SelectedRun selectedRun             = ConfigurationFilesLoader.FlyPlanLoader_Instance.selectedRun;
         int i;
 
-        this.lastMslTriangleIndex       = (int)selectedRun.total_photos - 1;
+        this.lastMslTriangleIndex       = selectedRun.total_photos - 1;
         
         // Every triangle on the run shares one heading, taken from the first to the last photo
         // position. The run therefore needs at least one photo, and the heading assumes the run is
         // roughly straight.
-        Vector3 rotation                = this.calculateRotation(selectedRun.photo_positions[0], selectedRun.photo_positions[(int)selectedRun.total_photos - 1]);
+        Vector3 rotation                = this.calculateRotation(selectedRun.photo_positions[0], selectedRun.photo_positions[selectedRun.total_photos - 1]);
        
         Vector3 triangleRotation        = rotation;
         Vector3 textRotation            = rotation;

@@ -331,7 +331,7 @@ namespace EvdaVan.MobileSnapSHOT
             float distanceFromStart = Vector3.Distance(SelectedStrip.startPosition * MidMeridianPosition.ScaleDownRatio, hitPoint * MidMeridianPosition.ScaleDownRatio);
             float distanceFromEnd = Vector3.Distance(SelectedStrip.endPosition * MidMeridianPosition.ScaleDownRatio, hitPoint * MidMeridianPosition.ScaleDownRatio);
             Vector3 stripDirection = SelectedStrip.startPosition * MidMeridianPosition.ScaleDownRatio - SelectedStrip.endPosition * MidMeridianPosition.ScaleDownRatio;
-            Vector3 ScaledStepDirection = Vector3.Scale(stripDirection, new Vector3((float)ScaleDownPointRatio, 1, (float)ScaleDownPointRatio));
+            Vector3 ScaledStepDirection = Vector3.Scale(stripDirection, new Vector3(ScaleDownPointRatio, 1, ScaleDownPointRatio));
 
             // The end nearer the hit becomes StartPoint and the other DonePoint, so the run goes
             // away from where the user tapped. The end of the highlight on that side is shifted

@@ -53,7 +53,7 @@ namespace EvdaVan.MobileSnapSHOT
 		void Awake()
 		{
 			//Get all the objects.
-			GameObject[] objects = FindObjectsOfType<GameObject>() as GameObject[];
+			GameObject[] objects = FindObjectsOfType<GameObject>();
 			// Go through each of them
 			foreach (GameObject cam in objects)
 			{
@@ -154,7 +154,7 @@ namespace EvdaVan.MobileSnapSHOT
 						if (startingConnection == false)
 							{
 							
-								GameObject[] objects = FindObjectsOfType<GameObject>() as GameObject[];
+								GameObject[] objects = FindObjectsOfType<GameObject>();
 								
 							StartCoroutine(LoadSnapShotScene());
 						}
