@@ -102,8 +102,7 @@ public class CyclicQueue : Queue {
 		// headIndex points at the last consumed slot, so it is advanced first to reach the oldest
 		// live item.
 		this.headIndex++;
-		object result = this.buffer [this.headIndex % this.buffer.Length];
-		return result;
+		return this.buffer [this.headIndex % this.buffer.Length];
 	}
 	
 	/// <summary>

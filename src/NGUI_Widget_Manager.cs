@@ -27,9 +27,7 @@ public class NGUI_Widget_Manager : MonoBehaviour
 	                              UIWidget.Pivot pivot, Color bgcolor, Color lbcolor, 
 	                              bool canClose, bool canDrag, bool canResize, bool isFullScreen){
 		GameObject newPanel = Instantiate (PanelPrefab);
-		NGUI_Panel panel = newPanel.GetComponent<NGUI_Panel>();
-
-		return panel; 
+		return newPanel.GetComponent<NGUI_Panel>();
 	}
 	
 	void Awake () {

@@ -42,8 +42,7 @@ public static class UnityHelper
 		float x = float.Parse(temp[0], CultureInfo.InvariantCulture);
 		float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
 		float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
-		Vector3 rValue = new Vector3(x, y, z);
-		return rValue;
+		return new Vector3(x, y, z);
 	}
 
 	static public float GetNormalizeValue(float rangeMax, float valMax, float val)
@@ -55,9 +54,7 @@ public static class UnityHelper
 
 		float percentToPix = valMax * 0.01f;
 		float normalize2 = normalize1 * percentToPix;
-		float rValue = normalize2*0.5f;
-
-		return rValue;
+		return normalize2*0.5f;
 	}
 
 	static public int RoundUp(int toRound, int multiple)

@@ -103,9 +103,7 @@ public class AirplaneControllerScript : MonoBehaviour {
         if (index > headingLine.points3.Length - 1)
             return Vector3.zero;
 
-        Vector3 ret = headingLine.points3[index];
-
-        return ret;
+        return headingLine.points3[index];
     }
 
     VectorLine headingLine;

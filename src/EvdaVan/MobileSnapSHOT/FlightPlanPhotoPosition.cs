@@ -647,8 +647,7 @@ namespace EvdaVan.MobileSnapSHOT
 			info = info.Replace("stripId", string.Empty);
 			info = info.Replace("userId", string.Empty);
 			info = info.Replace(",", string.Empty);
-            string[] information = info.Split(':');
-            return information;
+            return info.Split(':');
         }
     }
 }

@@ -58,8 +58,7 @@ namespace EvdaVan.MobileSnapSHOT
 				public static Vector3  NormlizedToUnity(string latitudeString,string longitudeString)
 				{
 						LatitudeLongitudePosition latLongPosition = ParseStrings(latitudeString,longitudeString);
-						Vector3 unityPosition = NormlizedToUnity(latLongPosition);
-						return unityPosition;
+						return NormlizedToUnity(latLongPosition);
 				}
 
 				public override string ToString ()

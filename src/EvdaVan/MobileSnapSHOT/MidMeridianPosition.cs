@@ -115,9 +115,7 @@ namespace EvdaVan.MobileSnapSHOT
         public static Vector3 NormlizedToUnity(string xString, string yString)
         {
             MidMeridianPosition mmPos = MidMeridianPosition.ParseStrings(xString, yString);
-            Vector3 ret = NormlizedToUnity(mmPos);
-
-            return ret;
+            return NormlizedToUnity(mmPos);
         }
 
         public static MidMeridianPosition ConvertVector3ToMmPos(Vector3 unityPosition)

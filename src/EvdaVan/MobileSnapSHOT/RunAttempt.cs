@@ -37,10 +37,9 @@ namespace EvdaVan.MobileSnapSHOT
     {
       // Height (y) is ignored, so two attempts at different altitudes over the same ground track
       // count as the same. Coordinates must match exactly as floats, with no tolerance.
-      bool sameIsth = (stripId == other.stripId 
+      return (stripId == other.stripId 
                        && fromPos.x == other.fromPos.x && fromPos.z == other.fromPos.z 
                        && toPos.x == other.toPos.x && toPos.z == other.toPos.z);
-      return sameIsth;
     }// end of >isSameAs()
   } // end of >RunAttempt
 } // end of >namespace

@@ -124,9 +124,7 @@ namespace EvdaVan.MobileSnapSHOT
 			
 			sendCommand(requestCommand, optionalParameters);
 			
-			MemoryStream memoryStreamReceived = storeFileRecevied ();
-
-			return memoryStreamReceived;
+			return storeFileRecevied ();
 			
 		}//endfunction
 		

@@ -1430,8 +1430,7 @@ namespace EvdaVan.MobileSnapSHOT
 
         float getSafeZonScaleRatio()
         {
-            float photoSpacing = SelectedPhotoSpacing;
-            return photoSpacing;
+            return SelectedPhotoSpacing;
         }
 
         void SetSafezone(bool enable)

@@ -202,8 +202,7 @@ namespace EvdaVan.MobileSnapSHOT
         public string[] delimitPacketString(string stringOfpackets)
         {
             var charsToSplitOn = new[] { '\b' };
-            var tokens = stringOfpackets.Split(charsToSplitOn, System.StringSplitOptions.RemoveEmptyEntries);
-            return tokens;
+            return stringOfpackets.Split(charsToSplitOn, System.StringSplitOptions.RemoveEmptyEntries);
 
         }
 
@@ -1085,8 +1084,7 @@ namespace EvdaVan.MobileSnapSHOT
 		}
         private bool inBetween(int n1, int n2, int n)
         {
-            bool b = (n1 <= n && n <= n2) || (n1 >= n && n >= n2);
-            return b;
+            return (n1 <= n && n <= n2) || (n1 >= n && n >= n2);
         }
         private bool hidePhotoTickBasedOnSuspendAndSkipIndices(FlyPlanStrip strip, int photoIndex)
         {
