@@ -169,8 +169,7 @@ public class AirspaceInfoScript : MonoBehaviour
             // feet becomes 46.
             maxValue = (RoundToNeareastValue(AirspaceObject.maximumHeightInFeet, 100)) / 100;
             // Shown as upper over lower, e.g. 4550 and 1000 feet give "(46/10)".
-            string mixMaxResult = "(" + maxValue.ToString() + "/" + minValue.ToString() + ")";
-            return mixMaxResult;
+            return "(" + maxValue.ToString() + "/" + minValue.ToString() + ")";
         }
 
         // Round to the nearest value.

@@ -26,8 +26,7 @@ namespace EvdaVan.MobileSnapSHOT {
 				}
 				// For example, 1.4.2 gives 100000 + 4000 + 2 = 104002, so plain integer comparison
 				// orders versions.
-				int value = major * 100000 + minor * 1000 + revision;
-				return value;
+				return major * 100000 + minor * 1000 + revision;
 			}
 		}
 

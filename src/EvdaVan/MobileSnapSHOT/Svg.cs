@@ -9,8 +9,7 @@ namespace EvdaVan.MobileSnapSHOT
         {
             // Numbers use the default float-to-string conversion, so the decimal mark depends on
             // the current culture.
-            string returnThis = "<circle id = \"" + id + "\" cx=\"" + point.x + "\" cy=\"" + point.y + "\" r=\"0.00025\" fill=\"" + color + "\" />";
-            return returnThis;
+            return "<circle id = \"" + id + "\" cx=\"" + point.x + "\" cy=\"" + point.y + "\" r=\"0.00025\" fill=\"" + color + "\" />";
         }
         
         //SVG <circle> describes a circle. 
