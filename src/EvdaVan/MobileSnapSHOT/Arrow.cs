@@ -98,10 +98,10 @@ namespace EvdaVan.MobileSnapSHOT {
         void updateMeshVertices(Mesh mesh)
         {
             // angles for left, right
-            double negativeAngleSin45 = System.Math.Sin(45 * 0.0174532925f) * -1;
-            double negativeAngleCos45 = System.Math.Cos(45 * 0.0174532925f) * -1;
-            double negativeAngleSin315 = System.Math.Sin(-45 * 0.0174532925f) * -1;
-            double negativeAngleCos315 = System.Math.Cos(-45 * 0.0174532925f) * -1;
+            double negativeAngleSin45 = System.Math.Sin(45 * Mathf.Deg2Rad) * -1;
+            double negativeAngleCos45 = System.Math.Cos(45 * Mathf.Deg2Rad) * -1;
+            double negativeAngleSin315 = System.Math.Sin(-45 * Mathf.Deg2Rad) * -1;
+            double negativeAngleCos315 = System.Math.Cos(-45 * Mathf.Deg2Rad) * -1;
 
             //------------------------------
             // Vertices
