@@ -5,7 +5,7 @@ using Xunit;
 
 namespace MobileSnapSHOT.Tests
 {
-    /// <summary>The demo cockpit's views, zoom, centring, pan and pinch, toolbar tools and demo camera (issue 7).</summary>
+    /// <summary>The demo cockpit's views, zoom, centring, pan and pinch, toolbar tools and demo camera.</summary>
     public class DemoViewTests
     {
         static CameraControllerScript Cameras { get { return ConfigurationFilesLoader.CameraController_Instance; } }
@@ -18,7 +18,7 @@ namespace MobileSnapSHOT.Tests
             Assert.True(Mathf.Abs(expected - actual) <= tolerance, "expected " + expected + ", got " + actual);
         }
 
-        // J19: the track-up camera looks straight down on the aircraft from its distance to the line.
+        // The track-up camera looks straight down on the aircraft from its distance to the line.
         [Fact]
         public void TrackupButtonPutsTheTrackupCameraOverTheAircraft()
         {
@@ -40,7 +40,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J20: the third-person camera rides on the aircraft, above and behind it.
+        // The third-person camera rides on the aircraft, above and behind it.
         [Fact]
         public void ThirdPersonButtonPutsTheCameraBehindTheAircraft()
         {
@@ -58,7 +58,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J18: back from track-up, the orthographic overview camera frames the plan at its default height.
+        // Back from track-up, the orthographic overview camera frames the plan at its default height.
         [Fact]
         public void OverviewButtonBringsBackTheOverviewCamera()
         {
@@ -79,7 +79,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J21: the toolbar's zoom buttons and the view widget's commands change the overview camera's height.
+        // The toolbar's zoom buttons and the view widget's commands change the overview camera's height.
         [Fact]
         public void ZoomButtonsChangeTheOverviewHeight()
         {
@@ -105,7 +105,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J22: centre on the aircraft follows it; centre on the area puts the camera back over the plan's centre.
+        // Centre on the aircraft follows it; centre on the area puts the camera back over the plan's centre.
         [Fact]
         public void CentreButtonsPutTheCameraOnTheAircraftOrThePlan()
         {
@@ -125,7 +125,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J23: a drag on the map moves the plan with the finger; a pinch zooms in.
+        // A drag on the map moves the plan with the finger; a pinch zooms in.
         [Fact]
         public void DragPansAndPinchZoomsTheMap()
         {
@@ -143,7 +143,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J24: the reset-existing button switches the taken photos off and on; the button shows it.
+        // The reset-existing button switches the taken photos off and on; the button shows it.
         [Fact]
         public void ResetExistingButtonTogglesTheTakenPhotos()
         {
@@ -162,7 +162,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J25: the pick-run button shows and hides the list of the plan's runs.
+        // The pick-run button shows and hides the list of the plan's runs.
         [Fact]
         public void PickRunButtonShowsTheListOfRuns()
         {
@@ -181,7 +181,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J26: the tools tab's strip list: the chosen strip's information, the camera on its middle.
+        // The tools tab's strip list: the chosen strip's information, the camera on its middle.
         [Fact]
         public void ToolsTabShowsTheChosenStripsInformation()
         {
@@ -197,7 +197,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J43: the demo camera shows the aircraft's 3D model instead of its top-down sprite, and back.
+        // The demo camera shows the aircraft's 3D model instead of its top-down sprite, and back.
         [Fact]
         public void DemoCameraSwapsTheAircraftModelAndBack()
         {
@@ -246,7 +246,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // Rule of J21: beyond camera 1's range the second overview camera takes over.
+        // Beyond camera 1's range the second overview camera takes over.
         [Fact]
         public void ZoomingOutPastCameraOnesRangeHandsOverToCameraTwo()
         {
@@ -262,7 +262,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // Rule of J23: for a second after a pinch a drag does not move the plan.
+        // For a second after a pinch a drag does not move the plan.
         [Fact]
         public void DragRightAfterAPinchLeavesThePlan()
         {

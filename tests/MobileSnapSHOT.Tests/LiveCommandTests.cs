@@ -26,7 +26,7 @@ namespace MobileSnapSHOT.Tests
             return live.Server.ReceivedCommands.Count(c => c == command);
         }
 
-        // J7: the held line is sent to the server; its run (selRunType) enters the track-up view.
+        // The held line is sent to the server; its run (selRunType) enters the track-up view.
         [Fact]
         public void ASelectedLineIsSentAndTheServersRunEntersTheTrackup()
         {
@@ -39,7 +39,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J9: the trigger button sends the command; the server's trigger packet adds the photo where the aircraft is.
+        // The trigger button sends the command; the server's trigger packet adds the photo where the aircraft is.
         [Fact]
         public void TheTriggerButtonFiresAPhotoAtTheAircraft()
         {
@@ -57,7 +57,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J11: one tap on abort sends the command on press, release and click; the server ends the run.
+        // One tap on abort sends the command on press, release and click; the server ends the run.
         [Fact]
         public void AbortSendsThreeCommandsAndTheServerEndsTheRun()
         {
@@ -74,7 +74,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J12: dragging a strip's start point onto its second photo asks the server to move it; the server's new run
+        // Dragging a strip's start point onto its second photo asks the server to move it; the server's new run
         // sequence file moves the strip's start there.
         [Fact]
         public void DraggingAStartPointAsksTheServerWhoseSequenceFileMovesIt()
@@ -93,7 +93,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J13: preselect asks the server for a sequence; the run sequence file it serves numbers the strips.
+        // Preselect asks the server for a sequence; the run sequence file it serves numbers the strips.
         [Fact]
         public void PreselectNumbersTheStripsFromTheServersSequence()
         {
@@ -108,7 +108,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J14: the sequence button shows the instructions and clears the numbers; a tap on a strip adds it, numbered, with the
+        // The sequence button shows the instructions and clears the numbers; a tap on a strip adds it, numbered, with the
         // photo at its nearer end (a tap beside the strips adds nothing); tapped again the button sends the picked sequence,
         // and the server's run sequence file numbers those strips.
         [Fact]
@@ -160,7 +160,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J24: the photos taken in earlier sessions get hidden markers; the reset-existing button shows and hides them.
+        // The photos taken in earlier sessions get hidden markers; the reset-existing button shows and hides them.
         [Fact]
         public void ResetExistingShowsAndHidesThePhotosTakenBefore()
         {
@@ -176,7 +176,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J15: flagging asks the server, which answers the new state; photos fired afterwards are flagged.
+        // Flagging asks the server, which answers the new state; photos fired afterwards are flagged.
         [Fact]
         public void PhotoFlaggingFollowsTheServerAndFlagsTheNextPhoto()
         {
@@ -195,7 +195,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J16: the GPS button toggles the server's GPS; its toolbar state hides the aircraft and whitens the label.
+        // The GPS button toggles the server's GPS; its toolbar state hides the aircraft and whitens the label.
         [Fact]
         public void GpsFollowsTheServersToolbarState()
         {
@@ -214,7 +214,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J17: the simulation button starts the server's simulation once; tapped again it only switches off locally.
+        // The simulation button starts the server's simulation once; tapped again it only switches off locally.
         [Fact]
         public void TheSimulationButtonStartsTheServersSimulation()
         {
@@ -235,7 +235,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J30: each leg and photography command of the sub flight plan panels.
+        // Each leg and photography command of the sub flight plan panels.
         [Fact]
         public void EachLegAndPhotographyCommandIsSent()
         {
@@ -262,7 +262,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J34: ferry mode lists the server's ferry plans; choosing another and confirming opens it, and the
+        // Ferry mode lists the server's ferry plans; choosing another and confirming opens it, and the
         // server's project change takes the client back through the waiting screen.
         [Fact]
         public void FerryModeOpensAnotherPlanAndTheClientReloads()
@@ -290,7 +290,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J38: exit asks for confirmation; OK logs off from the server and ends the program.
+        // Exit asks for confirmation; OK logs off from the server and ends the program.
         [Fact]
         public void ExitLogsOffAndEndsTheProgram()
         {

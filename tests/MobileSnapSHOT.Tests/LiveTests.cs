@@ -84,7 +84,7 @@ namespace MobileSnapSHOT.Tests
             return UnityEngine.Object.FindObjectsOfType<GameObject>().FirstOrDefault(go => go.name == name && go.activeInHierarchy && (where == null || where(go)));
         }
 
-        // J3: the live button shows the waiting screen until the server's status arrives, then the progress and the cockpit.
+        // The live button shows the waiting screen until the server's status arrives, then the progress and the cockpit.
         [Fact]
         public void LiveButtonWaitsForTheServerThenLoadsTheCockpit()
         {
@@ -106,7 +106,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J5: the handshake and the file requests; the plan shows once the run sequence file arrives.
+        // The handshake and the file requests; the plan shows once the run sequence file arrives.
         [Fact]
         public void TheCockpitLoadsTheServersProjectAndShowsTheLivePlan()
         {
@@ -135,7 +135,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J6: the aircraft follows the plane packets and the panels show the streamed status.
+        // The aircraft follows the plane packets and the panels show the streamed status.
         [Fact]
         public void TheAircraftAndTheStatusFollowTheServersStream()
         {
@@ -161,7 +161,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J3's other branch: while the server flies a run the waiting screen holds; when the run ends the cockpit loads.
+        // While the server flies a run the waiting screen holds; when the run ends the cockpit loads.
         [Fact]
         public void WhileTheServerFliesARunTheWaitingScreenHolds()
         {
@@ -179,7 +179,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J18: the server's trackup packets for a selected run: the turn circles (shown outside the run's view), the
+        // The server's trackup packets for a selected run: the turn circles (shown outside the run's view), the
         // deviation outlines while the aircraft is established on the line, the off-track limit, the MSL profile and triangles.
         [Fact]
         public void ASelectedRunsTrackupShowsTheServersOverlaysWhileTheAircraftIsOnTheLine()
@@ -214,7 +214,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J18: the server's end-of-run panel after an abort, closed again when the server empties it; the triangles go.
+        // The server's end-of-run panel after an abort, closed again when the server empties it; the triangles go.
         [Fact]
         public void AnAbortedRunShowsTheServersEndOfRunPanelUntilTheServerClosesIt()
         {
@@ -245,7 +245,7 @@ namespace MobileSnapSHOT.Tests
             }
         }
 
-        // J40: the server closing the project sends the client back to the waiting screen, which reconnects.
+        // The server closing the project sends the client back to the waiting screen, which reconnects.
         [Fact]
         public void ClosingTheProjectGoesBackToTheWaitingScreenAndReconnects()
         {
