@@ -49,8 +49,8 @@ namespace EvdaVan.MobileSnapSHOT
             if (IsPressed)
             {
                 TotalPressedTime = Time.time - prevPressedTime;
-                // Once the press is held longer than PressedTimer, the long-press handler fires on
-                // every later frame until the press is released.
+                // Once the press is held longer than PressedTimer, the pressed panel's long-press
+                // handler fires on every later frame until the press is released.
                 if (TotalPressedTime > PressedTimer && name == acitvePanel)
                     SetLongPressEvent();
             }
