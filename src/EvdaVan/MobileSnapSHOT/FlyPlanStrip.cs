@@ -458,12 +458,12 @@ namespace EvdaVan.MobileSnapSHOT
 			
         }
 
-        public bool DoesIntersectStrip(Vector3 start, Vector3 end, Vector3 intersectPos)
+        public bool DoesIntersectStrip(Vector3 start, Vector3 end, out Vector3 intersectPos)
         {
             Debug.Log("DOES INTERSECT");
             return Math3d.LineLineIntersection(out intersectPos,
-                Vector3.Normalize(this.startPosition), Vector3.Normalize(start),
-                Vector3.Normalize(this.endPosition), Vector3.Normalize(end));
+                this.startPosition, this.endPosition - this.startPosition,
+                start, end - start);
         }
         public void InitStrip()
         {
