@@ -627,11 +627,13 @@ namespace EvdaVan.MobileSnapSHOT
             ErrorCode error = ErrorCode.NoReply;
             try
             {
-                // Asks again with no delay and no limit until the server says a plan is loaded;
-                // the calling thread stays blocked until then.
+                // Asks again, after a short pause, until the server says a plan is loaded; the
+                // calling thread stays blocked until then.
                 while (error != ErrorCode.NoError)
                 {
                     error = SendCommand("Is A Flight Plan Loaded");
+                    if (error != ErrorCode.NoError)
+                        Thread.Sleep(100);
                 }
                 FileLogger.outputDebugLog("Loading the new flight plan ....");
                 // Configuration files are loaded only after the server confirms the plan is
