@@ -210,9 +210,10 @@ namespace EvdaVan.MobileSnapSHOT {
 		
 		private void UpdateCircles ()
 		{
-			// When the received radius is 0, the radius is derived from the squared horizontal
-			// distance to centre point 1. For example, the aircraft at (0, y, 0) with the centre
-			// at (3, y, 4) gives 25 plus the offset. A centre at x = 0 and z = 0 is treated as no
+			// When the received radius is 0, the radius is derived from the horizontal distance to
+			// centre point 1, in metres, and scaled like a received radius. For example, the
+			// aircraft at (0, y, 0) with the centre at (3, y, 4) is 500 m away, which gives
+			// (500 plus the offset) times the scaler. A centre at x = 0 and z = 0 is treated as no
 			// centre, and the radius becomes 0.
 			if (ConfigurationFilesLoader.AirplaneController_Instance.ReceivedTurnRadius == 0)//sent by the server when calculations on its end fail - and we need to calculate it at UnityTS end........
 			{
@@ -220,8 +221,8 @@ namespace EvdaVan.MobileSnapSHOT {
 				var airplanePos = airplaneTransform.position;
 				
 				var turnCenterPos = new Vector3 (ConfigurationFilesLoader.StatusPanel_Instance.TurnRadiusCenterPoint1.x, airplanePos.y, ConfigurationFilesLoader.StatusPanel_Instance.TurnRadiusCenterPoint1.z);
-				var turnCenterDistance = Mathf.Abs ((airplanePos - turnCenterPos).sqrMagnitude);
-				RadiusValue = turnCenterDistance + RadiusOffset;
+				var turnCenterDistance = MidMeridianPosition.NormlizedToMm ((airplanePos - turnCenterPos).magnitude);
+				RadiusValue = (turnCenterDistance + RadiusOffset) * RadiusScaler;
 				
 				if (turnCenterPos.x.Equals (0f) && turnCenterPos.z.Equals (0f))
 				{
