@@ -46,6 +46,7 @@ namespace EvdaVan.MobileSnapSHOT
         private float longPressTime;
         private float prevPressTime;
         public bool isPressed;
+        private bool isDisabled;
 
         private float totalbuttonWidth;
         private float prevscreenWidth;
@@ -134,8 +135,8 @@ namespace EvdaVan.MobileSnapSHOT
                     }
 
                     EnableButtonIcon(toolbarButton.shown);
-                    // Hidden buttons also drop their collider, so they cannot be tapped.
-                    boxCollider.enabled = toolbarButton.shown;
+                    // Hidden and disabled buttons drop their collider, so they cannot be tapped.
+                    boxCollider.enabled = toolbarButton.shown && !isDisabled;
                 }
             }
 
@@ -304,6 +305,7 @@ namespace EvdaVan.MobileSnapSHOT
         public void DisableButton()
         {
             //To disable a button, we just disable the button box component and set the icon color to grey
+            isDisabled = true;
             GetComponent<BoxCollider>().enabled = false;
             SetIconColor(Color.gray);
         }
