@@ -236,6 +236,14 @@ namespace EvdaVan.MobileSnapSHOT
                 else
                 {
                 }
+                if (trackupBackgroundPointsList != null)
+                {
+                    foreach (XElement tbPointXEl in trackupBackgroundPointsList)
+                    {
+                        var tbPointS = tbPointXEl.Value.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                        strip.trackupBackgroundPoints.Add(Position.NormlizedToVector3(tbPointS[0], tbPointS[1]));
+                    }
+                }
 
                 // collect the current altitude and disperse average altitude through all strips
                 totalAltitude += strip.altitude;
