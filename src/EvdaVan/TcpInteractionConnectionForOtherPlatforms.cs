@@ -32,6 +32,9 @@ namespace EvdaVan
             private string responseString = string.Empty;
             private string commandStartsTimer = string.Empty;
             private System.Threading.Timer cleanUpBufferTimer;
+            // Taken by each thread that sends on or reads from the socket, so the clean-up timer's
+            // reads and a command's reply do not interleave.
+            private readonly object socketLock = new object ();
 
             public void connectToTcpServer ()
             {
@@ -82,7 +85,7 @@ namespace EvdaVan
                 string responseString = string.Empty;
                 recievedTcpInteraction = TcpInteraction.ErrorCode.NoReply;
                 while (client.Available != 0 || recievedTcpInteraction == TcpInteraction.ErrorCode.NoReply) {
-                    recievedTcpInteraction = ProcessReceivedResponse (ref responseString);
+                    lock (socketLock) recievedTcpInteraction = ProcessReceivedResponse (ref responseString);
                 }
                 UnityEngine.Debug.Log ("TcpInteractionConnectionForOtherPlatforms.OnTimedEvent(): set waitingForReply to false " );
                 waitingForReply = false;
@@ -123,8 +126,10 @@ namespace EvdaVan
                     try {
                         waitingForReply = true;
                         Byte[] sendBytes = Encoding.ASCII.GetBytes (requestCommand + ":" + parameters);
-                        client.Send (sendBytes);
-                        StartCoroutine (ProcessReceivedResponse ());
+                        lock (socketLock) {
+                            client.Send (sendBytes);
+                            StartCoroutine (ProcessReceivedResponse ());
+                        }
                         FileLogger.outputDebugLog ("Done processing response for the command: " + requestCommand + ":" + parameters, true);
                         if (!urgent) {
                             waitingForReply = false;
@@ -151,8 +156,10 @@ namespace EvdaVan
                     try {
                         waitingForReply = true;
                         Byte[] sendBytes = Encoding.ASCII.GetBytes (requestCommand + ":" + parameters);
-                        client.Send (sendBytes);
-                        result = ProcessReceivedResponse (ref response);
+                        lock (socketLock) {
+                            client.Send (sendBytes);
+                            result = ProcessReceivedResponse (ref response);
+                        }
                         FileLogger.outputDebugLog ("Done processing response for the command: " + requestCommand + ":" + parameters, true);
                         if (!urgent && result != TcpInteraction.ErrorCode.NoReply) {
                             waitingForReply = false;
