@@ -239,10 +239,7 @@ namespace EvdaVan.MobileSnapSHOT
                 if (trackupBackgroundPointsList != null)
                 {
                     foreach (XElement tbPointXEl in trackupBackgroundPointsList)
-                    {
-                        var tbPointS = tbPointXEl.Value.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
-                        strip.trackupBackgroundPoints.Add(Position.NormlizedToVector3(tbPointS[0], tbPointS[1]));
-                    }
+                        strip.trackupBackgroundPoints.Add(Position.NormlizedToVector3(tbPointXEl.Value, " ", System.StringSplitOptions.RemoveEmptyEntries));
                 }
 
                 // collect the current altitude and disperse average altitude through all strips
